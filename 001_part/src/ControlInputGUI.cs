@@ -335,7 +335,7 @@ public class ControlInputGUI : MonoBehaviour
 			else
 			{
 				m_DisplayText = pText;
-				m_CurrentLang = LanguageCode.English;
+				m_CurrentLang = LanguageCode.ENGLISH;
 			}
 			// A '|' in the text becomes a line break.
 			string[] array = m_DisplayText.Split("|"[0]);

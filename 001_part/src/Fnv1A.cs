@@ -15,8 +15,8 @@ public sealed class Fnv1A : IHash
         foreach (uint dataItem in data)
         {
             hash = hash ^ dataItem;
-            // This multiplies hash by 16777618, wrapping modulo 2^32.
-            hash += hash + (hash << 4) + (hash << 7) + (hash << 8) + (hash << 24);
+            // This multiplies hash by 16777619, wrapping modulo 2^32.
+            hash += (hash << 1) + (hash << 4) + (hash << 7) + (hash << 8) + (hash << 24);
         }
         return hash;
     }

@@ -33,7 +33,7 @@ public class ToggleGUIItem : MonoBehaviour
 	private string						m_DisplayText;			//The actual text
 	private GUIStyle					m_TextStyle = new GUIStyle();
 
-	private LanguageCode                m_CurrentLang = LanguageCode.LANGUAGE_ENGLISH;
+	private LanguageCode                m_CurrentLang = LanguageCode.ENGLISH;
 
 	private ShowHide					m_ShowHide;
 	private bool						m_ClickDown = false;
@@ -236,7 +236,7 @@ public class ToggleGUIItem : MonoBehaviour
 			}
 			else {
 				m_DisplayText = pText;
-				m_CurrentLang = LanguageCode.LANGUAGE_ENGLISH;
+				m_CurrentLang = LanguageCode.ENGLISH;
 			}
 			string[] s = m_DisplayText.Split( new char[]{ '|' } );
 			m_DisplayText = s[0];

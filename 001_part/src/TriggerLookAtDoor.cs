@@ -48,8 +48,7 @@ public class TriggerLookAtDoor : MonoBehaviour
         // With oneTime set, only the first toggle is allowed.
         if ((oneTime == false) || (bOnce == false))
         {
-            // Uses cInput, not sInput like the other triggers.
-            if ((waitForUse == false) || cInput.GetButtonDown("Enter"))
+            if ((waitForUse == false) || sInput.GetButtonDown("Enter"))
             {
                 if ((mustSee == false) || LineOfSight())
                 {
