@@ -302,8 +302,7 @@ public class ControlInputGUI : MonoBehaviour
 				if (pText.Length > 1 && pText != ". . ." && pText != "? ? ?" && pText != "(?)")
 				{
 					m_DisplayText = Language.Get(pText);
-					// Throws if the looked-up text is shorter than three characters.
-					if (m_DisplayText.Substring(0, 3) == "#!#")
+					if (m_DisplayText.Length > 3 && m_DisplayText.Substring(0, 3) == "#!#")
 					{
 						// Strips a three-character marker from each end, e.g.
 						// "#!#Joystick1Button3#!#" becomes "Joystick1Button3", then "JS1Button3".

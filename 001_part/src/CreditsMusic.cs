@@ -41,7 +41,7 @@ public class CreditsMusic : MonoBehaviour
 			{
 				// Reversing mid-fade mirrors the timer so the volumes carry on from where they
 				// were.
-				m_FadeTimer = 1f - m_FadeTimer;
+				m_FadeTimer = 0f - m_FadeTimer;
 			}
 			m_Active = !m_Active;
 		}

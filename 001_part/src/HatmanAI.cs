@@ -219,7 +219,7 @@ public class HatmanAI : MonoBehaviour
 	
 	public void ClearOldNodes()
 	{
-		while ((nodes.Count > 0) && (nodes[0] != null) && (nodes[0].timeToGo >= Time.time))
+		while ((nodes.Count > 0) && (nodes[0] != null) && (nodes[0].timeToGo < Time.time))
 		{
 			nodes.RemoveAt(0);
 		}
@@ -235,7 +235,7 @@ public class HatmanAI : MonoBehaviour
 		int Index = 0;
 		while (Index < nodes.Count)
 		{
-			if ((nodes[Index] != null) && (nodes[Index].timeToGo != 0.0f))
+			if ((nodes[Index] != null) && (nodes[Index].timeToGo == 0.0f))
 				nodes.RemoveAt(Index);
 			else
 				Index++;
@@ -523,12 +523,12 @@ public class HatmanAI : MonoBehaviour
 				closestNodeIndex = 0;
 				
 				dest = nodes[0].position;
-				float closestDistance = Vector3.Dot(hatmanTransform.position, dest);
+				float closestDistance = (hatmanTransform.position - dest).sqrMagnitude;
 				
 				for (int i = 0; i < NodeLength(); ++i)
 				{
 					dest = nodes[i].position;
-					float tempDistance = Vector3.Dot(hatmanTransform.position, dest);
+					float tempDistance = (hatmanTransform.position - dest).sqrMagnitude;
 					if (tempDistance < closestDistance)
 					{
 						closestNodeIndex = i;
@@ -1130,7 +1130,7 @@ public class HatmanAI : MonoBehaviour
 		// then move and store current hatman position
 		if (followHatmanNodesStatus == FollowNodeStatus.followInit)
 		{
-			if (Vector3.Dot(transform.position, lastHatmanNodePos) > (hatmanNodesDistance*hatmanNodesDistance))
+			if ((transform.position - lastHatmanNodePos).sqrMagnitude > (hatmanNodesDistance*hatmanNodesDistance))
 			{
 				lastHatmanNodePos = transform.position;
 				// When the list is full, entries shift down one so the oldest falls out and the

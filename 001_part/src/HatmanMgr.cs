@@ -139,8 +139,7 @@ public class HatmanMgr : MonoBehaviour
         }
 
           
-        // Also runs for parents without the "ROOM_" prefix, with the full parent name passed in.
-        inSameRoom = m_Room.IsSameRoom(roomName);
+        inSameRoom = m_Room.IsSameRoom(hit.transform.parent.name);
       }
 
 
@@ -275,13 +274,12 @@ public class HatmanMgr : MonoBehaviour
       int    removeIndex = -1;
       Transform  patrolT = null;
 
-      // This is a dot product of two positions, not a distance; nodes are ranked by this value.
-      float distToEndSqr = Vector3.Dot(patrolStartNode.position, nodes1EndNode.position);
+      float distToEndSqr = (patrolStartNode.position - nodes1EndNode.position).sqrMagnitude;
       float distanceSqr = distToEndSqr;
       foreach (Transform patrolTransform2 in nodes2)
       {
 
-        float distanceSqrTest = Vector3.Dot(patrolStartNode.position, patrolTransform2.position);
+        float distanceSqrTest = (patrolStartNode.position - patrolTransform2.position).sqrMagnitude;
         if (distanceSqrTest < distToEndSqr)
         {
 

@@ -398,11 +398,11 @@ public class JournalGuiItem : MonoBehaviour
 		{
 			if (this.m_DrawCredits)
 			{
-				// The alpha set on the copied color is never assigned back to GUI.color, so the
-				// blank texture draws with the current GUI color.
+				// The blank texture draws half transparent.
 				Rect position = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
 				Color color = GUI.color;
 				color.a = 0.5f;
+				GUI.color = color;
 				GUI.DrawTexture(position, this.m_Blank, ScaleMode.StretchToFill);
 			}
 		}

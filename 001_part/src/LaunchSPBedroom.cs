@@ -17,12 +17,15 @@ public class LaunchSPBedroom : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any collider leaving the trigger clears the flag and kills the figure, not only the player.
+	/// Any collider leaving the trigger clears the flag and kills the figure if it is out.
 	/// </summary>
 	public void OnTriggerExit(Collider other)
 	{
 		this.m_IsIn = false;
-		this.m_ShadowPerson.Kill();
+		if (this.m_ShadowPerson.gameObject.activeSelf)
+		{
+			this.m_ShadowPerson.Kill();
+		}
 	}
 
 	public void OnTriggerStay(Collider other)

@@ -197,6 +197,9 @@ public class RoomMgr : MonoBehaviour
 		// The start room is named ROOM_0, so Update can read its number like any generated room,
 		// and lastRoomIndex starts at 1.
 		live.m_Room.name = startRoomRecord.m_Name;
+		// The start room keeps its type, and a load finds that type among the rooms.
+		live.m_Name = startRoomRecord.m_Name;
+		m_AvailRooms.Add(startRoomRecord);
 		live.m_Limits = new Limits();
 		live.m_Limits.Set(startRoomCollider.GetComponent<Collider>().bounds);
 		live.m_FinalRoom = false;

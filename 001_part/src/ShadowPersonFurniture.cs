@@ -47,9 +47,8 @@ public class ShadowPersonFurniture : MonoBehaviour
 		case SPState.Walk:
 			direction = m_Player.transform.position - transform.position;
 			float distSq = Vector3.Dot (direction, direction);
-			// The first test compares squared distance with the unsquared radius (4 means about 2
-			// units); the second lets it vanish when looked at within sqrt(16+400) ≈ 20.4 units.
-			if (distSq < m_FadeDistance || (distSq < m_FadeDistSq + 400 && LineOfSight()))
+			// It vanishes within m_FadeDistance, or when looked at within sqrt(16+400) ≈ 20.4 units.
+			if (distSq < m_FadeDistSq || (distSq < m_FadeDistSq + 400 && LineOfSight()))
 			{
 				m_State = SPState.FadeOut;
 				m_FadeTimer = 0;

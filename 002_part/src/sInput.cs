@@ -833,7 +833,7 @@ public class sInput : MonoBehaviour {
 			newVirtAx.sAction = sAction;
 			newVirtAx.sActionNegative = string.Empty;
 			newVirtAx.sActionPositive = string.Empty;
-			newVirtAx.sActionAxis = sActionAxis;
+			newVirtAx.sActionAxis = (sActionAxis == m_ErrorName) ? string.Empty : sActionAxis;
 	        m_VirtualAxes.Add(newVirtAx);
 	        return;
 		}

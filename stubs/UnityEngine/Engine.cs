@@ -13,6 +13,7 @@ namespace UnityEngine
 		public Rect rect;
 		public int depth;
 		public string kind;
+		public Color color;
 	}
 
 	// What the host calls: one frame at a time, scene unload, level and quit requests, GUI output.

@@ -124,6 +124,7 @@ namespace UnityEngine
 			record.text = text;
 			record.rect = new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
 			record.depth = depth;
+			record.color = color;
 			EngineHost.Drawn.Add(record);
 			return record.rect;
 		}
