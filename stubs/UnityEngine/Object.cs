@@ -9,8 +9,15 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name = "";
+		internal string m_Name = "";
 		internal bool m_Destroyed;
+
+		// A component's name is its object's name, as in the engine.
+		public virtual string name
+		{
+			get { return m_Name; }
+			set { m_Name = value; }
+		}
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -291,6 +298,22 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject m_GameObject;
+
+		public override string name
+		{
+			get { return m_GameObject != null ? m_GameObject.name : m_Name; }
+			set
+			{
+				if (m_GameObject != null)
+				{
+					m_GameObject.name = value;
+				}
+				else
+				{
+					m_Name = value;
+				}
+			}
+		}
 
 		public GameObject gameObject
 		{

@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// A fresh start of the game in this test process: every static of the game and the engine as at
+// program start, the preference and save files in a folder of the test's own, the host's scene.
+public static class GameRun
+{
+	static List<KeyValuePair<FieldInfo, object>> s_Statics = new List<KeyValuePair<FieldInfo, object>>();
+
+	[ModuleInitializer]
+	internal static void TakeStatics()
+	{
+		foreach (Assembly assembly in new Assembly[] { typeof(MainMenu).Assembly, typeof(GameObject).Assembly })
+		{
+			foreach (Type type in assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters)
+				{
+					continue;
+				}
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!f.IsLiteral && !f.Name.Contains("<"))
+					{
+						s_Statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+					}
+				}
+			}
+		}
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array)
+		{
+			return ((Array)value).Clone();
+		}
+		if ((value is IList || value is IDictionary) && value.GetType().IsGenericType)
+		{
+			return Activator.CreateInstance(value.GetType(), value);
+		}
+		return value;
+	}
+
+	// The statics as the program starts, a folder for the files, and the host's scene.
+	public static string Start()
+	{
+		EngineHost.UnloadScene();
+		foreach (KeyValuePair<FieldInfo, object> pair in s_Statics)
+		{
+			if (!pair.Key.IsInitOnly)
+			{
+				pair.Key.SetValue(null, Copy(pair.Value));
+			}
+			else if (pair.Value is IList)
+			{
+				IList live = (IList)pair.Key.GetValue(null);
+				live.Clear();
+				foreach (object item in (IList)pair.Value)
+				{
+					live.Add(item);
+				}
+			}
+		}
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
+		SaveFile.FilePath = Path.Combine(folder, "save.txt");
+		Scene.Build(0);
+		return folder;
+	}
+
+	public static void Frames(int count, params KeyCode[] held)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Program.Frame(held);
+		}
+	}
+
+	// The text of the first label drawn this frame that holds part, or null.
+	public static string Drawn(string part)
+	{
+		foreach (GUIRecord record in EngineHost.Drawn)
+		{
+			if (record.text != null && record.text.Contains(part))
+			{
+				return record.text;
+			}
+		}
+		return null;
+	}
+
+	// Clicks the middle of the first text drawn that equals text.
+	public static void Click(string text)
+	{
+		foreach (GUIRecord record in EngineHost.Drawn)
+		{
+			if (record.text == text)
+			{
+				Program.Click(record.rect.center.x, record.rect.center.y);
+				return;
+			}
+		}
+		throw new InvalidOperationException("not drawn: " + text);
+	}
+}

@@ -1,0 +1,113 @@
+using UnityEngine;
+using Xunit;
+
+// Start-up, the licence gate, the main menu, the pause menu and the language, as a player meets them.
+public class MenuTests
+{
+	// Runs the opening logo until the main menu shows.
+	static void ToMainMenu()
+	{
+		GameRun.Start();
+		for (int i = 0; i < 600 && GameRun.Drawn("Play") == null; i++)
+		{
+			GameRun.Frames(1);
+		}
+	}
+
+	static void ToPlay()
+	{
+		ToMainMenu();
+		GameRun.Click("Play");
+		GameRun.Frames(2);
+		GameRun.Click("Father");
+		GameRun.Frames(2);
+	}
+
+	[Fact]
+	public void OpeningLogoThenMainMenu()
+	{
+		GameRun.Start();
+		GameRun.Frames(1);
+		Assert.Equal(20, MainMenu.menuStatus);
+		Assert.Null(GameRun.Drawn("Play"));
+		ToMainMenu();
+		Assert.Equal(0, MainMenu.menuStatus);
+		foreach (string item in new string[] { "Play", "Load", "Options", "Credits", "Exit" })
+		{
+			Assert.NotNull(GameRun.Drawn(item));
+		}
+	}
+
+	[Fact]
+	public void PlatformBuildPassesTheLicenceGateAndShowsItsTag()
+	{
+		GameRun.Start();
+		GameRun.Frames(1);
+		Assert.Null(GameObject.Find("Registration"));
+		Assert.Equal(" - STEAM ", GameRun.Drawn("STEAM"));
+		Assert.Null(GameRun.Drawn(Language.Get("REGISTRATION_TITLE")));
+	}
+
+	[Fact]
+	public void PlayFatherShowsTheLetterThenEnterStartsTheGame()
+	{
+		ToPlay();
+		Assert.Equal(-1, MainMenu.menuStatus);
+		Assert.True(GameObject.Find("_FPSPlayer").GetComponent<GoBetween>().GetIsMale());
+		Assert.True(GameObject.Find("Letter").activeSelf);
+		Assert.False(GameObject.Find("_FPSPlayer").GetComponent<GoBetween>().GetGameOn());
+
+		// Enter is bound to the left mouse button.
+		GameRun.Frames(1, KeyCode.Mouse0);
+		GameRun.Frames(40);
+		Assert.Null(GameObject.Find("Letter"));
+		Assert.True(GameObject.Find("_FPSPlayer").GetComponent<GoBetween>().GetGameOn());
+	}
+
+	[Fact]
+	public void ExitQuits()
+	{
+		ToMainMenu();
+		GameRun.Click("Exit");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void EscapeInPlayPausesAndResumeGoesOn()
+	{
+		ToPlay();
+		// Enter is bound to the left mouse button.
+		GameRun.Frames(1, KeyCode.Mouse0);
+		GameRun.Frames(40);
+		GoBetween goBetween = GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+		Assert.True(goBetween.GetGameOn());
+
+		GameRun.Frames(1, KeyCode.Escape);
+		GameRun.Frames(2);
+		Assert.Equal(1, MainMenu.menuStatus);
+		Assert.False(goBetween.GetGameOn());
+		Assert.NotNull(GameRun.Drawn("Resume"));
+
+		GameRun.Click("Resume");
+		GameRun.Frames(2);
+		Assert.Equal(-1, MainMenu.menuStatus);
+		Assert.True(goBetween.GetGameOn());
+	}
+
+	[Fact]
+	public void LanguageSwitchRetranslatesEveryWidget()
+	{
+		ToMainMenu();
+		GameRun.Click("Options");
+		GameRun.Frames(2);
+		GameRun.Click("Language");
+		GameRun.Frames(2);
+		GameRun.Click("French");
+		GameRun.Frames(2);
+		Assert.Equal(LanguageCode.FRENCH, Language.CurrentLanguage());
+		Assert.NotNull(GameRun.Drawn("Retour"));
+		Assert.Null(GameRun.Drawn("Back"));
+		// A key no language holds comes back marked.
+		Assert.Equal("#!#NO_SUCH_KEY#!#", Language.Get("NO_SUCH_KEY"));
+	}
+}
