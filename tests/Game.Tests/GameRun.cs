@@ -77,6 +77,29 @@ public static class GameRun
 		return folder;
 	}
 
+	// A fresh start, run through the opening logo until the main menu shows.
+	public static void ToMainMenu()
+	{
+		Start();
+		for (int i = 0; i < 600 && Drawn("Play") == null; i++)
+		{
+			Frames(1);
+		}
+	}
+
+	// Main menu, Play, Father, the letter put away (Enter is the left mouse button): the game is on.
+	public static GoBetween InPlay()
+	{
+		ToMainMenu();
+		Click("Play");
+		Frames(2);
+		Click("Father");
+		Frames(2);
+		Frames(1, KeyCode.Mouse0);
+		Frames(40);
+		return GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+	}
+
 	public static void Frames(int count, params KeyCode[] held)
 	{
 		for (int i = 0; i < count; i++)

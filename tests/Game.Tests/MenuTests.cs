@@ -4,25 +4,6 @@ using Xunit;
 // Start-up, the licence gate, the main menu, the pause menu and the language, as a player meets them.
 public class MenuTests
 {
-	// Runs the opening logo until the main menu shows.
-	static void ToMainMenu()
-	{
-		GameRun.Start();
-		for (int i = 0; i < 600 && GameRun.Drawn("Play") == null; i++)
-		{
-			GameRun.Frames(1);
-		}
-	}
-
-	static void ToPlay()
-	{
-		ToMainMenu();
-		GameRun.Click("Play");
-		GameRun.Frames(2);
-		GameRun.Click("Father");
-		GameRun.Frames(2);
-	}
-
 	[Fact]
 	public void OpeningLogoThenMainMenu()
 	{
@@ -30,7 +11,7 @@ public class MenuTests
 		GameRun.Frames(1);
 		Assert.Equal(20, MainMenu.menuStatus);
 		Assert.Null(GameRun.Drawn("Play"));
-		ToMainMenu();
+		GameRun.ToMainMenu();
 		Assert.Equal(0, MainMenu.menuStatus);
 		foreach (string item in new string[] { "Play", "Load", "Options", "Credits", "Exit" })
 		{
@@ -51,7 +32,11 @@ public class MenuTests
 	[Fact]
 	public void PlayFatherShowsTheLetterThenEnterStartsTheGame()
 	{
-		ToPlay();
+		GameRun.ToMainMenu();
+		GameRun.Click("Play");
+		GameRun.Frames(2);
+		GameRun.Click("Father");
+		GameRun.Frames(2);
 		Assert.Equal(-1, MainMenu.menuStatus);
 		Assert.True(GameObject.Find("_FPSPlayer").GetComponent<GoBetween>().GetIsMale());
 		Assert.True(GameObject.Find("Letter").activeSelf);
@@ -67,7 +52,7 @@ public class MenuTests
 	[Fact]
 	public void ExitQuits()
 	{
-		ToMainMenu();
+		GameRun.ToMainMenu();
 		GameRun.Click("Exit");
 		Assert.True(EngineHost.QuitRequested);
 	}
@@ -75,11 +60,7 @@ public class MenuTests
 	[Fact]
 	public void EscapeInPlayPausesAndResumeGoesOn()
 	{
-		ToPlay();
-		// Enter is bound to the left mouse button.
-		GameRun.Frames(1, KeyCode.Mouse0);
-		GameRun.Frames(40);
-		GoBetween goBetween = GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+		GoBetween goBetween = GameRun.InPlay();
 		Assert.True(goBetween.GetGameOn());
 
 		GameRun.Frames(1, KeyCode.Escape);
@@ -97,7 +78,7 @@ public class MenuTests
 	[Fact]
 	public void LanguageSwitchRetranslatesEveryWidget()
 	{
-		ToMainMenu();
+		GameRun.ToMainMenu();
 		GameRun.Click("Options");
 		GameRun.Frames(2);
 		GameRun.Click("Language");
