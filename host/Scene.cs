@@ -57,6 +57,7 @@ public static partial class Scene
 		serial.m_DemoName = menus.transform.Find("DemoName");
 
 		BuildRooms(rooms, prefabs, player, hatman, startRoom);
+		BuildStory(rooms, prefabs, player, hatman, voiceOver.GetComponent<VoiceOver>());
 
 		// What the player's scripts point at
 		player.GetComponent<InputHandler>().m_GameObjectRooms = rooms.transform;
