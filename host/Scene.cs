@@ -64,6 +64,7 @@ public static partial class Scene
 		camera.Find("Inventory").GetComponent<InventoryGUI>().m_PUIFlashlight = startRoom.transform.Find("PUI_Flashlight");
 		voiceOver.GetComponent<VoiceOver>().m_GoBetween = player.GetComponent<GoBetween>();
 		hatman.GetComponent<HatmanAI>().hatmanMgr = rooms.GetComponent<HatmanMgr>();
+		BuildDanger(prefabs, player, hatman, rooms, startRoom, gameOverCamera);
 	}
 
 	// An empty object under parent (or at the root) at a local position
@@ -580,8 +581,9 @@ public static partial class Scene
 		Sound(hatman, "hm_run", 3.0f);
 		Sound(hatman, "hm_attack", 2.0f);
 		Sound(hatman, "girl_zombie", 2.0f);
-		// His view: a box reaching forward from him
+		// His view: a box reaching forward from him; out of ray casts, as his sight ray starts on its face
 		Box(hatman, new Vector3(0.0f, 1.0f, 4.0f), new Vector3(3.0f, 2.0f, 8.0f), true);
+		hatman.layer = 2;
 
 		GameObject model = Make("HatmanModel", hatman.transform, Vector3.zero);
 		Animation anim = model.AddComponent<Animation>();

@@ -108,6 +108,16 @@ public static class GameRun
 		}
 	}
 
+	// One frame with the mouse moved by these look axes ("Mouse X", "Mouse Y") and keys held.
+	public static void Look(float mouseX, float mouseY, params KeyCode[] held)
+	{
+		Dictionary<string, float> axes = new Dictionary<string, float>();
+		axes["Mouse X"] = mouseX;
+		axes["Mouse Y"] = mouseY;
+		Input.SetHostState(held, Vector2.zero, axes);
+		EngineHost.Step(1.0f / 30.0f);
+	}
+
 	// The text of the first label drawn this frame that holds part, or null.
 	public static string Drawn(string part)
 	{

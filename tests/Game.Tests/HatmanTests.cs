@@ -1,0 +1,122 @@
+using UnityEngine;
+using Xunit;
+
+// The hatman: he sees the player, runs at him and kills him; sight lost, he follows the trail,
+// walks back along his own nodes and off, and RoomMgr puts him back when he has no ground.
+public class HatmanTests
+{
+	static HatmanAI Hatman()
+	{
+		return GameObject.Find("GameObjectHatman").GetComponent<HatmanAI>();
+	}
+
+	static void Pages(int count)
+	{
+		SequenceMgr sequence = GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
+		for (int i = 0; i < count; i++)
+		{
+			sequence.pickupPage();
+		}
+	}
+
+	// Steps frames, keys held, until the hatman reaches that sight status, at most max frames
+	static bool UntilStatus(HatmanAI hatman, int status, int max, params KeyCode[] held)
+	{
+		for (int i = 0; i < max && hatman.GetSeePlayerStatus() != status; i++)
+		{
+			GameRun.Frames(1, held);
+		}
+		return hatman.GetSeePlayerStatus() == status;
+	}
+
+	[Fact]
+	public void SeenChasedAndKilledThenTheDiedPage()
+	{
+		Transform player = GameRun.InPlay().transform;
+		HatmanAI hatman = Hatman();
+		HatmanMgr manager = GameObject.Find("GameObjectRooms").GetComponent<HatmanMgr>();
+		Pages(4);
+
+		// Into the next room and back: he is sent into the room the player is in
+		GameRun.Frames(90, KeyCode.W);
+		bool sameRoom = false;
+		for (int i = 0; i < 60 && hatman.transform.position.z < -50.0f; i++)
+		{
+			GameRun.Frames(1, KeyCode.S);
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			GameRun.Frames(1);
+			sameRoom |= manager.GetInSameRoom();
+		}
+		Assert.True(sameRoom);
+		Assert.Equal(1, player.GetComponent<SteamStatsAndAchievements>().m_HatManInSameRoom);
+
+		// Seen: he runs at the player at the first difficulty's speed
+		Assert.True(UntilStatus(hatman, 2, 30));
+		Vector3 from = hatman.transform.position;
+		GameRun.Frames(1);
+		Assert.Equal(hatman.difficultiesRaycastSpeed[0] / 30.0f, (hatman.transform.position - from).magnitude, 3);
+
+		for (int i = 0; i < 150 && !HatmanAI.playerIsDead; i++)
+		{
+			GameRun.Frames(1);
+		}
+		Assert.True(HatmanAI.playerIsDead);
+		Assert.True(Vector3.Distance(hatman.transform.position, player.position) < hatman.hatmanKillPlayerDistance);
+
+		// The camera turns to him, the screen fades, the died page comes up
+		GameRun.Frames(170);
+		Assert.Equal(4, MainMenu.menuStatus);
+		Assert.NotNull(GameRun.Drawn("Restart"));
+	}
+
+	[Fact]
+	public void SightLostHeWalksTheTrailThenBackAndOffAndIsPutBack()
+	{
+		Transform player = GameRun.InPlay().transform;
+		HatmanAI hatman = Hatman();
+		Transform him = hatman.transform;
+		// The torch on, twenty pages: the hardest difficulty, and he comes in from a room behind
+		GameRun.Frames(1, KeyCode.Alpha2);
+		Pages(20);
+		Assert.True(UntilStatus(hatman, 2, 30));
+		Vector3 seenAt = him.position;
+		for (int i = 0; i < 60 && Vector3.Distance(him.position, player.position) > 7.0f; i++)
+		{
+			GameRun.Frames(1);
+		}
+
+		// The player steps into his way, then slips off crouching, far out of his sight
+		Vector3 step = new Vector3(him.position.x + 2.2f, 1.0f, him.position.z);
+		player.position = step;
+		GameRun.Frames(2, KeyCode.C);
+		player.position = new Vector3(60.0f, 1.0f, -2.0f);
+		Assert.True(UntilStatus(hatman, 0, 60, KeyCode.C));
+		Assert.True(Vector3.Distance(him.position, step) < 0.1f);
+		Assert.True(hatman.GetRetreat() > 2.0f);
+
+		// A pause, then back along his own nodes to where he came from, and off
+		for (int i = 0; i < 400 && hatman.followHatmanNodesStatus != HatmanAI.FollowNodeStatus.followGetLost; i++)
+		{
+			GameRun.Frames(1, KeyCode.C);
+		}
+		Assert.Equal(HatmanAI.FollowNodeStatus.followGetLost, hatman.followHatmanNodesStatus);
+		Assert.True(Vector3.Distance(him.position, seenAt) < hatman.hatmanNodesDistance);
+
+		// Off the floor for 2 s: RoomMgr gives him a spawn point
+		float offFloor = -1.0f;
+		Vector3 last = him.position;
+		for (int i = 0; i < 200 && (him.position - last).magnitude < 1.0f; i++)
+		{
+			last = him.position;
+			GameRun.Frames(1, KeyCode.C);
+			if (offFloor < 0.0f && !Physics.Raycast(him.position + Vector3.up, Vector3.down, 20.0f, 1 << 18))
+			{
+				offFloor = Time.time;
+			}
+		}
+		Assert.InRange(Time.time - offFloor, 1.95f, 2.1f);
+		Assert.True(Vector3.Distance(him.position, GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>().GetHatManSpawnPoint()) < 0.01f);
+	}
+}
