@@ -65,8 +65,10 @@ public class HatmanTests
 		Assert.True(HatmanAI.playerIsDead);
 		Assert.True(Vector3.Distance(hatman.transform.position, player.position) < hatman.hatmanKillPlayerDistance);
 
-		// The camera turns to him, the screen fades, the died page comes up
+		// The camera turns to his face, the screen fades, the died page comes up
 		GameRun.Frames(170);
+		Transform camera = player.Find("Main Camera");
+		Assert.True(Vector3.Angle(camera.forward, hatman.transform.position + new Vector3(0.0f, 2.1f, 0.0f) - camera.position) < 5.0f);
 		Assert.Equal(4, MainMenu.menuStatus);
 		Assert.NotNull(GameRun.Drawn("Restart"));
 	}
