@@ -38,8 +38,11 @@ public class DeathTests
 		{
 			sequence.pickupPage();
 		}
-		// The next room entered brings the end hallway; the player goes down it toward its end
+		// The next room entered brings the end hallway; the hatman is retired
 		GameRun.Frames(84, KeyCode.A);
+		Assert.Null(GameObject.Find("GameObjectHatman"));
+
+		// The player goes down the hallway toward its end
 		Transform trigger = GameObject.Find("EndKillerTrigger").transform;
 		Transform player = GameObject.Find("_FPSPlayer").transform;
 		player.position = Vector3.Lerp(trigger.position, GameObject.Find("End_Blocker_B").transform.position, 0.5f);

@@ -52,12 +52,8 @@ public class HatmanTests
 		Assert.True(sameRoom);
 		Assert.Equal(1, player.GetComponent<SteamStatsAndAchievements>().m_HatManInSameRoom);
 
-		// Seen: he runs at the player at the first difficulty's speed
+		// Seen, he runs at the player
 		Assert.True(UntilStatus(hatman, 2, 30));
-		Vector3 from = hatman.transform.position;
-		GameRun.Frames(1);
-		Assert.Equal(hatman.difficultiesRaycastSpeed[0] / 30.0f, (hatman.transform.position - from).magnitude, 3);
-
 		for (int i = 0; i < 150 && !HatmanAI.playerIsDead; i++)
 		{
 			GameRun.Frames(1);
@@ -83,7 +79,10 @@ public class HatmanTests
 		GameRun.Frames(1, KeyCode.Alpha2);
 		Pages(20);
 		Assert.True(UntilStatus(hatman, 2, 30));
+		// He runs at that difficulty's speed
 		Vector3 seenAt = him.position;
+		GameRun.Frames(1);
+		Assert.Equal(hatman.difficultiesRaycastSpeed[3] / 30.0f, (him.position - seenAt).magnitude, 3);
 		for (int i = 0; i < 60 && Vector3.Distance(him.position, player.position) > 7.0f; i++)
 		{
 			GameRun.Frames(1);
