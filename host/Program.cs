@@ -64,6 +64,8 @@ public static class Program
 				Frame(held);
 			}
 		}
+		// Closing the game also writes the preferences, as the engine does
+		PlayerPrefs.Save();
 		Console.WriteLine(EngineHost.QuitRequested ? "quit" : "end of input");
 		return 0;
 	}

@@ -27,6 +27,7 @@ public static partial class Scene
 		gameOverCamera.SetActive(false);
 		GameObject registration = Make("Registration", null, Vector3.zero);
 		GameObject menus = BuildMenus(menuCamera.GetComponent<AudioSource>());
+		BuildMenuPages(menus);
 		GameObject voiceOver = BuildVoiceOver();
 		BuildMusic();
 		GameObject hatman = BuildHatman(player, camera);

@@ -39,9 +39,11 @@ namespace UnityEngine
 			EngineHost.PendingLevel = index;
 		}
 
+		// The engine writes the preferences as the player shuts down.
 		public static void Quit()
 		{
 			EngineHost.QuitRequested = true;
+			PlayerPrefs.Save();
 		}
 	}
 

@@ -49,8 +49,9 @@ public static class GameRun
 		return value;
 	}
 
-	// The statics as the program starts, a folder for the files, and the host's scene.
-	public static string Start()
+	// The statics as the program starts, a folder for the files (a new one, or the folder of an
+	// earlier start, whose files the game finds again), and the host's scene.
+	public static string Start(string folder = null)
 	{
 		EngineHost.UnloadScene();
 		foreach (KeyValuePair<FieldInfo, object> pair in s_Statics)
@@ -69,28 +70,32 @@ public static class GameRun
 				}
 			}
 		}
-		string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
+		if (folder == null)
+		{
+			folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+		}
 		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
 		SaveFile.FilePath = Path.Combine(folder, "save.txt");
 		Scene.Build(0);
 		return folder;
 	}
 
-	// A fresh start, run through the opening logo until the main menu shows.
-	public static void ToMainMenu()
+	// A fresh start, run through the opening logo until the main menu shows; the files' folder.
+	public static string ToMainMenu(string folder = null)
 	{
-		Start();
+		folder = Start(folder);
 		for (int i = 0; i < 600 && Drawn("Play") == null; i++)
 		{
 			Frames(1);
 		}
+		return folder;
 	}
 
 	// Main menu, Play, Father, the letter put away (Enter is the left mouse button): the game is on.
-	public static GoBetween InPlay()
+	public static GoBetween InPlay(string folder = null)
 	{
-		ToMainMenu();
+		ToMainMenu(folder);
 		Click("Play");
 		Frames(2);
 		Click("Father");
@@ -106,6 +111,15 @@ public static class GameRun
 		{
 			Program.Frame(held);
 		}
+	}
+
+	// One frame with one input axis (e.g. "Mouse Y") at value, nothing held, the mouse kept
+	public static void FrameWithAxis(string axis, float value)
+	{
+		Dictionary<string, float> axes = new Dictionary<string, float>();
+		axes[axis] = value;
+		Input.SetHostState(new KeyCode[0], new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), axes);
+		EngineHost.Step(1.0f / 30.0f);
 	}
 
 	// The text of the first label drawn this frame that holds part, or null.

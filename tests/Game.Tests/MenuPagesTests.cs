@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The settings, controls and credits pages, run from the menus as a player does.
+public static class MenuPages
+{
+	// Main menu, Options, then the named page
+	public static void Open(string page)
+	{
+		GameRun.Click("Options");
+		GameRun.Frames(2);
+		GameRun.Click(page);
+		GameRun.Frames(2);
+	}
+
+	// Whether the checkbox with this label draws its tick: the label, the box, the tick over the box
+	public static bool Ticked(string label)
+	{
+		List<GUIRecord> drawn = EngineHost.Drawn;
+		for (int i = 0; i < drawn.Count; i++)
+		{
+			if (drawn[i].text == label)
+			{
+				return i + 2 < drawn.Count && drawn[i + 2].kind == "Texture" && drawn[i + 2].rect == drawn[i + 1].rect;
+			}
+		}
+		throw new InvalidOperationException("not drawn: " + label);
+	}
+
+	public static Transform PlayerCamera()
+	{
+		return GameObject.Find("_HUD").GetComponent<MainMenu>().FPScamera;
+	}
+
+	public static bool EffectsOn()
+	{
+		Transform camera = PlayerCamera();
+		bool ssao = camera.GetComponent<SSAOEffect>().enabled;
+		Assert.Equal(ssao, camera.GetComponent<Vignetting>().enabled);
+		Assert.Equal(ssao, camera.GetComponent<NoiseEffect>().enabled);
+		return ssao;
+	}
+}
+
+public class SettingsTests
+{
+	[Fact]
+	public void ScreenEffectsUntickedStayOffAfterANewGame()
+	{
+		GameRun.ToMainMenu();
+		MenuPages.Open("Settings");
+		GameRun.Click("Screen effects");
+		GameRun.Frames(1);
+		Assert.True(MenuPages.Ticked("Screen effects"));
+		Assert.True(MenuPages.EffectsOn());
+		GameRun.Click("Screen effects");
+		GameRun.Frames(1);
+		Assert.False(MenuPages.Ticked("Screen effects"));
+		Assert.False(MenuPages.EffectsOn());
+		Assert.Equal("False", PlayerPrefs.GetString("ScreenEffects"));
+
+		// Back, Back, Play, Father: the scene reloads with a new player camera
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Play");
+		GameRun.Frames(2);
+		GameRun.Click("Father");
+		GameRun.Frames(2);
+		GameRun.Frames(1, KeyCode.Mouse0);
+		GameRun.Frames(10);
+		Assert.False(MenuPages.EffectsOn());
+		GameRun.Frames(1, KeyCode.Escape);
+		GameRun.Frames(2);
+		MenuPages.Open("Settings");
+		Assert.False(MenuPages.Ticked("Screen effects"));
+		Assert.Equal("False", PlayerPrefs.GetString("ScreenEffects"));
+	}
+
+	[Fact]
+	public void SettingsAreKeptForTheNextStart()
+	{
+		string folder = GameRun.ToMainMenu();
+		MenuPages.Open("Settings");
+		GameRun.Click("Real-time shadows");
+		GameRun.Click("Screen effects");
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Exit");
+
+		GameRun.ToMainMenu(folder);
+		Assert.Equal(RenderingPath.Forward, MenuPages.PlayerCamera().GetComponent<Camera>().renderingPath);
+		Assert.True(MenuPages.EffectsOn());
+		MenuPages.Open("Settings");
+		Assert.False(MenuPages.Ticked("Real-time shadows"));
+		Assert.True(MenuPages.Ticked("Screen effects"));
+	}
+
+	[Fact]
+	public void ParentVoicesAndSubtitlesReachTheVoiceOver()
+	{
+		GameRun.ToMainMenu();
+		MenuPages.Open("Settings");
+		GameRun.Click("Parent voices");
+		GameRun.Click("Subtitles");
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Back");
+		GameRun.Frames(2);
+		GameRun.Click("Play");
+		GameRun.Frames(2);
+		GameRun.Click("Father");
+		GameRun.Frames(2);
+
+		// A second after the letter opens its voice-over plays, heard and subtitled over the letter
+		GameRun.Frames(35);
+		AudioSource voice = GameObject.Find("VoiceOver").GetComponent<AudioSource>();
+		Assert.True(voice.isPlaying);
+		Assert.Equal("TELEGRAM_TEXT_dad", voice.clip.name);
+		int shown = 0;
+		foreach (GUIRecord record in EngineHost.Drawn)
+		{
+			if (record.text == "Telegram (father)")
+			{
+				shown++;
+			}
+		}
+		Assert.Equal(2, shown);
+	}
+}
+
+public class ControlsTests
+{
+	[Fact]
+	public void ForwardReboundToKDrivesThePlayerAfterARestart()
+	{
+		string folder = GameRun.ToMainMenu();
+		MenuPages.Open("Controls");
+		// Key names show through the language table, the arrows as one character
+		Assert.NotNull(GameRun.Drawn("←"));
+		GameRun.Click("W");
+		GameRun.Frames(2);
+		GameRun.Frames(1, KeyCode.K);
+		GameRun.Frames(1);
+		Assert.Equal("K", sInput.GetText("Forward"));
+		GameRun.Click("Back");
+
+		GoBetween goBetween = GameRun.InPlay(folder);
+		Assert.Equal("key:K", PlayerPrefs.GetString("Forward"));
+		Transform player = goBetween.transform;
+		Vector3 start = player.position;
+		GameRun.Frames(10, KeyCode.K);
+		Assert.True(Vector3.Dot(player.position - start, player.forward) > 0.5f);
+	}
+
+	[Fact]
+	public void ControllerChosenRunsAfterARestart()
+	{
+		string folder = GameRun.ToMainMenu();
+		MenuPages.Open("Controls");
+		GameRun.Click("Keyboard");
+		GameRun.Frames(1);
+		Assert.NotNull(GameRun.Drawn("Controller"));
+		GameRun.Click("Back");
+		Assert.Equal("vaxis:None", PlayerPrefs.GetString("JS:Horizontal"));
+
+		// The next start reads the controller bindings and runs its frames
+		GameRun.ToMainMenu(folder);
+		GameRun.Frames(10);
+		Assert.False(GameObject.Find("_FPSPlayer").GetComponent<InputHandler>().GetUseKeyboard());
+	}
+
+	[Fact]
+	public void InvertMouseTurnsTheVerticalLookRound()
+	{
+		GameRun.ToMainMenu();
+		GoBetween goBetween = GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+		MenuPages.Open("Controls");
+		GameRun.FrameWithAxis("Mouse Y", 0.5f);
+		Assert.Equal(0.5f, goBetween.GetVertAxis());
+		GameRun.Click("Invert mouse: off");
+		GameRun.Frames(1);
+		Assert.NotNull(GameRun.Drawn("Invert mouse: on"));
+		GameRun.FrameWithAxis("Mouse Y", 0.5f);
+		Assert.Equal(-0.5f, goBetween.GetVertAxis());
+		Assert.Equal("true", PlayerPrefs.GetString("InvertMouse"));
+	}
+}
+
+public class CreditsTests
+{
+	// Frames run; each frame's volumes of the menu music and the credits music
+	static void Fade(int frames, List<float> menu, List<float> credits)
+	{
+		AudioSource menuMusic = GameObject.Find("MenuCamera").GetComponent<AudioSource>();
+		AudioSource creditsMusic = GameObject.Find("Credits").GetComponent<AudioSource>();
+		for (int i = 0; i < frames; i++)
+		{
+			GameRun.Frames(1);
+			menu.Add(menuMusic.volume);
+			credits.Add(creditsMusic.volume);
+		}
+	}
+
+	static float CreditsY()
+	{
+		foreach (GUIRecord record in EngineHost.Drawn)
+		{
+			if (record.text == "Credits")
+			{
+				return record.rect.y;
+			}
+		}
+		throw new InvalidOperationException("credits not drawn");
+	}
+
+	[Fact]
+	public void CreditsScrollWhileTheirMusicFadesIn()
+	{
+		GameRun.ToMainMenu();
+		GameRun.Click("Credits");
+		GameRun.Frames(1);
+		float y = CreditsY();
+		List<float> menu = new List<float>();
+		List<float> credits = new List<float>();
+		Fade(70, menu, credits);
+		Assert.True(CreditsY() < y - 100f);
+		for (int i = 1; i < menu.Count; i++)
+		{
+			Assert.True(menu[i] <= menu[i - 1] && credits[i] >= credits[i - 1]);
+		}
+		// The menu music keeps the last step before the timer turned positive
+		Assert.True(menu[menu.Count - 1] < 0.05f);
+		Assert.Equal(1f, credits[credits.Count - 1]);
+	}
+
+	[Fact]
+	public void BackHalfWayTurnsBothMusicsRoundWhereTheyStood()
+	{
+		GameRun.ToMainMenu();
+		GameRun.Click("Credits");
+		GameRun.Frames(2);
+		AudioSource creditsMusic = GameObject.Find("Credits").GetComponent<AudioSource>();
+		for (int i = 0; i < 100 && creditsMusic.volume < 0.5f; i++)
+		{
+			GameRun.Frames(1);
+		}
+		List<float> menu = new List<float>();
+		List<float> credits = new List<float>();
+		menu.Add(0f);
+		credits.Add(creditsMusic.volume);
+		GameRun.Click("Back");
+		Fade(70, menu, credits);
+
+		// No jump: each frame moves a volume by at most one frame's worth of the one-second fade
+		for (int i = 1; i < menu.Count; i++)
+		{
+			Assert.True(Math.Abs(menu[i] - menu[i - 1]) < 0.1f && Math.Abs(credits[i] - credits[i - 1]) < 0.1f, "frame " + i);
+		}
+		Assert.Equal(1f, menu[menu.Count - 1]);
+		Assert.False(creditsMusic.isPlaying);
+	}
+}
