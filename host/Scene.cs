@@ -27,7 +27,6 @@ public static partial class Scene
 		gameOverCamera.SetActive(false);
 		GameObject registration = Make("Registration", null, Vector3.zero);
 		GameObject menus = BuildMenus(menuCamera.GetComponent<AudioSource>());
-		BuildMenuPages(menus);
 		GameObject voiceOver = BuildVoiceOver();
 		BuildMusic();
 		GameObject hatman = BuildHatman(player, camera);
@@ -491,6 +490,8 @@ public static partial class Scene
 		key.m_Offset = new Vector2(x, y);
 		key.m_Align = ControlInputGUI.Alignment.CenterCenter;
 		key.m_ScreenpointToAlign = ControlInputGUI.AlignmentScreenpoint.MiddleMiddle;
+		// Key names go through the language table, which gives back a marked name when it has none
+		key.m_Translate = true;
 		return key;
 	}
 
