@@ -58,7 +58,7 @@ public class ShadowPeopleTests
 		// Turned to it, the flashlight on: it dies and fades away
 		Vector3 to = figure.transform.position - player.position;
 		float yaw = (Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - player.eulerAngles.y + 540.0f) % 360.0f - 180.0f;
-		GameRun.Look(yaw / player.GetComponent<FPSController>().m_LookSpeed, 0.0f);
+		GameRun.FrameWithAxis("Mouse X", yaw / player.GetComponent<FPSController>().m_LookSpeed);
 		GameRun.Frames(1, KeyCode.Alpha2);
 		GameRun.Frames(2);
 		Assert.Equal(1, player.GetComponent<SteamStatsAndAchievements>().m_ShadowPeopleKilled);
