@@ -299,6 +299,7 @@ public static partial class Scene
 		GameObject go = Make(name, inventory.transform, Vector3.zero);
 		StaticInventoryItem item = go.AddComponent<StaticInventoryItem>();
 		item.texture = Tex();
+		item.texture.name = name;
 		item.overlay = Tex();
 		item.align = StaticInventoryItem.Alignment.TopCenter;
 		item.ScreenpointToAlign = StaticInventoryItem.AlignmentScreenpoint.TopMiddle;

@@ -73,6 +73,8 @@ public static class GameRun
 		Directory.CreateDirectory(folder);
 		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
 		SaveFile.FilePath = Path.Combine(folder, "save.txt");
+		// The same rooms and rolls on every run
+		UnityEngine.Random.seed = 1;
 		Scene.Build(0);
 		return folder;
 	}
@@ -105,6 +107,27 @@ public static class GameRun
 		for (int i = 0; i < count; i++)
 		{
 			Program.Frame(held);
+		}
+	}
+
+	// One frame with the mouse moved by x, y (the "Mouse X", "Mouse Y" axes) and no keys.
+	public static void Look(float x, float y)
+	{
+		Dictionary<string, float> axes = new Dictionary<string, float>();
+		axes["Mouse X"] = x;
+		axes["Mouse Y"] = y;
+		Input.SetHostState(new KeyCode[0], Vector2.zero, axes);
+		EngineHost.Step(1.0f / 30.0f);
+	}
+
+	// Seconds of game time with no input, in frames of step seconds: the frame path of
+	// Program.Frame with a longer frame, for what the game counts in minutes.
+	public static void Wait(float seconds, float step)
+	{
+		for (float t = 0.0f; t < seconds; t += step)
+		{
+			Input.SetHostState(new KeyCode[0], Vector2.zero, null);
+			EngineHost.Step(step);
 		}
 	}
 
