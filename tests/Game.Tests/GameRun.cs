@@ -49,8 +49,9 @@ public static class GameRun
 		return value;
 	}
 
-	// The statics as the program starts, a folder for the files, and the host's scene.
-	public static string Start()
+	// The statics as the program starts, a folder for the files (a new one, or the folder of an
+	// earlier start, whose files the game finds again), and the host's scene.
+	public static string Start(string folder = null)
 	{
 		EngineHost.UnloadScene();
 		foreach (KeyValuePair<FieldInfo, object> pair in s_Statics)
@@ -69,8 +70,11 @@ public static class GameRun
 				}
 			}
 		}
-		string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
+		if (folder == null)
+		{
+			folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+		}
 		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
 		SaveFile.FilePath = Path.Combine(folder, "save.txt");
 		// The same rooms and rolls on every run
@@ -79,20 +83,21 @@ public static class GameRun
 		return folder;
 	}
 
-	// A fresh start, run through the opening logo until the main menu shows.
-	public static void ToMainMenu()
+	// A fresh start, run through the opening logo until the main menu shows; the files' folder.
+	public static string ToMainMenu(string folder = null)
 	{
-		Start();
+		folder = Start(folder);
 		for (int i = 0; i < 600 && Drawn("Play") == null; i++)
 		{
 			Frames(1);
 		}
+		return folder;
 	}
 
 	// Main menu, Play, Father, the letter put away (Enter is the left mouse button): the game is on.
-	public static GoBetween InPlay()
+	public static GoBetween InPlay(string folder = null)
 	{
-		ToMainMenu();
+		ToMainMenu(folder);
 		Click("Play");
 		Frames(2);
 		Click("Father");
@@ -110,23 +115,22 @@ public static class GameRun
 		}
 	}
 
-	// One frame with the mouse moved by x, y (the "Mouse X", "Mouse Y" axes) and no keys.
-	public static void Look(float x, float y)
+	// One frame with one input axis (e.g. "Mouse Y") at value, nothing held, the mouse kept
+	public static void FrameWithAxis(string axis, float value)
 	{
 		Dictionary<string, float> axes = new Dictionary<string, float>();
-		axes["Mouse X"] = x;
-		axes["Mouse Y"] = y;
-		Input.SetHostState(new KeyCode[0], Vector2.zero, axes);
+		axes[axis] = value;
+		Input.SetHostState(new KeyCode[0], new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), axes);
 		EngineHost.Step(1.0f / 30.0f);
 	}
 
-	// Seconds of game time with no input, in frames of step seconds: the frame path of
-	// Program.Frame with a longer frame, for what the game counts in minutes.
+	// Seconds of game time with nothing held, the mouse kept, in frames of step seconds: the frame
+	// path of Program.Frame with a longer frame, for what the game counts in minutes.
 	public static void Wait(float seconds, float step)
 	{
 		for (float t = 0.0f; t < seconds; t += step)
 		{
-			Input.SetHostState(new KeyCode[0], Vector2.zero, null);
+			Input.SetHostState(new KeyCode[0], new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), null);
 			EngineHost.Step(step);
 		}
 	}

@@ -121,7 +121,7 @@ public class WorldTests
 			}
 			// Down while the view passes above it
 			Vector3 to = target.position - cam.position;
-			GameRun.Look(0.0f, Vector3.Dot(cam.forward, Vector3.up) > to.normalized.y ? -0.5f : 0.5f);
+			GameRun.FrameWithAxis("Mouse Y", Vector3.Dot(cam.forward, Vector3.up) > to.normalized.y ? -0.5f : 0.5f);
 		}
 		GameRun.Frames(1, KeyCode.Mouse0);
 		GameRun.Frames(1);
