@@ -78,7 +78,7 @@ public static class GameRun
 		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
 		SaveFile.FilePath = Path.Combine(folder, "save.txt");
 		// The same rooms and rolls on every run
-		UnityEngine.Random.seed = 1;
+		UnityEngine.Random.seed = 2;
 		Scene.Build(0);
 		return folder;
 	}
