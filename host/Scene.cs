@@ -64,6 +64,7 @@ public static partial class Scene
 		camera.Find("Inventory").GetComponent<InventoryGUI>().m_PUIFlashlight = startRoom.transform.Find("PUI_Flashlight");
 		voiceOver.GetComponent<VoiceOver>().m_GoBetween = player.GetComponent<GoBetween>();
 		hatman.GetComponent<HatmanAI>().hatmanMgr = rooms.GetComponent<HatmanMgr>();
+		BuildAmbient(player, startRoom, voiceOver, rooms);
 	}
 
 	// An empty object under parent (or at the root) at a local position

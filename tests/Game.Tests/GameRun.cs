@@ -108,6 +108,17 @@ public static class GameRun
 		}
 	}
 
+	// One frame with the mouse moved by these axes: the player turns by 2 degrees a unit of x and
+	// looks down by 2 degrees a unit of -y.
+	public static void Look(float x, float y)
+	{
+		Dictionary<string, float> axes = new Dictionary<string, float>();
+		axes["Mouse X"] = x;
+		axes["Mouse Y"] = y;
+		Input.SetHostState(new KeyCode[0], Vector2.zero, axes);
+		EngineHost.Step(1.0f / 30.0f);
+	}
+
 	// The text of the first label drawn this frame that holds part, or null.
 	public static string Drawn(string part)
 	{
