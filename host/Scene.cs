@@ -491,6 +491,8 @@ public static partial class Scene
 		key.m_Offset = new Vector2(x, y);
 		key.m_Align = ControlInputGUI.Alignment.CenterCenter;
 		key.m_ScreenpointToAlign = ControlInputGUI.AlignmentScreenpoint.MiddleMiddle;
+		// Key names go through the language table, which gives back a marked name when it has none
+		key.m_Translate = true;
 		return key;
 	}
 

@@ -95,36 +95,37 @@ public class VoiceOverTests
 // Music: track 0 from the start room's change, track 1 at the third page; pause fades it.
 public class MusicTests
 {
-	// Stands 1.2 m before a thing on the floor, looks down at it, clicks, looks up again.
+	// Stands 1.2 m before a thing on the floor, looks down at it (2 degrees a unit of Mouse Y),
+	// clicks, looks up again.
 	static void TakeFromTheFloor(Transform thing)
 	{
 		Vector3 to = thing.position - GameObject.Find("_FPSPlayer").transform.position;
 		to.y = 0.0f;
 		Ambient.Place(thing.position - to.normalized * 1.2f + Vector3.up, Quaternion.LookRotation(to).eulerAngles.y);
 		float pitch = Mathf.Atan2(Camera.main.transform.position.y - thing.position.y, 1.2f) * Mathf.Rad2Deg;
-		GameRun.Look(0.0f, -pitch / 2.0f);
+		GameRun.FrameWithAxis("Mouse Y", -pitch / 2.0f);
 		GameRun.Frames(1, KeyCode.Mouse0);
 		GameRun.Frames(1);
-		GameRun.Look(0.0f, pitch / 2.0f);
+		GameRun.FrameWithAxis("Mouse Y", pitch / 2.0f);
 	}
 
-	// Takes the ax, then pages, walking on into the newest room not yet entered (pages lie in the
-	// rooms made after the ax is taken). False when no room is left to enter.
+	// Takes the ax (it comes first), then pages, going on into the newest room not yet entered
+	// while there is neither (rooms made after the ax is taken may hold a page). False when no
+	// room is left to enter.
 	static bool TakeThreePages(JournalGuiItem journal)
 	{
-		TakeFromTheFloor(GameObject.Find("PUI_Ax").transform);
 		List<int> entered = new List<int>();
-		for (int i = 0; i < 60 && journal.GetCollectedPages() < 3; i++)
+		for (int i = 0; i < 80 && journal.GetCollectedPages() < 3; i++)
 		{
-			GameObject page = GameObject.Find("PAGE");
+			GameObject thing = GameObject.Find("PUI_Ax") != null ? GameObject.Find("PUI_Ax") : GameObject.Find("PAGE");
 			int room = 99;
-			while (page == null && room > 0 && (entered.Contains(room) || GameObject.Find("ROOM_" + room) == null))
+			while (thing == null && room > 0 && (entered.Contains(room) || GameObject.Find("ROOM_" + room) == null))
 			{
 				room--;
 			}
-			if (page != null)
+			if (thing != null)
 			{
-				TakeFromTheFloor(page.transform);
+				TakeFromTheFloor(thing.transform);
 				GameRun.Frames(20);
 			}
 			else if (room > 0)
@@ -141,7 +142,7 @@ public class MusicTests
 	{
 		inGameMusicMixer mixer = null;
 		bool taken = false;
-		// The host's rooms can close the chain (a one-door room on each door): then a new game
+		// The host's rooms can close the chain (one-door rooms at every end): then a new game
 		for (int game = 0; game < 5 && !taken; game++)
 		{
 			GameRun.InPlay();
@@ -230,7 +231,7 @@ public class WalkInTriggerTests
 	{
 		GameRun.InPlay();
 		Ambient.Place(new Vector3(2.5f, 1.0f, -3.2f), 0.0f);
-		GameRun.Look(0.0f, -10.0f);
+		GameRun.FrameWithAxis("Mouse Y", -10.0f);
 		Assert.Equal(2, GameObject.Find("RadioArea").layer);
 		GameRun.Frames(1, KeyCode.Mouse0);
 		GameRun.Frames(1);
@@ -249,12 +250,12 @@ public class LookedAtTriggerTests
 		Ambient.Place(portrait.transform.position - new Vector3(0.0f, 0.7f, 1.4f), 180.0f);
 		GameRun.Frames(5);
 		Assert.False(portrait.isPlaying);
-		GameRun.Look(90.0f, 0.0f);
+		GameRun.FrameWithAxis("Mouse X", 90.0f);
 		GameRun.Frames(1);
 		Assert.True(portrait.IsPlaying("Portrait_Fall"));
 		GameRun.Frames(60);
-		GameRun.Look(90.0f, 0.0f);
-		GameRun.Look(90.0f, 0.0f);
+		GameRun.FrameWithAxis("Mouse X", 90.0f);
+		GameRun.FrameWithAxis("Mouse X", 90.0f);
 		GameRun.Frames(1);
 		Assert.False(portrait.isPlaying);
 		Assert.Equal(1, Ambient.Played("portrait_fall"));
