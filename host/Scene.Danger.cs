@@ -84,7 +84,7 @@ public static partial class Scene
 		GameObject figure = Make(name, room.transform, position);
 		figure.layer = 12;
 		Box(figure, Vector3.zero, new Vector3(0.6f, 2.0f, 0.6f), false);
-		figure.AddComponent<MeshRenderer>();
+		figure.AddComponent<Renderer>();
 		return figure;
 	}
 

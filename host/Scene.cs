@@ -596,7 +596,7 @@ public static partial class Scene
 		AnimClip(anim, "HM run after you", 0.7f);
 		AnimClip(anim, "HM Kill you", 2.0f);
 		GameObject mesh = Make("HatmanMesh", model.transform, new Vector3(0.0f, 1.0f, 0.0f));
-		mesh.AddComponent<MeshRenderer>();
+		mesh.AddComponent<Renderer>();
 		mesh.transform.localScale = new Vector3(0.6f, 2.0f, 0.6f);
 		GameObject girl = Make("GirlModel", hatman.transform, Vector3.zero);
 		AnimClip(girl.AddComponent<Animation>(), "Girl_Walk", 1.2f);

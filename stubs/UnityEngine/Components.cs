@@ -40,23 +40,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get { return WorldBox(center, Vector3.one * radius * 2f); }
-		}
-	}
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center = Vector3.zero;
 		public float height = 2f;
 		public float radius = 0.5f;
-		public Vector3 velocity;
 
 		public override Bounds bounds
 		{
@@ -67,7 +55,6 @@ namespace UnityEngine
 		public void Move(Vector3 motion)
 		{
 			transform.position += motion;
-			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
 		}
 	}
 
@@ -203,27 +190,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float dx = (position.x / Screen.width * 2f - 1f) * halfHeight * aspect;
-			float dy = (position.y / Screen.height * 2f - 1f) * halfHeight;
-			return new Ray(transform.position, transform.rotation * new Vector3(dx, dy, 1f));
-		}
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			return ScreenPointToRay(new Vector3(position.x * Screen.width, position.y * Screen.height, 0f));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float x = local.x / (local.z * halfHeight * aspect);
-			float y = local.y / (local.z * halfHeight);
-			return new Vector3((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, local.z);
-		}
 	}
 
 	public struct Plane
@@ -280,13 +246,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LightType
-	{
-		Spot,
-		Directional,
-		Point
-	}
-
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
@@ -312,7 +271,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component
@@ -338,13 +296,8 @@ namespace UnityEngine
 		{
 			Material copy = new Material();
 			copy.color = material.color;
-			copy.mainTexture = material.mainTexture;
 			material = copy;
 		}
-	}
-
-	public class MeshRenderer : Renderer
-	{
 	}
 
 	public class TextMesh : Component
@@ -375,7 +328,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool playOnAwake;
 		internal float m_StartTime = -1f;
 		internal float m_PausedAt = -1f;
 		internal List<float> m_OneShotEnds = new List<float>();
@@ -431,12 +383,6 @@ namespace UnityEngine
 			m_StartTime = Time.time + delay / 44100f - resume;
 		}
 
-		public void PlayDelayed(float delay)
-		{
-			m_PausedAt = -1f;
-			m_StartTime = Time.time + delay;
-		}
-
 		public void Pause()
 		{
 			if (isPlaying)
@@ -484,15 +430,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode
-	{
-		Default,
-		Once,
-		Loop,
-		PingPong,
-		ClampForever
-	}
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
@@ -502,8 +439,6 @@ namespace UnityEngine
 	{
 		public string name;
 		public float length = 1f;
-		public float speed = 1f;
-		public WrapMode wrapMode;
 		public AnimationClip clip;
 	}
 
@@ -511,7 +446,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		internal Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 		internal string m_Playing;
 		internal float m_EndTime;
@@ -546,13 +480,8 @@ namespace UnityEngine
 		{
 			AnimationState state = this[name];
 			m_Playing = name;
-			m_EndTime = state.wrapMode == WrapMode.Loop ? float.PositiveInfinity : Time.time + state.length / Mathf.Max(Mathf.Abs(state.speed), 0.0001f);
+			m_EndTime = Time.time + state.length;
 			return true;
-		}
-
-		public void CrossFade(string name)
-		{
-			Play(name);
 		}
 
 		public bool isPlaying
@@ -586,8 +515,6 @@ namespace UnityEngine
 				AnimationState copy = new AnimationState();
 				copy.name = pair.Value.name;
 				copy.length = pair.Value.length;
-				copy.speed = pair.Value.speed;
-				copy.wrapMode = pair.Value.wrapMode;
 				copy.clip = pair.Value.clip;
 				states[pair.Key] = copy;
 			}

@@ -76,10 +76,6 @@ namespace UnityEngine
 			Engine.QueueDestroy(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -263,30 +259,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.s_Objects)
-			{
-				if (!go.m_Destroyed && go.tag == tag && go.activeInHierarchy)
-				{
-					list.Add(go);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
-
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -351,11 +323,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponentInChildren<T>();
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : Component
-		{
-			return m_GameObject.GetComponentsInChildren<T>();
-		}
-
 		public Component GetComponentInChildren(Type type)
 		{
 			foreach (Component c in m_GameObject.GetComponentsInChildren<Component>())
@@ -392,11 +359,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			m_GameObject.SendMessage(methodName, value, options);
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return m_GameObject.tag == tag;
 		}
 
 		public Collider collider { get { return GetComponent<Collider>(); } }

@@ -76,12 +76,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets what was read, so the next use reads FilePath again.
-		public static void Reload()
-		{
-			s_Values = null;
-		}
-
 		public static string GetString(string key)
 		{
 			return GetString(key, "");
@@ -133,11 +127,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)

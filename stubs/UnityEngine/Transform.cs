@@ -35,16 +35,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root
-		{
-			get { return m_Parent == null ? this : m_Parent.root; }
-		}
-
-		public int childCount
-		{
-			get { return m_Children.Count; }
-		}
-
 		public Transform GetChild(int index)
 		{
 			return m_Children[index];
@@ -77,11 +67,6 @@ namespace UnityEngine
 				current = found;
 			}
 			return current;
-		}
-
-		public Transform FindChild(string name)
-		{
-			return Find(name);
 		}
 
 		public Vector3 localPosition
@@ -156,16 +141,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			position += rotation * translation;
 		}
 
 		public void Rotate(Vector3 eulerAngles)
