@@ -98,13 +98,20 @@ public static class GameRun
 	public static GoBetween InPlay(string folder = null)
 	{
 		ToMainMenu(folder);
-		Click("Play");
-		Frames(2);
-		Click("Father");
-		Frames(2);
+		Choose("Play", "Father");
 		Frames(1, KeyCode.Mouse0);
 		Frames(40);
 		return GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+	}
+
+	// Clicks each menu item in turn, two frames apiece.
+	public static void Choose(params string[] items)
+	{
+		foreach (string item in items)
+		{
+			Click(item);
+			Frames(2);
+		}
 	}
 
 	public static void Frames(int count, params KeyCode[] held)

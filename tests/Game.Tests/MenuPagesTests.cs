@@ -9,10 +9,7 @@ public static class MenuPages
 	// Main menu, Options, then the named page
 	public static void Open(string page)
 	{
-		GameRun.Click("Options");
-		GameRun.Frames(2);
-		GameRun.Click(page);
-		GameRun.Frames(2);
+		GameRun.Choose("Options", page);
 	}
 
 	// Whether the checkbox with this label draws its tick: the label, the box, the tick over the box
@@ -62,14 +59,7 @@ public class SettingsTests
 		Assert.Equal("False", PlayerPrefs.GetString("ScreenEffects"));
 
 		// Back, Back, Play, Father: the scene reloads with a new player camera
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Play");
-		GameRun.Frames(2);
-		GameRun.Click("Father");
-		GameRun.Frames(2);
+		GameRun.Choose("Back", "Back", "Play", "Father");
 		GameRun.Frames(1, KeyCode.Mouse0);
 		GameRun.Frames(10);
 		Assert.False(MenuPages.EffectsOn());
@@ -87,10 +77,7 @@ public class SettingsTests
 		MenuPages.Open("Settings");
 		GameRun.Click("Real-time shadows");
 		GameRun.Click("Screen effects");
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Back");
-		GameRun.Frames(2);
+		GameRun.Choose("Back", "Back");
 		GameRun.Click("Exit");
 
 		GameRun.ToMainMenu(folder);
@@ -108,14 +95,7 @@ public class SettingsTests
 		MenuPages.Open("Settings");
 		GameRun.Click("Parent voices");
 		GameRun.Click("Subtitles");
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Play");
-		GameRun.Frames(2);
-		GameRun.Click("Father");
-		GameRun.Frames(2);
+		GameRun.Choose("Back", "Back", "Play", "Father");
 
 		// A second after the letter opens its voice-over plays, heard and subtitled over the letter
 		GameRun.Frames(35);

@@ -33,10 +33,7 @@ public class MenuTests
 	public void PlayFatherShowsTheLetterThenEnterStartsTheGame()
 	{
 		GameRun.ToMainMenu();
-		GameRun.Click("Play");
-		GameRun.Frames(2);
-		GameRun.Click("Father");
-		GameRun.Frames(2);
+		GameRun.Choose("Play", "Father");
 		Assert.Equal(-1, MainMenu.menuStatus);
 		Assert.True(GameObject.Find("_FPSPlayer").GetComponent<GoBetween>().GetIsMale());
 		Assert.True(GameObject.Find("Letter").activeSelf);
@@ -79,12 +76,7 @@ public class MenuTests
 	public void LanguageSwitchRetranslatesEveryWidget()
 	{
 		GameRun.ToMainMenu();
-		GameRun.Click("Options");
-		GameRun.Frames(2);
-		GameRun.Click("Language");
-		GameRun.Frames(2);
-		GameRun.Click("French");
-		GameRun.Frames(2);
+		GameRun.Choose("Options", "Language", "French");
 		Assert.Equal(LanguageCode.FRENCH, Language.CurrentLanguage());
 		Assert.NotNull(GameRun.Drawn("Retour"));
 		Assert.Null(GameRun.Drawn("Back"));

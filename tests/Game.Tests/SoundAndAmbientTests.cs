@@ -44,23 +44,13 @@ public class VoiceOverTests
 	static AudioSource FatherWithVoices(bool subtitles)
 	{
 		GameRun.ToMainMenu();
-		GameRun.Click("Options");
-		GameRun.Frames(2);
-		GameRun.Click("Settings");
-		GameRun.Frames(2);
+		GameRun.Choose("Options", "Settings");
 		GameRun.Click("Parent voices");
 		if (subtitles)
 		{
 			GameRun.Click("Subtitles");
 		}
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Back");
-		GameRun.Frames(2);
-		GameRun.Click("Play");
-		GameRun.Frames(2);
-		GameRun.Click("Father");
-		GameRun.Frames(2);
+		GameRun.Choose("Back", "Back", "Play", "Father");
 		GameRun.Frames(1, KeyCode.Mouse0);
 		GameRun.Frames(40);
 		return GameObject.Find("VoiceOver").GetComponent<AudioSource>();
