@@ -65,6 +65,8 @@ public static partial class Scene
 		camera.Find("Inventory").GetComponent<InventoryGUI>().m_PUIFlashlight = startRoom.transform.Find("PUI_Flashlight");
 		voiceOver.GetComponent<VoiceOver>().m_GoBetween = player.GetComponent<GoBetween>();
 		hatman.GetComponent<HatmanAI>().hatmanMgr = rooms.GetComponent<HatmanMgr>();
+		BuildAmbient(player, startRoom, voiceOver, rooms);
+		BuildDanger(prefabs, player, hatman, rooms, startRoom, gameOverCamera);
 	}
 
 	// An empty object under parent (or at the root) at a local position
@@ -300,6 +302,7 @@ public static partial class Scene
 		GameObject go = Make(name, inventory.transform, Vector3.zero);
 		StaticInventoryItem item = go.AddComponent<StaticInventoryItem>();
 		item.texture = Tex();
+		item.texture.name = name;
 		item.overlay = Tex();
 		item.align = StaticInventoryItem.Alignment.TopCenter;
 		item.ScreenpointToAlign = StaticInventoryItem.AlignmentScreenpoint.TopMiddle;
@@ -491,6 +494,8 @@ public static partial class Scene
 		key.m_Offset = new Vector2(x, y);
 		key.m_Align = ControlInputGUI.Alignment.CenterCenter;
 		key.m_ScreenpointToAlign = ControlInputGUI.AlignmentScreenpoint.MiddleMiddle;
+		// Key names go through the language table, which gives back a marked name when it has none
+		key.m_Translate = true;
 		return key;
 	}
 
@@ -581,8 +586,9 @@ public static partial class Scene
 		Sound(hatman, "hm_run", 3.0f);
 		Sound(hatman, "hm_attack", 2.0f);
 		Sound(hatman, "girl_zombie", 2.0f);
-		// His view: a box reaching forward from him
+		// His view: a box reaching forward from him; out of ray casts, as his sight ray starts on its face
 		Box(hatman, new Vector3(0.0f, 1.0f, 4.0f), new Vector3(3.0f, 2.0f, 8.0f), true);
+		hatman.layer = 2;
 
 		GameObject model = Make("HatmanModel", hatman.transform, Vector3.zero);
 		Animation anim = model.AddComponent<Animation>();
@@ -591,7 +597,7 @@ public static partial class Scene
 		AnimClip(anim, "HM run after you", 0.7f);
 		AnimClip(anim, "HM Kill you", 2.0f);
 		GameObject mesh = Make("HatmanMesh", model.transform, new Vector3(0.0f, 1.0f, 0.0f));
-		mesh.AddComponent<MeshRenderer>();
+		mesh.AddComponent<Renderer>();
 		mesh.transform.localScale = new Vector3(0.6f, 2.0f, 0.6f);
 		GameObject girl = Make("GirlModel", hatman.transform, Vector3.zero);
 		AnimClip(girl.AddComponent<Animation>(), "Girl_Walk", 1.2f);

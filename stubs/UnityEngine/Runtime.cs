@@ -39,9 +39,11 @@ namespace UnityEngine
 			EngineHost.PendingLevel = index;
 		}
 
+		// The engine writes the preferences as the player shuts down.
 		public static void Quit()
 		{
 			EngineHost.QuitRequested = true;
+			PlayerPrefs.Save();
 		}
 	}
 
@@ -72,12 +74,6 @@ namespace UnityEngine
 				}
 				return s_Values;
 			}
-		}
-
-		// Forgets what was read, so the next use reads FilePath again.
-		public static void Reload()
-		{
-			s_Values = null;
 		}
 
 		public static string GetString(string key)
@@ -131,11 +127,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)
