@@ -1,6 +1,7 @@
 // The story: the room types the sequence turns on (locked section, elevator, autopsy lab, bridge,
-// morgue, end hallway and chapel) as room prefabs with their trigger objects, doors, lights and
-// animations, and the second and third sets of the plain rooms. Built after the rooms.
+// morgue) as room prefabs with their trigger objects, doors, lights and animations, and the second
+// and third sets of the plain rooms; then, in the level's basement, chapel and end hallway, the
+// cross and the planks, the altar, the podium, and the end. Built last.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,27 +18,45 @@ public static partial class Scene
 		Transform camera = player.transform.Find("Main Camera");
 		List<RoomMgr.RoomRecord> records = new List<RoomMgr.RoomRecord>();
 
-		// The plain rooms again for room sets 2 and 3 (EnableRoomSet turns them on by these names)
+		// The plain rooms (their doors all of the common type) again for room sets 2 and 3:
+		// EnableRoomSet turns them on by these names
 		foreach (RoomMgr.RoomRecord plain in roomMgr.m_Rooms)
 		{
 			records.Add(plain);
-			records.Add(SetRecord(plain, " (2nd)"));
-			records.Add(SetRecord(plain, " (3rd)"));
+			if (plain.m_Enabled && Plain(plain.m_Room))
+			{
+				records.Add(SetRecord(plain, " (2nd)"));
+				records.Add(SetRecord(plain, " (3rd)"));
+			}
 		}
 
-		records.Add(StoryRecord(LockedSection(prefabs, rooms.transform), prefabs, 8.0f, 8.0f, false));
-		records.Add(StoryRecord(ElevatorRoom(prefabs, rooms.transform, voiceOver), prefabs, 8.0f, 10.0f, false));
-		records.Add(StoryRecord(AutopsyRoom(prefabs, rooms.transform, voiceOver), prefabs, 8.0f, 8.0f, false));
-		records.Add(StoryRecord(Bridge(prefabs, rooms.transform), prefabs, 6.0f, 10.0f, false));
+		records.Add(StoryRecord(LockedSection(prefabs, rooms.transform), prefabs, 8.0f, 8.0f));
+		records.Add(StoryRecord(ElevatorRoom(prefabs, rooms.transform, voiceOver), prefabs, 8.0f, 10.0f));
+		records.Add(StoryRecord(AutopsyRoom(prefabs, rooms.transform, voiceOver), prefabs, 8.0f, 8.0f));
+		records.Add(StoryRecord(Bridge(prefabs, rooms.transform), prefabs, 6.0f, 10.0f));
 		GameObject enter = Room(prefabs, "TunnelSpace_EnterRoom", 6.0f, 6.0f);
 		Door(enter, "S", 0.0f, -3.0f, 180.0f);
 		Door(enter, "N", 0.0f, 3.0f, 0.0f);
 		Dummy(enter, "Dummy_Page", 2.0f, 0.0f, 2.0f);
-		records.Add(StoryRecord(enter, prefabs, 6.0f, 6.0f, false));
-		records.Add(StoryRecord(Morgue(prefabs, rooms.transform), prefabs, 8.0f, 8.0f, false));
-		records.Add(StoryRecord(EndHallway(prefabs, rooms.transform, player, hatman, camera, voiceOver), prefabs, 10.0f, 20.0f, true));
-
+		records.Add(StoryRecord(enter, prefabs, 6.0f, 6.0f));
+		records.Add(StoryRecord(Morgue(prefabs, rooms.transform), prefabs, 8.0f, 8.0f));
 		roomMgr.m_Rooms = records.ToArray();
+
+		Basement(GameObject.Find("Basement").transform, rooms.transform, voiceOver);
+		Chapel(GameObject.Find("Chapel").transform, rooms.transform, player, hatman, camera, voiceOver);
+		TheEnd(GameObject.Find("EndHallway").transform, rooms.transform, camera);
+	}
+
+	static bool Plain(Transform room)
+	{
+		foreach (Transform child in room)
+		{
+			if (child.name.StartsWith("DOOR_DUMMY") && !child.name.EndsWith("_" + DOOR_TYPE))
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	// A plain room's record under its name for another room set, off until that set comes
@@ -57,12 +76,11 @@ public static partial class Scene
 	}
 
 	// A story room comes once at a time, and only when the sequence turns it on
-	static RoomMgr.RoomRecord StoryRecord(GameObject room, Transform prefabs, float width, float depth, bool final)
+	static RoomMgr.RoomRecord StoryRecord(GameObject room, Transform prefabs, float width, float depth)
 	{
 		RoomMgr.RoomRecord record = Record(room, prefabs, width, depth);
 		record.m_AllowedInSameSeries = 1;
 		record.m_Enabled = false;
-		record.m_FinalRoom = final;
 		return record;
 	}
 
@@ -72,14 +90,6 @@ public static partial class Scene
 		GameObject go = Make(name, room.transform, position);
 		go.layer = layer;
 		Box(go, Vector3.zero, size, false);
-		return go;
-	}
-
-	// A trigger box in the room
-	static GameObject Zone(GameObject room, string name, Vector3 position, Vector3 size)
-	{
-		GameObject go = Make(name, room.transform, position);
-		Box(go, Vector3.zero, size, true);
 		return go;
 	}
 
@@ -131,6 +141,7 @@ public static partial class Scene
 	{
 		GameObject room = Room(prefabs, "ElevatorRoom", 8.0f, 10.0f);
 		Door(room, "S", 0.0f, -5.0f, 180.0f);
+		Door(room, "W", -4.0f, -3.0f, 270.0f);
 		Dummy(room, "Dummy_Page", 3.0f, 0.0f, -3.0f);
 
 		GameObject elevator = Part(room, "Elevator", LAYER_SEE, new Vector3(0.0f, 1.7f, 2.0f), new Vector3(3.0f, 2.4f, 0.1f));
@@ -146,7 +157,7 @@ public static partial class Scene
 		doorTrigger.m_FuseCheck = true;
 
 		// Inside the car
-		Zone(room, "ElevatorCar", new Vector3(0.0f, 1.0f, 3.5f), new Vector3(2.0f, 2.0f, 2.0f)).AddComponent<TriggerExitElevator>().m_GameObjectRooms = sequence;
+		Zone("ElevatorCar", room.transform, new Vector3(0.0f, 1.0f, 3.5f), new Vector3(2.0f, 2.0f, 2.0f)).AddComponent<TriggerExitElevator>().m_GameObjectRooms = sequence;
 
 		GameObject box = Part(room, "FuseBox", LAYER_USE, new Vector3(-3.5f, 1.7f, 0.0f), new Vector3(0.3f, 0.5f, 0.5f));
 		Anim(box, "FuseBox_TwistIn", 1.0f);
@@ -193,7 +204,7 @@ public static partial class Scene
 		GameObject cabinet = Make("FuseCabinet", room.transform, new Vector3(3.5f, 1.7f, 1.5f));
 		Anim(cabinet, "FuseCabinet_Open", 1.0f);
 		GameObject fuse = Part(cabinet, "Fuse", LAYER_USE, Vector3.zero, new Vector3(0.2f, 0.2f, 0.3f));
-		fuse.AddComponent<MeshRenderer>();
+		fuse.AddComponent<Renderer>();
 		TriggerFuse take = fuse.AddComponent<TriggerFuse>();
 		take.m_Sound = new AudioClip("fuse_take", 1.0f);
 		take.m_GameObjectRooms = sequence;
@@ -245,38 +256,37 @@ public static partial class Scene
 	}
 
 	//------------------------------------------------------------------------
-	// The end, one room: the hallway with the cross, where the planks close the way back and the
-	// rooms behind go, and whose door opens once the cross is gone from it; then the chapel, where
-	// the hatman waits, the corpse on the altar takes the cross, the journal burns on the podium and
-	// the game ends at the back
+	// The basement, past the last pages: the cross; with it the planks close the stairs behind and
+	// the rooms above go; the door to the chute opens once the cross is gone from here
 
-	static GameObject EndHallway(Transform prefabs, Transform sequence, GameObject player, GameObject hatman, Transform camera, VoiceOver voiceOver)
+	static void Basement(Transform basement, Transform sequence, VoiceOver voiceOver)
 	{
-		GameObject room = Room(prefabs, "End_Hallway", 10.0f, 20.0f);
-		Door(room, "S", 0.0f, -10.0f, 180.0f);
-
 		// Named as a pick-up, so taking it leaves nothing of it here
-		GameObject cross = Part(room, "PUI_Cross", LAYER_USE, new Vector3(2.5f, 1.7f, -7.0f), new Vector3(0.3f, 0.5f, 0.2f));
-		cross.AddComponent<MeshRenderer>();
+		GameObject cross = Make("PUI_Cross", basement, new Vector3(4.5f, 1.7f, -1.8f));
+		cross.layer = LAYER_USE;
+		Box(cross, Vector3.zero, new Vector3(0.2f, 0.5f, 0.3f), false);
+		cross.AddComponent<Renderer>();
 		TriggerCross take = cross.AddComponent<TriggerCross>();
 		take.m_Sound = new AudioClip("cross_take", 1.0f);
 		take.m_GameObjectRooms = sequence;
 
-		GameObject planks = Zone(room, "PlanksTrigger", new Vector3(0.0f, 1.0f, -4.0f), new Vector3(10.0f, 2.0f, 1.0f));
+		GameObject planks = Zone("PlanksTrigger", basement, Vector3.zero, new Vector3(8.0f, 2.0f, 0.6f));
 		Anim(planks, "Planks_Close", 1.0f);
 		ActivateGameObject activate = planks.AddComponent<ActivateGameObject>();
 		activate.m_Sound = new AudioClip("planks", 1.0f);
-		activate.woodPlanks = Part(room, "WoodPlanks", 0, new Vector3(0.0f, 1.2f, -9.8f), new Vector3(1.4f, 2.4f, 0.2f)).GetComponent<BoxCollider>();
+		GameObject wood = Make("WoodPlanks", basement, new Vector3(0.0f, 1.2f, -6.0f));
+		activate.woodPlanks = Box(wood, Vector3.zero, new Vector3(3.0f, 2.4f, 0.2f), false);
 		activate.m_VoiceOver = voiceOver;
 		activate.m_GameObjectRooms = sequence;
 
-		GameObject door = Part(room, "ChapelDoor", LAYER_DOOR, new Vector3(0.0f, 1.7f, 0.0f), new Vector3(1.4f, 2.2f, 0.1f));
-		door.GetComponent<BoxCollider>().enabled = false;
-		Anim(door, "ChapelDoor_Open", 1.5f);
+		GameObject door = Make("ChuteDoor", basement, new Vector3(0.0f, 1.7f, 2.2f));
+		door.layer = LAYER_DOOR;
+		Box(door, Vector3.zero, new Vector3(1.4f, 2.2f, 0.1f), false).enabled = false;
+		Anim(door, "ChuteDoor_Open", 1.5f);
 		door.AddComponent<AudioSource>();
-		door.AddComponent<TriggerElevatorDoor>().m_Sound = new AudioClip("chapel_door", 1.5f);
+		door.AddComponent<TriggerElevatorDoor>().m_Sound = new AudioClip("chute_door", 1.5f);
 
-		GameObject check = Zone(room, "CollectedItemsCheck", new Vector3(0.0f, 1.0f, -1.5f), new Vector3(10.0f, 2.0f, 1.0f));
+		GameObject check = Zone("CollectedItemsCheck", basement, new Vector3(0.0f, 1.0f, 1.5f), new Vector3(4.0f, 2.0f, 0.6f));
 		StaticItemText hint = check.AddComponent<StaticItemText>();
 		hint.text = "The cross";
 		hint.translate = false;
@@ -288,17 +298,27 @@ public static partial class Scene
 		TestCollectedItems test = check.AddComponent<TestCollectedItems>();
 		test.m_TestItems = new Transform[] { cross.transform };
 		test.m_Door = door.transform;
+	}
 
-		// The chapel
-		GameObject meet = Zone(room, "HatmanChapelTrigger", new Vector3(0.0f, 1.0f, 2.0f), new Vector3(10.0f, 2.0f, 1.0f));
-		HatmanChapel chapel = meet.AddComponent<HatmanChapel>();
-		chapel.m_GameObjectHatMan = hatman.transform;
-		chapel.m_Player = player.transform;
-		chapel.m_StartPos = Make("HatmanStart", room.transform, new Vector3(0.0f, 0.0f, 8.5f)).transform;
-		chapel.m_EndPos = Make("HatmanEnd", room.transform, new Vector3(0.0f, 0.0f, 7.0f)).transform;
+	//------------------------------------------------------------------------
+	// The chapel: the hatman waits, the corpse on the altar takes the cross, the journal burns on
+	// the podium
+
+	static void Chapel(Transform chapel, Transform sequence, GameObject player, GameObject hatman, Transform camera, VoiceOver voiceOver)
+	{
+		// Its floor, for the hatman to stand on
+		GameObject floor = Make("Chapel_collision", chapel, Vector3.zero);
+		floor.layer = 18;
+		Box(floor, new Vector3(0.0f, -0.05f, 0.0f), new Vector3(10.0f, 0.1f, 12.0f), false);
+
+		HatmanChapel meet = Zone("HatmanChapelTrigger", chapel, new Vector3(0.0f, 1.0f, -0.5f), new Vector3(4.0f, 2.0f, 0.6f)).AddComponent<HatmanChapel>();
+		meet.m_GameObjectHatMan = hatman.transform;
+		meet.m_Player = player.transform;
+		meet.m_StartPos = Make("HatmanStart", chapel, new Vector3(0.0f, 0.0f, 3.5f)).transform;
+		meet.m_EndPos = Make("HatmanEnd", chapel, new Vector3(0.0f, 0.0f, 2.0f)).transform;
 
 		// The altar with the corpse; the stab brings up the podium
-		GameObject altar = Make("Altar", room.transform, new Vector3(0.0f, 1.2f, 6.0f));
+		GameObject altar = Make("Altar", chapel, new Vector3(0.0f, 1.2f, 2.0f));
 		altar.layer = LAYER_USE;
 		Box(altar, new Vector3(0.0f, 0.5f, 0.0f), new Vector3(2.0f, 0.6f, 1.0f), false);
 		altar.AddComponent<AudioSource>();
@@ -316,7 +336,7 @@ public static partial class Scene
 		GameObject corpseFire = Make("CorpseFire", corpse.transform, Vector3.zero);
 		corpseFire.SetActive(false);
 
-		GameObject podium = Make("Podium", room.transform, new Vector3(3.0f, 0.0f, 6.0f));
+		GameObject podium = Make("Podium", chapel, new Vector3(2.0f, 0.0f, 2.0f));
 		Animation podiumAnim = Anim(podium, "END_ANIMATION_ENVIRONMENT", 3.0f);
 		podium.SetActive(false);
 		stab.m_Podium = podium.transform;
@@ -333,27 +353,34 @@ public static partial class Scene
 		journalFire.SetActive(false);
 		fire.m_FireJournal = journalFire.transform;
 		fire.m_FireCorpse = corpseFire.transform;
-		fire.m_HatMan = Anim(Make("ChapelHatman", room.transform, new Vector3(0.0f, 0.0f, 8.5f)), "END_ANIMATION_HATMAN", 4.0f);
+		fire.m_HatMan = Anim(Make("ChapelHatman", chapel, new Vector3(0.0f, 0.0f, 3.5f)), "END_ANIMATION_HATMAN", 4.0f);
 		fire.m_Podium = podiumAnim;
 		fire.m_Alter = slabAnim;
 		fire.m_AlterHide = stab.m_AlterHide;
-		fire.m_ViewSpot = Make("ChapelViewSpot", room.transform, new Vector3(1.0f, 1.5f, 6.0f)).transform;
-		fire.m_ViewPositions = new Transform[] { fire.m_ViewSpot, Make("ChapelViewLow", room.transform, new Vector3(1.0f, 0.8f, 6.0f)).transform };
-		fire.m_TempCamera = Make("ChapelView", room.transform, new Vector3(3.0f, 0.5f, 4.5f)).transform;
+		fire.m_ViewSpot = Make("ChapelViewSpot", chapel, new Vector3(1.0f, 1.5f, 2.0f)).transform;
+		fire.m_ViewPositions = new Transform[] { fire.m_ViewSpot, Make("ChapelViewLow", chapel, new Vector3(1.0f, 0.8f, 2.0f)).transform };
+		fire.m_TempCamera = Make("ChapelView", chapel, new Vector3(0.5f, 0.5f, 0.5f)).transform;
 		fire.m_FPSCamera = camera;
 		fire.m_VoiceOver = voiceOver;
+	}
 
-		GameObject end = Zone(room, "EndOfGameTrigger", new Vector3(0.0f, 1.0f, 9.3f), new Vector3(10.0f, 2.0f, 1.0f));
-		end.AddComponent<AudioSource>();
-		EndOfGame endOfGame = end.AddComponent<EndOfGame>();
+	//------------------------------------------------------------------------
+	// The end, past the end hallway's fade: the game ends, and the journal left there opens on its
+	// last page
+
+	static void TheEnd(Transform end, Transform sequence, Transform camera)
+	{
+		GameObject over = Zone("EndOfGameTrigger", end, new Vector3(0.0f, 1.0f, 22.0f), new Vector3(4.0f, 2.0f, 1.0f));
+		over.AddComponent<AudioSource>();
+		EndOfGame endOfGame = over.AddComponent<EndOfGame>();
 		endOfGame.m_Sound = new AudioClip("end", 3.0f);
 		endOfGame.m_GameObjectRooms = sequence;
 
-		// The journal left at the end, which opens on its last page
-		GameObject last = Part(room, "EndJournal", LAYER_DOOR, new Vector3(-3.5f, 1.7f, 9.8f), new Vector3(0.5f, 0.2f, 0.4f));
+		GameObject last = Make("EndJournal", end, new Vector3(0.0f, 1.7f, 25.0f));
+		last.layer = LAYER_DOOR;
+		Box(last, Vector3.zero, new Vector3(0.5f, 0.2f, 0.4f), false);
 		JournalEndGame open = last.AddComponent<JournalEndGame>();
 		open.m_Sound = new AudioClip("journal_open", 1.0f);
 		open.m_JournalHUD = camera.Find("JournalHUD");
-		return room;
 	}
 }

@@ -57,7 +57,6 @@ public static partial class Scene
 		serial.m_DemoName = menus.transform.Find("DemoName");
 
 		BuildRooms(rooms, prefabs, player, hatman, startRoom);
-		BuildStory(rooms, prefabs, player, hatman, voiceOver.GetComponent<VoiceOver>());
 
 		// What the player's scripts point at
 		player.GetComponent<InputHandler>().m_GameObjectRooms = rooms.transform;
@@ -67,6 +66,7 @@ public static partial class Scene
 		hatman.GetComponent<HatmanAI>().hatmanMgr = rooms.GetComponent<HatmanMgr>();
 		BuildAmbient(player, startRoom, voiceOver, rooms);
 		BuildDanger(prefabs, player, hatman, rooms, startRoom, gameOverCamera);
+		BuildStory(rooms, prefabs, player, hatman, voiceOver.GetComponent<VoiceOver>());
 	}
 
 	// An empty object under parent (or at the root) at a local position
