@@ -193,6 +193,7 @@ public static partial class Scene
 
 		GameObject lever = Part(room, "LabSwitch", LAYER_USE, new Vector3(3.5f, 1.7f, -1.5f), new Vector3(0.2f, 0.4f, 0.3f));
 		Anim(lever, "LabSwitch_On", 1.0f);
+		// Humming from the start until the switch is thrown
 		AudioSource hum = Sound(lever, "switch_hum", 4.0f);
 		hum.loop = true;
 		hum.Play();
