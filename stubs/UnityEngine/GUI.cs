@@ -142,6 +142,9 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			Record("Label", position, text);
+			// The text shows in the style's colour, tinted by GUI.color
+			Color c = style.normal.textColor;
+			EngineHost.Drawn[EngineHost.Drawn.Count - 1].color = new Color(color.r * c.r, color.g * c.g, color.b * c.b, color.a * c.a);
 		}
 
 		public static void Box(Rect position, string text)
