@@ -64,6 +64,7 @@ public static partial class Scene
 		camera.Find("Inventory").GetComponent<InventoryGUI>().m_PUIFlashlight = startRoom.transform.Find("PUI_Flashlight");
 		voiceOver.GetComponent<VoiceOver>().m_GoBetween = player.GetComponent<GoBetween>();
 		hatman.GetComponent<HatmanAI>().hatmanMgr = rooms.GetComponent<HatmanMgr>();
+		BuildAmbient(player, startRoom, voiceOver, rooms);
 	}
 
 	// An empty object under parent (or at the root) at a local position
@@ -299,6 +300,7 @@ public static partial class Scene
 		GameObject go = Make(name, inventory.transform, Vector3.zero);
 		StaticInventoryItem item = go.AddComponent<StaticInventoryItem>();
 		item.texture = Tex();
+		item.texture.name = name;
 		item.overlay = Tex();
 		item.align = StaticInventoryItem.Alignment.TopCenter;
 		item.ScreenpointToAlign = StaticInventoryItem.AlignmentScreenpoint.TopMiddle;

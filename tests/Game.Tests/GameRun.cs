@@ -77,6 +77,8 @@ public static class GameRun
 		}
 		PlayerPrefs.FilePath = Path.Combine(folder, "prefs.txt");
 		SaveFile.FilePath = Path.Combine(folder, "save.txt");
+		// The same rooms and rolls on every run
+		UnityEngine.Random.seed = 1;
 		Scene.Build(0);
 		return folder;
 	}
@@ -120,6 +122,17 @@ public static class GameRun
 		axes[axis] = value;
 		Input.SetHostState(new KeyCode[0], new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), axes);
 		EngineHost.Step(1.0f / 30.0f);
+	}
+
+	// Seconds of game time with nothing held, the mouse kept, in frames of step seconds: the frame
+	// path of Program.Frame with a longer frame, for what the game counts in minutes.
+	public static void Wait(float seconds, float step)
+	{
+		for (float t = 0.0f; t < seconds; t += step)
+		{
+			Input.SetHostState(new KeyCode[0], new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y), null);
+			EngineHost.Step(step);
+		}
 	}
 
 	// The text of the first label drawn this frame that holds part, or null.
