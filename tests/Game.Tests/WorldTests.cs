@@ -7,7 +7,7 @@ using Xunit;
 public class WorldTests
 {
 	// The live rooms RoomMgr keeps (the chain's own record)
-	static List<RoomMgr.LiveRoomRecord> LiveRooms(RoomMgr rooms)
+	internal static List<RoomMgr.LiveRoomRecord> LiveRooms(RoomMgr rooms)
 	{
 		FieldInfo f = typeof(RoomMgr).GetField("m_LiveRooms", BindingFlags.NonPublic | BindingFlags.Instance);
 		return (List<RoomMgr.LiveRoomRecord>)f.GetValue(rooms);
@@ -102,7 +102,7 @@ public class WorldTests
 
 	// Stands the player a step from target, on the side of its room's middle, turns to it, looks up
 	// or down with the mouse until the view meets it, and clicks
-	static void TakeLookingAt(Transform target)
+	internal static void TakeLookingAt(Transform target)
 	{
 		Transform player = GameObject.Find("_FPSPlayer").transform;
 		Vector3 away = target.parent.position - target.position;
