@@ -113,19 +113,6 @@ public class SaveLoadTests
 		return chain;
 	}
 
-	// Stands the player before the save point in the start room's north-west corner and clicks it
-	// three seconds later (as long as the hatman takes to come back from a dropped room)
-	static void ClickSavePoint()
-	{
-		Transform player = GameObject.Find("_FPSPlayer").transform;
-		player.position = new Vector3(-2.5f, 1.0f, 1.0f);
-		player.rotation = Quaternion.identity;
-		Camera.main.transform.localRotation = Quaternion.identity;
-		GameRun.Frames(90);
-		GameRun.Frames(1, KeyCode.Mouse0);
-		GameRun.Frames(1);
-	}
-
 	[Fact]
 	public void LoadPutsBackTheSavedGame()
 	{
@@ -146,7 +133,14 @@ public class SaveLoadTests
 		GameRun.Frames(1);
 		Assert.Equal(3, goBetween.GetCurrentWeapon());
 
-		ClickSavePoint();
+		// After the quiet minutes the hatman hunts: straight to the save point in the start room's
+		// north-west corner, and click it
+		goBetween.transform.position = new Vector3(-2.5f, 1.0f, 1.0f);
+		goBetween.transform.rotation = Quaternion.identity;
+		Camera.main.transform.localRotation = Quaternion.identity;
+		GameRun.Frames(2);
+		GameRun.Frames(1, KeyCode.Mouse0);
+		GameRun.Frames(1);
 		Assert.True(SaveFile.FileExists());
 		List<string> chain = Chain();
 		int quota = sequence.GetAvailablePages();
