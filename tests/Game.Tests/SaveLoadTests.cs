@@ -145,6 +145,7 @@ public class SaveLoadTests
 		List<string> chain = Chain();
 		int quota = sequence.GetAvailablePages();
 		Vector3 position = goBetween.transform.position;
+		Vector3 hatmanAt = GameObject.Find("GameObjectHatman").transform.position;
 		int highest = HighestRoom();
 
 		// Walk on and take a page; then a new start of the program, and Load
@@ -163,6 +164,8 @@ public class SaveLoadTests
 		Assert.Equal(quota, sequence.GetAvailablePages());
 		Assert.Equal(3, goBetween.GetCurrentWeapon());
 		Assert.Equal(position, goBetween.transform.position);
+		// The hatman back where he was (a few frames' steps on)
+		Assert.True(Vector3.Distance(hatmanAt, GameObject.Find("GameObjectHatman").transform.position) < 0.5f);
 		GameRun.Frames(1, KeyCode.I);
 		GameRun.Frames(1);
 		Assert.NotNull(GameRun.Drawn("InventoryFlatbar"));
