@@ -1169,8 +1169,9 @@ public class RoomMgr : MonoBehaviour
 				// set up new room
 				liveRoom.m_Room = Instantiate(room.m_Room, gameLoad.LoadVector3(liveRoomName + ":position"), gameLoad.LoadQuaternion(liveRoomName + ":rotation")) as Transform;
 				liveRoom.m_Room.name = liveRoomName;
-				// The start room's record holds the live start room, destroyed above; the next load copies this one.
-				if (room.m_Name == "ROOM_0") room.m_Room = liveRoom.m_Room;
+				// The start room's record held the start room destroyed above; the next load copies this one.
+				if (room.m_Name == "ROOM_0")
+					room.m_Room = liveRoom.m_Room;
 				liveRoom.m_Limits = gameLoad.LoadLimits(liveRoom.m_Room.name + ":limits");
 				liveRoom.m_Name = room.m_Name;
 				liveRoom.m_FinalRoom = gameLoad.LoadBoolean(liveRoom.m_Room.name + ":final");
