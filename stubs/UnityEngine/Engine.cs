@@ -91,24 +91,13 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 1 ? new object[] { arg } : new object[0];
 			try
 			{
-				object result = m.Invoke(c, args);
-				if (result is IEnumerator)
-				{
-					RunCoroutine((IEnumerator)result);
-				}
+				m.Invoke(c, args);
 			}
 			catch (TargetInvocationException e)
 			{
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
 			return true;
-		}
-
-		static void RunCoroutine(IEnumerator routine)
-		{
-			while (routine.MoveNext())
-			{
-			}
 		}
 
 		internal static bool Send(GameObject go, string name, object arg, bool enabledOnly)

@@ -55,12 +55,6 @@ namespace UnityEngine
 			return name;
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			Transform t = Engine.TransformOf(original);
-			return Instantiate(original, t.position, t.rotation);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject clone = Engine.Clone(Engine.TransformOf(original).gameObject, position, rotation);
@@ -84,12 +78,6 @@ namespace UnityEngine
 		public RequireComponent(Type type)
 		{
 		}
-	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
 	}
 
 	public class GameObject : Object
@@ -214,18 +202,13 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+			SendMessage(methodName, null);
 		}
 
+		// Calls the method on every behaviour of this object, with or without its argument.
 		public void SendMessage(string methodName, object value)
 		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = Engine.Send(this, methodName, value, false);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!Engine.Send(this, methodName, value, false))
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
@@ -356,11 +339,6 @@ namespace UnityEngine
 			m_GameObject.SendMessage(methodName, value);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			m_GameObject.SendMessage(methodName, value, options);
-		}
-
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -383,7 +361,6 @@ namespace UnityEngine
 	{
 		internal bool m_Awoken;
 		internal bool m_Started;
-		public bool useGUILayout = true;
 
 		public static void print(object message)
 		{
