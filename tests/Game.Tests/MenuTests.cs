@@ -83,4 +83,13 @@ public class MenuTests
 		// A key no language holds comes back marked.
 		Assert.Equal("#!#NO_SUCH_KEY#!#", Language.Get("NO_SUCH_KEY"));
 	}
+
+	[Fact]
+	public void AKeyNameWithNoEntryShowsWithoutItsMarker()
+	{
+		GameRun.ToMainMenu();
+		GameRun.Choose("Options", "Controls");
+		Assert.Equal("LeftShift", GameRun.Drawn("LeftShift"));
+		Assert.Null(GameRun.Drawn("#!#"));
+	}
 }
