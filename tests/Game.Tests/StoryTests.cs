@@ -342,6 +342,13 @@ public class StoryTests
 		Assert.Null(GameRun.Drawn("Page 22"));
 		Assert.NotNull(GameRun.Drawn("Credits"));
 		Assert.True(Journal().IsGameOver());
+		// The credits stand over a half-transparent backdrop
+		bool halfBackdrop = false;
+		foreach (GUIRecord record in EngineHost.Drawn)
+		{
+			halfBackdrop |= record.kind == "Texture" && record.rect.width == Screen.width && record.color.a == 0.5f;
+		}
+		Assert.True(halfBackdrop);
 	}
 
 	//------------------------------------------------------------------------
