@@ -139,8 +139,8 @@ public class HatmanMgr : MonoBehaviour
         }
 
           
-        inSameRoom = m_Room.IsSameRoom(hit.transform.parent.name);
       }
+      inSameRoom = m_Room.IsSameRoom(hit.transform.parent.name);
 
 
     }

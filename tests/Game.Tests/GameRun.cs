@@ -142,6 +142,24 @@ public static class GameRun
 		}
 	}
 
+	public static RoomMgr Rooms()
+	{
+		return GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>();
+	}
+
+	// Whether the room chain may bring rooms of that type
+	public static bool RoomOn(string type)
+	{
+		foreach (RoomMgr.RoomRecord record in Rooms().m_Rooms)
+		{
+			if (record.m_Name == type)
+			{
+				return record.m_Enabled;
+			}
+		}
+		throw new InvalidOperationException("no room type " + type);
+	}
+
 	// The text of the first label drawn this frame that holds part, or null.
 	public static string Drawn(string part)
 	{

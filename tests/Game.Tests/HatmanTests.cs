@@ -37,20 +37,28 @@ public class HatmanTests
 		HatmanMgr manager = GameObject.Find("GameObjectRooms").GetComponent<HatmanMgr>();
 		Pages(4);
 
-		// Into the next room and back: he is sent into the room the player is in
+		// Into the next room and back: he is sent into the room the player is in, and both are in
+		// the same room while they stay there
 		GameRun.Frames(90, KeyCode.W);
-		bool sameRoom = false;
 		for (int i = 0; i < 60 && hatman.transform.position.z < -50.0f; i++)
 		{
 			GameRun.Frames(1, KeyCode.S);
 		}
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 5; i++)
 		{
 			GameRun.Frames(1);
-			sameRoom |= manager.GetInSameRoom();
+			Assert.True(manager.GetInSameRoom());
 		}
-		Assert.True(sameRoom);
 		Assert.Equal(1, player.GetComponent<SteamStatsAndAchievements>().m_HatManInSameRoom);
+
+		// The player walks out into the next room: no longer
+		string room = GameRun.Rooms().GetCurrentRoomName();
+		for (int i = 0; i < 30 && GameRun.Rooms().GetCurrentRoomName() == room; i++)
+		{
+			GameRun.Frames(1, KeyCode.W);
+		}
+		GameRun.Frames(1);
+		Assert.False(manager.GetInSameRoom());
 
 		// Seen, he runs at the player
 		Assert.True(UntilStatus(hatman, 2, 30));

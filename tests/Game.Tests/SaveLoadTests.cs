@@ -18,16 +18,11 @@ public class SaveLoadTests
 		throw new System.InvalidOperationException("not drawn: " + text);
 	}
 
-	static RoomMgr Rooms()
-	{
-		return GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>();
-	}
-
 	// The start room first, then the rooms next to it, then those two rooms from it
 	static List<RoomMgr.LiveRoomRecord> NearStart()
 	{
 		List<RoomMgr.LiveRoomRecord> near = new List<RoomMgr.LiveRoomRecord>();
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
 		{
 			if (room.m_Room.name == "ROOM_0")
 			{
@@ -85,7 +80,7 @@ public class SaveLoadTests
 	static int HighestRoom()
 	{
 		int highest = 0;
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
 		{
 			highest = Mathf.Max(highest, int.Parse(room.m_Room.name.Substring(5)));
 		}
@@ -96,7 +91,7 @@ public class SaveLoadTests
 	static List<string> Chain()
 	{
 		List<string> chain = new List<string>();
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
 		{
 			string line = room.m_Room.name + " " + room.m_Name + " " + room.m_Room.position;
 			foreach (RoomMgr.LiveDoorRecord door in room.m_Doors)

@@ -30,7 +30,7 @@ public class StoryTests
 	public void CrowbarSeenDropsTheFlatbarInARoomAhead()
 	{
 		SequenceMgr sequence = PlayTo(CROWBAR);
-		Assert.True(RoomOn("Locked_Section_A"));
+		Assert.True(GameRun.RoomOn("Locked_Section_A"));
 		Transform crowbar = Seek("Crowbar");
 		// Out of reach it is not seen
 		Face(crowbar, 4.0f);
@@ -40,10 +40,10 @@ public class StoryTests
 		Face(crowbar, 1.5f);
 		GameRun.Frames(1);
 		Assert.True(sequence.m_DroppedFlatbar);
-		Assert.False(RoomOn("Locked_Section_A"));
+		Assert.False(GameRun.RoomOn("Locked_Section_A"));
 		Take("PUI_Flatbar");
 		Assert.True(sequence.GetPickedUpFlatbar());
-		Assert.True(RoomOn("Locked_Section_A"));
+		Assert.True(GameRun.RoomOn("Locked_Section_A"));
 		Assert.True(Inventory().m_bFlatbarOn);
 	}
 
@@ -62,10 +62,10 @@ public class StoryTests
 		Click();
 		Assert.True(sequence.GetLockedSection());
 		Assert.Equal(14 - Journal().GetCollectedPages(), sequence.GetAvailablePages());
-		Assert.True(RoomOn("ElevatorRoom"));
-		Assert.Equal(2, Rooms().GetCurrentSet());
-		Assert.False(RoomOn("Hallway3x5"));
-		Assert.True(RoomOn("Hallway3x5 (2nd)"));
+		Assert.True(GameRun.RoomOn("ElevatorRoom"));
+		Assert.Equal(2, GameRun.Rooms().GetCurrentSet());
+		Assert.False(GameRun.RoomOn("Hallway3x5"));
+		Assert.True(GameRun.RoomOn("Hallway3x5 (2nd)"));
 		Assert.True(bars.GetComponent<Animation>().isPlaying);
 		Assert.True(Child(RoomOf(bars), "FlatBar-A") != null || Child(RoomOf(bars), "FlatBar-B") != null);
 		Assert.True(Inventory().m_Flatbar.GetComponent<StaticInventoryItem>().GetDrawOverlay());
@@ -86,16 +86,16 @@ public class StoryTests
 		GameRun.Frames(1);
 		Assert.True(sequence.GetElevatorSeen());
 		Assert.NotNull(GameRun.Drawn("The elevator is dead (father)"));
-		Assert.True(RoomOn("autopsy_room"));
-		Assert.False(RoomOn("ElevatorRoom"));
+		Assert.True(GameRun.RoomOn("autopsy_room"));
+		Assert.False(GameRun.RoomOn("ElevatorRoom"));
 
 		Face(Seek("AutopsyTable"), 3.0f);
 		GameRun.Frames(1);
 		Assert.True(sequence.m_DroppedSwitch);
-		Assert.False(RoomOn("autopsy_room"));
+		Assert.False(GameRun.RoomOn("autopsy_room"));
 		Take("PUI_AutopsySwitch");
 		Assert.True(sequence.GetPickedUpSwitch());
-		Assert.True(RoomOn("autopsy_room"));
+		Assert.True(GameRun.RoomOn("autopsy_room"));
 
 		Transform lever = Seek("LabSwitch");
 		Assert.True(lever.GetComponent<AudioSource>().isPlaying);
@@ -117,8 +117,8 @@ public class StoryTests
 		Assert.Equal(5, Player().GetCurrentWeapon());
 		Assert.NotNull(GameRun.Drawn("A fuse (father)"));
 		Assert.Equal(18 - Journal().GetCollectedPages(), sequence.GetAvailablePages());
-		Assert.True(RoomOn("ElevatorRoom"));
-		Assert.False(RoomOn("autopsy_room"));
+		Assert.True(GameRun.RoomOn("ElevatorRoom"));
+		Assert.False(GameRun.RoomOn("autopsy_room"));
 
 		Quiet();
 		Transform box = Seek("FuseBox");
@@ -138,7 +138,7 @@ public class StoryTests
 		IntoTheCar();
 		Assert.Equal(19 - Journal().GetCollectedPages(), sequence.GetAvailablePages());
 		Assert.True(sequence.m_DroppedHammer);
-		Assert.False(RoomOn("ElevatorRoom"));
+		Assert.False(GameRun.RoomOn("ElevatorRoom"));
 	}
 
 	[Fact]
@@ -190,18 +190,18 @@ public class StoryTests
 		SequenceMgr sequence = PlayTo(GATE);
 		Take("PUI_Hammer");
 		Assert.True(sequence.GetPickedUpHammer());
-		Assert.True(RoomOn("TunnelSpace_Bridge"));
+		Assert.True(GameRun.RoomOn("TunnelSpace_Bridge"));
 
 		Transform gate = Seek("BridgeGate");
 		Use(gate, KeyCode.Alpha6);
 		Assert.True(sequence.GetBridgeGate());
 		Assert.Equal(20 - Journal().GetCollectedPages(), sequence.GetAvailablePages());
-		Assert.Equal(3, Rooms().GetCurrentSet());
-		Assert.True(RoomOn("Hallway3x5 (3rd)"));
-		Assert.False(RoomOn("Hallway3x5 (2nd)"));
-		Assert.True(RoomOn("Morgue_3x3"));
-		Assert.True(RoomOn("TunnelSpace_EnterRoom"));
-		Assert.False(RoomOn("TunnelSpace_Bridge"));
+		Assert.Equal(3, GameRun.Rooms().GetCurrentSet());
+		Assert.True(GameRun.RoomOn("Hallway3x5 (3rd)"));
+		Assert.False(GameRun.RoomOn("Hallway3x5 (2nd)"));
+		Assert.True(GameRun.RoomOn("Morgue_3x3"));
+		Assert.True(GameRun.RoomOn("TunnelSpace_EnterRoom"));
+		Assert.False(GameRun.RoomOn("TunnelSpace_Bridge"));
 		Assert.True(gate.GetComponent<Animation>().isPlaying);
 		Assert.NotNull(Child(gate, "GateHammer"));
 		Assert.Equal(1, Player().GetCurrentWeapon());
@@ -583,11 +583,6 @@ public class StoryTests
 		return GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
 	}
 
-	static RoomMgr Rooms()
-	{
-		return GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>();
-	}
-
 	static GoBetween Player()
 	{
 		return GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
@@ -601,18 +596,6 @@ public class StoryTests
 	static InventoryGUI Inventory()
 	{
 		return Player().transform.Find("Main Camera/Inventory").GetComponent<InventoryGUI>();
-	}
-
-	static bool RoomOn(string type)
-	{
-		foreach (RoomMgr.RoomRecord record in Rooms().m_Rooms)
-		{
-			if (record.m_Name == type)
-			{
-				return record.m_Enabled;
-			}
-		}
-		throw new InvalidOperationException("no room type " + type);
 	}
 
 	// The live room a thing stands in
