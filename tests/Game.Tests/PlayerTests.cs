@@ -18,6 +18,24 @@ public class PlayerTests
 		GameRun.Frames(2);
 		Assert.True(player.GetComponent<CharacterController>().height >= 1f);
 
+		// Space jumps, and the player lands at the height it jumped from
+		float height = player.position.y;
+		GameRun.Frames(5, KeyCode.Space);
+		Assert.True(player.position.y > height + 0.3f);
+		GameRun.Frames(30);
+		Assert.Equal(height, player.position.y);
+
+		// Q leans the camera left, Mouse1 narrows its view; released, both are back
+		Transform camera = player.Find("Main Camera");
+		Vector3 rest = camera.localPosition;
+		GameRun.Frames(1, KeyCode.Q, KeyCode.Mouse1);
+		Assert.True(camera.localPosition.x < rest.x);
+		Assert.True(camera.localEulerAngles.z > 0f);
+		Assert.True(Camera.main.fieldOfView < 60f);
+		GameRun.Frames(1);
+		Assert.Equal(rest, camera.localPosition);
+		Assert.Equal(60f, Camera.main.fieldOfView);
+
 		GameRun.Frames(1, KeyCode.Alpha2);
 		GameRun.Frames(1);
 		Assert.Equal(2, goBetween.GetCurrentWeapon());
