@@ -331,6 +331,7 @@ public static partial class Scene
 		menuCamera.AddComponent<AudioListener>();
 		AudioSource menuMusic = Sound(menuCamera, "menu_music", 120.0f);
 		menuMusic.loop = true;
+		menuMusic.Play();
 		// Drawn while the menu camera is on
 		StaticGuiItem backdrop = Make("MenuBackdrop", menuCamera.transform, Vector3.zero).AddComponent<StaticGuiItem>();
 		backdrop.texture = Tex();

@@ -203,6 +203,7 @@ public class CreditsTests
 	public void CreditsScrollWhileTheirMusicFadesIn()
 	{
 		GameRun.ToMainMenu();
+		Assert.True(GameObject.Find("MenuCamera").GetComponent<AudioSource>().isPlaying);
 		GameRun.Click("Credits");
 		GameRun.Frames(1);
 		float y = CreditsY();
@@ -217,6 +218,7 @@ public class CreditsTests
 		// The menu music keeps the last step before the timer turned positive
 		Assert.True(menu[menu.Count - 1] < 0.05f);
 		Assert.Equal(1f, credits[credits.Count - 1]);
+		Assert.True(GameObject.Find("Credits").GetComponent<AudioSource>().isPlaying);
 	}
 
 	[Fact]
