@@ -23,7 +23,7 @@ public static partial class Scene
 
 		List<RoomMgr.RoomRecord> records = new List<RoomMgr.RoomRecord>(roomMgr.m_Rooms);
 		records.Add(Record(BuildBedroom(prefabs), prefabs, 6.0f, 6.0f));
-		records.Add(Record(BuildPitRoom(prefabs, hatman), prefabs, 6.0f, 8.0f));
+		records.Add(Record(BuildPitRoom(prefabs, hatman, rooms.transform), prefabs, 6.0f, 8.0f));
 		RoomMgr.RoomRecord end = Record(BuildEndHallway(prefabs, camera, gameOverCamera.transform), prefabs, 4.0f, 12.0f);
 		// Only once the last page is found (SequenceMgr turns it on, RoomMgr keeps the final rooms)
 		end.m_Enabled = false;
@@ -88,8 +88,9 @@ public static partial class Scene
 		return figure;
 	}
 
-	// A room with a pit along one side where there is no floor; its far door leads on
-	static GameObject BuildPitRoom(Transform prefabs, GameObject hatman)
+	// A room with a pit along one side where there is no floor; its far door leads on, and its
+	// doorway there lets the tunnel entrance into the room chain
+	static GameObject BuildPitRoom(Transform prefabs, GameObject hatman, Transform sequence)
 	{
 		GameObject room = Room(prefabs, "PitRoom_3x4", 6.0f, 8.0f);
 		Door(room, "S", 0.0f, -4.0f, 180.0f, DOOR_PIT);
@@ -107,6 +108,11 @@ public static partial class Scene
 		PitOfDeath death = pit.AddComponent<PitOfDeath>();
 		death.m_Sound = new AudioClip("fall_scream", 2.0f);
 		death.m_GameObjectHatman = hatman;
+
+		ChangeRoomStatus change = Zone("ChangeRoomStatus", room.transform, new Vector3(-1.0f, 1.0f, 3.5f), new Vector3(4.0f, 2.0f, 0.6f)).AddComponent<ChangeRoomStatus>();
+		change.m_GameObjectRooms = sequence;
+		change.m_RoomName = "TunnelSpace_EnterRoom";
+		change.m_Enable = true;
 		return room;
 	}
 

@@ -13,11 +13,6 @@ public class WorldTests
 		return (List<RoomMgr.LiveRoomRecord>)f.GetValue(rooms);
 	}
 
-	static RoomMgr Rooms()
-	{
-		return GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>();
-	}
-
 	// Walks with W/A/S/D (the player faces +z) to x, z: along x first, then z
 	static void WalkTo(float x, float z)
 	{
@@ -158,7 +153,7 @@ public class WorldTests
 	// Takes what the sequence placed under name (a page is PAGE) until taken says so
 	static void TakeAll(string name, System.Func<bool> taken)
 	{
-		RoomMgr rooms = Rooms();
+		RoomMgr rooms = GameRun.Rooms();
 		for (int i = 0; i < 40 && !taken(); i++)
 		{
 			GameObject found = GameObject.Find(name);
@@ -190,7 +185,7 @@ public class WorldTests
 	public void WalkingOnGrowsAndPrunesTheRoomChain()
 	{
 		GameRun.InPlay();
-		RoomMgr rooms = Rooms();
+		RoomMgr rooms = GameRun.Rooms();
 		RoomMgr.LiveRoomRecord start = Named(rooms, "ROOM_0");
 		List<string> before = new List<string>();
 		int highest = 0;
@@ -283,6 +278,16 @@ public class WorldTests
 				}
 			}
 		}
+	}
+
+	// The doorway at the far end of the west wing lets the tunnel entrance into the room chain
+	[Fact]
+	public void TheWestWingsFarDoorwayTurnsARoomTypeOn()
+	{
+		GameRun.InPlay();
+		Assert.False(GameRun.RoomOn("TunnelSpace_EnterRoom"));
+		GameRun.Frames(215, KeyCode.A);
+		Assert.True(GameRun.RoomOn("TunnelSpace_EnterRoom"));
 	}
 
 	[Fact]
