@@ -58,18 +58,6 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin;
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction.normalized;
-		}
-	}
-
 	public struct RaycastHit
 	{
 		public Collider collider;
@@ -120,26 +108,10 @@ namespace UnityEngine
 			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit)
-		{
-			return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			RaycastHit hit;
 			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
-		{
-			return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers);
 		}
 	}
 
@@ -249,8 +221,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public float range = 10f;
-		public Color color = Color.white;
 	}
 
 	public class Texture : Object
@@ -303,7 +273,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class AudioListener : Behaviour
@@ -326,7 +295,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		internal float m_StartTime = -1f;
 		internal float m_PausedAt = -1f;

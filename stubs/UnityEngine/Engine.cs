@@ -22,8 +22,6 @@ namespace UnityEngine
 		public static int PendingLevel = -1;
 		public static bool QuitRequested;
 		public static List<GUIRecord> Drawn = new List<GUIRecord>();
-		// Text the host types into the next GUILayout.TextField drawn.
-		public static string TextInput;
 
 		public static void Step(float deltaTime)
 		{

@@ -50,7 +50,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	public class GUIStyle
@@ -134,11 +133,6 @@ namespace UnityEngine
 			return Event.current.type == EventType.MouseUp && screenRect.Contains(Event.current.mousePosition);
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Record("Label", position, text);
-		}
-
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			Record("Label", position, text);
@@ -147,27 +141,12 @@ namespace UnityEngine
 			EngineHost.Drawn[EngineHost.Drawn.Count - 1].color = new Color(color.r * c.r, color.g * c.g, color.b * c.b, color.a * c.a);
 		}
 
-		public static void Box(Rect position, string text)
-		{
-			Record("Box", position, text);
-		}
-
-		public static bool Button(Rect position, string text)
-		{
-			return Clicked(Record("Button", position, text));
-		}
-
 		public static void DrawTexture(Rect position, Texture image)
 		{
 			Record("Texture", position, image == null ? "" : image.name);
 		}
 
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-		{
-			DrawTexture(position, image);
-		}
-
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
 		{
 			DrawTexture(position, image);
 		}
@@ -226,15 +205,9 @@ namespace UnityEngine
 			GUI.s_LayoutY += ROW;
 		}
 
-		// Typed characters come from the host's TextInput for the field drawn this frame.
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
 			Rect rect = GUI.Record("TextField", Next(options), text);
-			if (EngineHost.TextInput != null)
-			{
-				text = EngineHost.TextInput;
-				EngineHost.TextInput = null;
-			}
 			return text;
 		}
 

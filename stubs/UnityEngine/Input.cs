@@ -83,16 +83,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Held.Contains(key) && !s_Prev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !s_Held.Contains(key) && s_Prev.Contains(key); }
-		public static bool GetKey(string key) { return GetKey(Parse(key)); }
-		public static bool GetKeyDown(string key) { return GetKeyDown(Parse(key)); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-		static KeyCode Parse(string key)
-		{
-			return key.Length == 1 ? (KeyCode)Enum.Parse(typeof(KeyCode), key.ToUpperInvariant()) : (KeyCode)Enum.Parse(typeof(KeyCode), key, true);
-		}
 
 		public static bool anyKeyDown
 		{

@@ -103,11 +103,6 @@ namespace UnityEngine
 			get { return (Transform)m_Components[0]; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public bool activeSelf
 		{
 			get { return m_ActiveSelf; }
@@ -241,13 +236,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object
@@ -278,12 +266,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return m_GameObject.transform; }
-		}
-
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
 		}
 
 		public T GetComponent<T>() where T : Component
@@ -324,27 +306,14 @@ namespace UnityEngine
 			set { m_GameObject.SetActive(value); }
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
 		public void SendMessage(string methodName)
 		{
 			m_GameObject.SendMessage(methodName);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value);
-		}
-
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		// Called on the copy after Instantiate copied this engine component's fields.
 		internal virtual void OnCloned()

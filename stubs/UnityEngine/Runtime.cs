@@ -92,11 +92,6 @@ namespace UnityEngine
 			Values[key] = value;
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
 		public static void DeleteKey(string key)
 		{
 			Values.Remove(key);
@@ -141,8 +136,6 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Color color;
-
 		public static void DrawCube(Vector3 center, Vector3 size)
 		{
 		}
@@ -150,7 +143,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static float fogStartDistance;
 		public static float fogEndDistance = 300f;
 	}
