@@ -39,10 +39,12 @@ public static partial class Scene
 		Door(enter, "N", 0.0f, 3.0f, 0.0f);
 		Dummy(enter, "Dummy_Page", 2.0f, 0.0f, 2.0f);
 		records.Add(StoryRecord(enter, prefabs, 6.0f, 6.0f));
-		records.Add(StoryRecord(Morgue(prefabs, rooms.transform), prefabs, 8.0f, 8.0f));
+		Transform basement = GameObject.Find("Basement").transform;
+		Transform stairFoot = Make("Stairs_Landing_Spot", basement, new Vector3(0.0f, 1.0f, -5.5f)).transform;
+		records.Add(StoryRecord(Morgue(prefabs, rooms.transform, player, stairFoot), prefabs, 8.0f, 8.0f));
 		roomMgr.m_Rooms = records.ToArray();
 
-		Basement(GameObject.Find("Basement").transform, rooms.transform, voiceOver);
+		Basement(basement, rooms.transform, voiceOver);
 		Chapel(GameObject.Find("Chapel").transform, rooms.transform, player, hatman, camera, voiceOver);
 		TheEnd(GameObject.Find("EndHallway").transform, rooms.transform, camera);
 	}
@@ -235,9 +237,10 @@ public static partial class Scene
 	}
 
 	//------------------------------------------------------------------------
-	// Morgue: the drawers seen, and the door the ax breaks
+	// Morgue: the drawers seen, and the door the ax breaks; behind it the way down to the basement's
+	// stair foot, in its fog
 
-	static GameObject Morgue(Transform prefabs, Transform sequence)
+	static GameObject Morgue(Transform prefabs, Transform sequence, GameObject player, Transform stairFoot)
 	{
 		GameObject room = Room(prefabs, "Morgue_3x3", 8.0f, 8.0f);
 		Door(room, "S", 0.0f, -4.0f, 180.0f);
@@ -253,6 +256,10 @@ public static partial class Scene
 		TriggerAxDoor ax = door.AddComponent<TriggerAxDoor>();
 		ax.m_Sound = new AudioClip("ax_chop", 1.5f);
 		ax.m_ErrorSound = new AudioClip("error", 0.5f);
+
+		TriggerChute down = Zone("AxDoorStairs", room.transform, new Vector3(3.8f, 1.0f, 0.0f), new Vector3(0.3f, 2.0f, 1.2f)).AddComponent<TriggerChute>();
+		down.m_Player = player;
+		down.m_LandingSpot = stairFoot;
 		return room;
 	}
 

@@ -248,7 +248,11 @@ public class StoryTests
 		Assert.Equal(9, Player().GetCurrentWeapon());
 		DownTheStairs(60);
 		Assert.True(planks.enabled);
-		Assert.Empty(LiveRooms());
+		// Only the final rooms stay
+		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
+		{
+			Assert.True(room.m_FinalRoom);
+		}
 	}
 
 	[Fact]
@@ -401,10 +405,21 @@ public class StoryTests
 		}
 		if (step > AX_DOOR)
 		{
-			Use(Seek("AxDoor"), KeyCode.Alpha7);
-			// The last pages, then down to the basement
+			// The last pages, the last one by a morgue, whose door the ax breaks; through it, down to
+			// the basement's stair foot
+			Pages(20);
+			Transform stairs = Seek("AxDoorStairs");
+			Face(stairs, 1.2f);
 			Pages(21);
-			DownTheStairs(0);
+			Use(RoomOf(stairs).Find("AxDoor"), KeyCode.Alpha7);
+			Transform stairFoot = GameObject.Find("Stairs_Landing_Spot").transform;
+			for (int i = 0; i < 30 && Player().transform.position != stairFoot.position; i++)
+			{
+				GameRun.Frames(1, KeyCode.W);
+			}
+			Assert.Equal(stairFoot.position, Player().transform.position);
+			GameRun.Frames(1);
+			Assert.Equal(4.0f, RenderSettings.fogStartDistance);
 		}
 		if (step > CROSS)
 		{
