@@ -37,13 +37,6 @@ public static partial class Scene
 		final.texture2dBlack = Tex();
 	}
 
-	// A door dummy of a given type
-	static void Door(GameObject room, string side, float x, float z, float yaw, int type)
-	{
-		GameObject door = Make("DOOR_DUMMY_" + side + "_" + type, room.transform, new Vector3(x, 0.0f, z));
-		door.transform.localRotation = Quaternion.Euler(0.0f, yaw, 0.0f);
-	}
-
 	// The bedroom: staying in it brings a shadow figure; another stands in a corner
 	static GameObject BuildBedroom(Transform prefabs)
 	{

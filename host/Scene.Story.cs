@@ -72,8 +72,6 @@ public static partial class Scene
 		record.m_AllowedInARow = plain.m_AllowedInARow;
 		record.m_AllowedInSameSeries = plain.m_AllowedInSameSeries;
 		record.m_RandomChances = plain.m_RandomChances;
-		record.m_Enabled = false;
-		record.m_FinalRoom = false;
 		return record;
 	}
 
@@ -92,6 +90,15 @@ public static partial class Scene
 		GameObject go = Make(name, room.transform, position);
 		go.layer = layer;
 		Box(go, Vector3.zero, size, false);
+		return go;
+	}
+
+	// A part that plays its one animation, with the source its sounds play from
+	static GameObject Usable(GameObject room, string name, int layer, Vector3 position, Vector3 size, string clip, float seconds)
+	{
+		GameObject go = Part(room, name, layer, position, size);
+		Anim(go, clip, seconds);
+		go.AddComponent<AudioSource>();
 		return go;
 	}
 
@@ -115,9 +122,7 @@ public static partial class Scene
 		GameObject crowbar = Part(room, "Crowbar", LAYER_SEE, new Vector3(-3.5f, 1.7f, 1.0f), new Vector3(0.2f, 0.2f, 1.0f));
 		crowbar.AddComponent<TriggerCrowbar>().m_GameObjectRooms = sequence;
 
-		GameObject bars = Part(room, "LockedBars", LAYER_USE, new Vector3(3.5f, 1.7f, 0.0f), new Vector3(0.2f, 2.4f, 1.6f));
-		Anim(bars, "LockedBars_Open", 1.5f);
-		bars.AddComponent<AudioSource>();
+		GameObject bars = Usable(room, "LockedBars", LAYER_USE, new Vector3(3.5f, 1.7f, 0.0f), new Vector3(0.2f, 2.4f, 1.6f), "LockedBars_Open", 1.5f);
 		TriggerLockedObject locked = bars.AddComponent<TriggerLockedObject>();
 		locked.m_Sound = new AudioClip("bars_pried", 1.5f);
 		locked.m_ErrorSound = new AudioClip("error", 0.5f);
@@ -151,9 +156,7 @@ public static partial class Scene
 		see.m_GameObjectRooms = sequence;
 		see.m_VoiceOver = voiceOver;
 
-		GameObject door = Part(room, "ElevatorDoor", LAYER_DOOR, new Vector3(0.0f, 1.7f, 1.9f), new Vector3(1.4f, 2.2f, 0.1f));
-		Anim(door, "ElevatorDoor_Open", 2.0f);
-		door.AddComponent<AudioSource>();
+		GameObject door = Usable(room, "ElevatorDoor", LAYER_DOOR, new Vector3(0.0f, 1.7f, 1.9f), new Vector3(1.4f, 2.2f, 0.1f), "ElevatorDoor_Open", 2.0f);
 		TriggerElevatorDoor doorTrigger = door.AddComponent<TriggerElevatorDoor>();
 		doorTrigger.m_Sound = new AudioClip("elevator_door", 2.0f);
 		doorTrigger.m_FuseCheck = true;
@@ -161,9 +164,7 @@ public static partial class Scene
 		// Inside the car
 		Zone("ElevatorCar", room.transform, new Vector3(0.0f, 1.0f, 3.5f), new Vector3(2.0f, 2.0f, 2.0f)).AddComponent<TriggerExitElevator>().m_GameObjectRooms = sequence;
 
-		GameObject box = Part(room, "FuseBox", LAYER_USE, new Vector3(-3.5f, 1.7f, 0.0f), new Vector3(0.3f, 0.5f, 0.5f));
-		Anim(box, "FuseBox_TwistIn", 1.0f);
-		box.AddComponent<AudioSource>();
+		GameObject box = Usable(room, "FuseBox", LAYER_USE, new Vector3(-3.5f, 1.7f, 0.0f), new Vector3(0.3f, 0.5f, 0.5f), "FuseBox_TwistIn", 1.0f);
 		Make("Fuse_twist_in", box.transform, Vector3.zero);
 		TriggerPlaceFuse place = box.AddComponent<TriggerPlaceFuse>();
 		place.m_Sound = new AudioClip("fuse_in", 1.0f);
@@ -224,9 +225,7 @@ public static partial class Scene
 		Door(room, "S", 0.0f, -5.0f, 180.0f);
 		Door(room, "N", 0.0f, 5.0f, 0.0f);
 
-		GameObject gate = Part(room, "BridgeGate", LAYER_USE, new Vector3(0.0f, 1.7f, 3.0f), new Vector3(3.0f, 2.4f, 0.2f));
-		Anim(gate, "BridgeGate_Open", 2.0f);
-		gate.AddComponent<AudioSource>();
+		GameObject gate = Usable(room, "BridgeGate", LAYER_USE, new Vector3(0.0f, 1.7f, 3.0f), new Vector3(3.0f, 2.4f, 0.2f), "BridgeGate_Open", 2.0f);
 		TriggerBridgeGate trigger = gate.AddComponent<TriggerBridgeGate>();
 		trigger.m_Sound = new AudioClip("gate_smash", 2.0f);
 		trigger.m_ErrorSound = new AudioClip("error", 0.5f);
@@ -250,9 +249,7 @@ public static partial class Scene
 		GameObject drawers = Part(room, "MorgueDrawers", LAYER_SEE, new Vector3(-3.5f, 1.5f, 0.0f), new Vector3(0.5f, 3.0f, 5.0f));
 		drawers.AddComponent<TriggerSeeMorgue>().m_GameObjectRooms = sequence;
 
-		GameObject door = Part(room, "AxDoor", LAYER_USE, new Vector3(3.5f, 1.7f, 0.0f), new Vector3(0.2f, 2.2f, 1.2f));
-		Anim(door, "AxDoor_Break", 1.5f);
-		door.AddComponent<AudioSource>();
+		GameObject door = Usable(room, "AxDoor", LAYER_USE, new Vector3(3.5f, 1.7f, 0.0f), new Vector3(0.2f, 2.2f, 1.2f), "AxDoor_Break", 1.5f);
 		TriggerAxDoor ax = door.AddComponent<TriggerAxDoor>();
 		ax.m_Sound = new AudioClip("ax_chop", 1.5f);
 		ax.m_ErrorSound = new AudioClip("error", 0.5f);

@@ -359,7 +359,6 @@ public static partial class Scene
 		// The build's tag, set by the licence check
 		StaticItemText demoName = Make("DemoName", parent, Vector3.zero).AddComponent<StaticItemText>();
 		demoName.translate = false;
-		demoName.inMenu = true;
 		demoName.fontSize = 24;
 		demoName.offset = new Vector2(-20.0f, -20.0f);
 		demoName.align = StaticItemText.Alignment.BottomRight;
@@ -702,7 +701,6 @@ public static partial class Scene
 		Sound(rooms, "pick_up", 1.0f);
 
 		sequence.pagesObject = Page(prefabs);
-		sequence.pagesEachRoomsMin = 0;
 		sequence.pagesEachRoomsMax = 1;
 		sequence.m_JournalHUD = camera.Find("JournalHUD");
 		sequence.m_Flatbar = Pickup(prefabs, "PUI_Flatbar");
@@ -716,7 +714,6 @@ public static partial class Scene
 
 		hatmanMgr.playerObject = player.transform;
 		hatmanMgr.patrolFollowNodesSpeed = new float[] { 1.0f, 1.5f };
-		hatmanMgr.patrolFollowNodesSpeedPlus = 0.0f;
 		hatmanMgr.hatmanObject = hatman.transform;
 
 		furniture.m_Objects = new random_furniture2.ObjectRecord[]
@@ -782,7 +779,6 @@ public static partial class Scene
 		roomMgr.startRoomObject = startRoom.transform;
 		roomMgr.startRoomCollider = startRoom.transform.Find("StartRoomCollider");
 		roomMgr.m_Furniture = furniture;
-		roomMgr.m_BranchLength = 2;
 		roomMgr.m_Journal = camera.Find("JournalHUD").GetComponent<JournalGuiItem>();
 	}
 
@@ -802,9 +798,9 @@ public static partial class Scene
 	}
 
 	// A door dummy: DOOR_DUMMY, three characters, the type; facing out of the room
-	static void Door(GameObject room, string side, float x, float z, float yaw)
+	static void Door(GameObject room, string side, float x, float z, float yaw, int type = DOOR_TYPE)
 	{
-		GameObject door = Make("DOOR_DUMMY_" + side + "_" + DOOR_TYPE, room.transform, new Vector3(x, 0.0f, z));
+		GameObject door = Make("DOOR_DUMMY_" + side + "_" + type, room.transform, new Vector3(x, 0.0f, z));
 		door.transform.localRotation = Quaternion.Euler(0.0f, yaw, 0.0f);
 	}
 
@@ -830,7 +826,6 @@ public static partial class Scene
 		record.m_AllowedInSameSeries = 3;
 		record.m_RandomChances = 100;
 		record.m_Enabled = true;
-		record.m_FinalRoom = false;
 		return record;
 	}
 

@@ -34,7 +34,7 @@ public static class Language
 		Load();
 	}
 
-	// One KEY=value a line: the first '=' splits, and \n in a value is a line break.
+	// One KEY=value a line: the first '=' splits.
 	private static void Load()
 	{
 		string path = Path.Combine(AppContext.BaseDirectory, "strings", m_Current + ".txt");
@@ -44,7 +44,7 @@ public static class Language
 			int split = line.IndexOf('=');
 			if (split > 0)
 			{
-				strings[line.Substring(0, split)] = line.Substring(split + 1).Replace("\\n", "\n");
+				strings[line.Substring(0, split)] = line.Substring(split + 1);
 			}
 		}
 		m_Strings = strings;

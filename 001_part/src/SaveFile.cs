@@ -4,8 +4,7 @@ using System.IO;
 using System.Text;
 
 /// <summary>
-/// The save file: one plain text file, a "key=value" line per entry. In keys and values a
-/// backslash is written "\\", a newline "\n", a carriage return "\r" and "=" as "\=".
+/// The save file: one plain text file, a "key=value" line per entry.
 /// The file is read on first use (and again when FilePath changes); Flush writes it.
 /// </summary>
 public static class SaveFile
@@ -50,7 +49,7 @@ public static class SaveFile
 		StringBuilder text = new StringBuilder();
 		foreach (KeyValuePair<string, string> entry in m_Entries)
 		{
-			text.Append(Escape(entry.Key)).Append('=').Append(Escape(entry.Value)).Append('\n');
+			text.Append(entry.Key).Append('=').Append(entry.Value).Append('\n');
 		}
 		File.WriteAllText(FilePath, text.ToString());
 	}
@@ -70,43 +69,12 @@ public static class SaveFile
 		}
 		foreach (string line in File.ReadAllLines(FilePath))
 		{
-			// The first "=" not escaped ends the key.
-			StringBuilder key = new StringBuilder();
-			StringBuilder value = new StringBuilder();
-			StringBuilder current = key;
-			bool found = false;
-			for (int i = 0; i < line.Length; i++)
+			// The first "=" ends the key.
+			int split = line.IndexOf('=');
+			if (split > 0)
 			{
-				char c = line[i];
-				if (c == '\\' && i + 1 < line.Length)
-				{
-					i++;
-					char e = line[i];
-					current.Append(e == 'n' ? '\n' : (e == 'r' ? '\r' : e));
-				}
-				else if (c == '=' && !found)
-				{
-					found = true;
-					current = value;
-				}
-				else
-				{
-					current.Append(c);
-				}
-			}
-			if (found)
-			{
-				m_Entries[key.ToString()] = value.ToString();
+				m_Entries[line.Substring(0, split)] = line.Substring(split + 1);
 			}
 		}
-	}
-
-	private static string Escape(string text)
-	{
-		if (text == null)
-		{
-			return string.Empty;
-		}
-		return text.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r").Replace("=", "\\=");
 	}
 }

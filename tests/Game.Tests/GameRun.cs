@@ -160,6 +160,40 @@ public static class GameRun
 		throw new InvalidOperationException("no room type " + type);
 	}
 
+	// The live rooms RoomMgr keeps (the chain's own record)
+	public static List<RoomMgr.LiveRoomRecord> LiveRooms(RoomMgr rooms)
+	{
+		FieldInfo f = typeof(RoomMgr).GetField("m_LiveRooms", BindingFlags.NonPublic | BindingFlags.Instance);
+		return (List<RoomMgr.LiveRoomRecord>)f.GetValue(rooms);
+	}
+
+	// Stands the player a step from target, on the side of its room's middle, turns to it, looks up
+	// or down with the mouse until the view meets it, and clicks
+	public static void TakeLookingAt(Transform target)
+	{
+		Transform player = GameObject.Find("_FPSPlayer").transform;
+		Vector3 away = target.parent.position - target.position;
+		away.y = 0.0f;
+		away = away.magnitude > 0.1f ? away.normalized : Vector3.forward;
+		player.position = new Vector3(target.position.x + away.x * 1.2f, 1.0f, target.position.z + away.z * 1.2f);
+		player.rotation = Quaternion.LookRotation(-away);
+		Frames(2);
+		Transform cam = Camera.main.transform;
+		for (int i = 0; i < 120; i++)
+		{
+			RaycastHit hit;
+			if (Physics.Raycast(cam.position, cam.forward, out hit, 3.0f) && hit.transform == target)
+			{
+				break;
+			}
+			// Down while the view passes above it
+			Vector3 to = target.position - cam.position;
+			FrameWithAxis("Mouse Y", Vector3.Dot(cam.forward, Vector3.up) > to.normalized.y ? -0.5f : 0.5f);
+		}
+		Frames(1, KeyCode.Mouse0);
+		Frames(1);
+	}
+
 	// The text of the first label drawn this frame that holds part, or null.
 	public static string Drawn(string part)
 	{

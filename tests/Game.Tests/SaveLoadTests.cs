@@ -22,7 +22,7 @@ public class SaveLoadTests
 	static List<RoomMgr.LiveRoomRecord> NearStart()
 	{
 		List<RoomMgr.LiveRoomRecord> near = new List<RoomMgr.LiveRoomRecord>();
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(GameRun.Rooms()))
 		{
 			if (room.m_Room.name == "ROOM_0")
 			{
@@ -63,7 +63,7 @@ public class SaveLoadTests
 			}
 			if (found != null)
 			{
-				WorldTests.TakeLookingAt(found);
+				GameRun.TakeLookingAt(found);
 				// A page goes once its sound has played
 				GameRun.Frames(20);
 			}
@@ -80,7 +80,7 @@ public class SaveLoadTests
 	static int HighestRoom()
 	{
 		int highest = 0;
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(GameRun.Rooms()))
 		{
 			highest = Mathf.Max(highest, int.Parse(room.m_Room.name.Substring(5)));
 		}
@@ -91,7 +91,7 @@ public class SaveLoadTests
 	static List<string> Chain()
 	{
 		List<string> chain = new List<string>();
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(GameRun.Rooms()))
 		{
 			string line = room.m_Room.name + " " + room.m_Name + " " + room.m_Room.position;
 			foreach (RoomMgr.LiveDoorRecord door in room.m_Doors)
@@ -116,7 +116,7 @@ public class SaveLoadTests
 		string folder = System.IO.Path.GetDirectoryName(SaveFile.FilePath);
 		SequenceMgr sequence = GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
 		JournalGuiItem journal = GameObject.Find("JournalHUD").GetComponent<JournalGuiItem>();
-		WorldTests.TakeLookingAt(GameObject.Find("PUI_Flashlight").transform);
+		GameRun.TakeLookingAt(GameObject.Find("PUI_Flashlight").transform);
 		TakeNearStart("PUI_Ax", sequence.GetPickedUpAx);
 		TakeNearStart("PAGE", delegate { return journal.GetCollectedPages() >= 3; });
 		GameRun.Wait(301.0f, 1.0f);

@@ -249,7 +249,7 @@ public class StoryTests
 		DownTheStairs(60);
 		Assert.True(planks.enabled);
 		// Only the final rooms stay
-		foreach (RoomMgr.LiveRoomRecord room in WorldTests.LiveRooms(GameRun.Rooms()))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(GameRun.Rooms()))
 		{
 			Assert.True(room.m_FinalRoom);
 		}

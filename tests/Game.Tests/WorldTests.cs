@@ -1,18 +1,10 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The world: the room chain as the player walks, pages and the journal, item drops and the inventory.
 public class WorldTests
 {
-	// The live rooms RoomMgr keeps (the chain's own record)
-	internal static List<RoomMgr.LiveRoomRecord> LiveRooms(RoomMgr rooms)
-	{
-		FieldInfo f = typeof(RoomMgr).GetField("m_LiveRooms", BindingFlags.NonPublic | BindingFlags.Instance);
-		return (List<RoomMgr.LiveRoomRecord>)f.GetValue(rooms);
-	}
-
 	// Walks with W/A/S/D (the player faces +z) to x, z: along x first, then z
 	static void WalkTo(float x, float z)
 	{
@@ -85,7 +77,7 @@ public class WorldTests
 
 	static RoomMgr.LiveRoomRecord Named(RoomMgr rooms, string name)
 	{
-		foreach (RoomMgr.LiveRoomRecord room in LiveRooms(rooms))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(rooms))
 		{
 			if (room.m_Room.name == name)
 			{
@@ -95,39 +87,12 @@ public class WorldTests
 		return null;
 	}
 
-	// Stands the player a step from target, on the side of its room's middle, turns to it, looks up
-	// or down with the mouse until the view meets it, and clicks
-	internal static void TakeLookingAt(Transform target)
-	{
-		Transform player = GameObject.Find("_FPSPlayer").transform;
-		Vector3 away = target.parent.position - target.position;
-		away.y = 0.0f;
-		away = away.magnitude > 0.1f ? away.normalized : Vector3.forward;
-		player.position = new Vector3(target.position.x + away.x * 1.2f, 1.0f, target.position.z + away.z * 1.2f);
-		player.rotation = Quaternion.LookRotation(-away);
-		GameRun.Frames(2);
-		Transform cam = Camera.main.transform;
-		for (int i = 0; i < 120; i++)
-		{
-			RaycastHit hit;
-			if (Physics.Raycast(cam.position, cam.forward, out hit, 3.0f) && hit.transform == target)
-			{
-				break;
-			}
-			// Down while the view passes above it
-			Vector3 to = target.position - cam.position;
-			GameRun.FrameWithAxis("Mouse Y", Vector3.Dot(cam.forward, Vector3.up) > to.normalized.y ? -0.5f : 0.5f);
-		}
-		GameRun.Frames(1, KeyCode.Mouse0);
-		GameRun.Frames(1);
-	}
-
 	// Stands the player in the middle of another room that leads on, one with a door still open
 	// if there is one: the chain grows beyond it
 	static void EnterRoomWithOpenDoor(RoomMgr rooms)
 	{
 		RoomMgr.LiveRoomRecord target = null;
-		foreach (RoomMgr.LiveRoomRecord room in LiveRooms(rooms))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(rooms))
 		{
 			if (room.m_Room.name == rooms.GetCurrentRoomName() || room.m_Doors.Count < 2)
 			{
@@ -159,7 +124,7 @@ public class WorldTests
 			GameObject found = GameObject.Find(name);
 			if (found != null)
 			{
-				TakeLookingAt(found.transform);
+				GameRun.TakeLookingAt(found.transform);
 				// A page goes once its sound has played
 				GameRun.Frames(20);
 			}
@@ -189,7 +154,7 @@ public class WorldTests
 		RoomMgr.LiveRoomRecord start = Named(rooms, "ROOM_0");
 		List<string> before = new List<string>();
 		int highest = 0;
-		foreach (RoomMgr.LiveRoomRecord room in LiveRooms(rooms))
+		foreach (RoomMgr.LiveRoomRecord room in GameRun.LiveRooms(rooms))
 		{
 			before.Add(room.m_Room.name);
 			highest = Mathf.Max(highest, int.Parse(room.m_Room.name.Substring(5)));
@@ -207,7 +172,7 @@ public class WorldTests
 		Assert.Equal(beyond.m_Room.name, rooms.GetCurrentRoomName());
 
 		// New rooms beyond; every live room within the branch length, every other one gone
-		List<RoomMgr.LiveRoomRecord> live = LiveRooms(rooms);
+		List<RoomMgr.LiveRoomRecord> live = GameRun.LiveRooms(rooms);
 		Dictionary<RoomMgr.LiveRoomRecord, int> distances = Distances(beyond);
 		Assert.Equal(live.Count, distances.Count);
 		bool grown = false;
@@ -328,7 +293,7 @@ public class WorldTests
 	{
 		GoBetween goBetween = GameRun.InPlay();
 		SequenceMgr sequence = GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
-		TakeLookingAt(GameObject.Find("PUI_Flashlight").transform);
+		GameRun.TakeLookingAt(GameObject.Find("PUI_Flashlight").transform);
 		JournalGuiItem journal = TakePages(3);
 
 		// 300 s without an event: the matches, then once they are taken, the flatbar. After 300 s
