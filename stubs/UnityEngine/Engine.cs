@@ -78,7 +78,8 @@ namespace UnityEngine
 			return m;
 		}
 
-		// Calls a message on one behaviour, with its argument when the method takes one.
+		// Calls a message on one behaviour, with its argument when the method takes one. An error
+		// thrown in it is logged, and the other behaviours and frames go on.
 		internal static bool Call(Component c, string name, object arg)
 		{
 			MethodInfo m = Method(c.GetType(), name);
@@ -93,7 +94,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				Debug.LogError(e.InnerException);
 			}
 			return true;
 		}

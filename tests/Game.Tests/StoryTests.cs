@@ -273,13 +273,18 @@ public class StoryTests
 		Assert.Null(GameRun.Drawn("The cross"));
 	}
 
-	[Fact]
-	public void CrossInHandKeepsTheHatmanBackAndStabsTheCorpse()
+	// Down after the 21st page, or with the first pages alone, the rooms above cleared while the
+	// hatman is still about
+	[Theory]
+	[InlineData(21)]
+	[InlineData(7)]
+	public void CrossInHandKeepsTheHatmanBackAndStabsTheCorpse(int pages)
 	{
-		SequenceMgr sequence = PlayTo(STAB);
+		SequenceMgr sequence = PlayTo(STAB, pages);
 		Transform hatman = GameObject.Find("GameObjectHatman").transform;
 		Transform player = Player().transform;
-		Assert.True(Vector3.Distance(hatman.position, player.position) < 5.0f);
+		// He comes before the altar; before the 21st page, his patrol above may first take him back
+		Until(delegate { return Vector3.Distance(hatman.position, player.position) < 5.0f; });
 		GameRun.Frames(30);
 		Assert.False(Player().GetDead());
 
@@ -358,7 +363,7 @@ public class StoryTests
 	//------------------------------------------------------------------------
 	// The story up to a step
 
-	static SequenceMgr PlayTo(int step)
+	static SequenceMgr PlayTo(int step, int pages = 21)
 	{
 		Begin();
 		Take("PUI_Ax");
@@ -405,12 +410,12 @@ public class StoryTests
 		}
 		if (step > AX_DOOR)
 		{
-			// The last pages, the last one by a morgue, whose door the ax breaks; through it, down to
-			// the basement's stair foot
-			Pages(20);
+			// The pages still to take, the last one by a morgue, whose door the ax breaks; through it,
+			// down to the basement's stair foot
+			Pages(pages - 1);
 			Transform stairs = Seek("AxDoorStairs");
 			Face(stairs, 1.2f);
-			Pages(21);
+			Pages(pages);
 			Use(RoomOf(stairs).Find("AxDoor"), KeyCode.Alpha7);
 			Transform stairFoot = GameObject.Find("Stairs_Landing_Spot").transform;
 			for (int i = 0; i < 30 && Player().transform.position != stairFoot.position; i++)
