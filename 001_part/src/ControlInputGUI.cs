@@ -163,7 +163,7 @@ public class ControlInputGUI : MonoBehaviour
 		float num7 = num2;
 		// The multiplier comes from the language table; a non-numeric entry makes float.Parse
 		// throw.
-		float num8 = float.Parse(Language.Get(m_FontMultiplier));
+		float num8 = float.Parse(Language.Get(m_FontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		m_TextStyle.font = Resources.Load("font/" + Language.Get(m_FontName)) as Font;
 		m_TextStyle.fontSize = (int)Mathf.Round((float)m_FontSize * num5 * num8);
 		m_TextStyle.fontStyle = m_FontStyle;

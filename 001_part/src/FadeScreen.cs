@@ -28,7 +28,11 @@ public class FadeScreen : MonoBehaviour
 	{
 		if (bTransition && !(fadeTexture == null))
 		{
-			fTransitionTime += Time.deltaTime;
+			// OnGUI runs for several events a frame; time advances once, on the repaint.
+			if (Event.current.type == EventType.Repaint)
+			{
+				fTransitionTime += Time.deltaTime;
+			}
 			Color color = GUI.color;
 			// Fades to black over 0.5 s, moves the player once at the darkest point, then fades
 			// back over 0.5 s.
@@ -52,6 +56,7 @@ public class FadeScreen : MonoBehaviour
 			{
 				bTransition = false;
 				fTransitionTime = 0f;
+				bTeleport = false;
 			}
 			GUI.depth = 2;
 			GUI.color = color;

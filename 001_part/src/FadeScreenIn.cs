@@ -31,8 +31,10 @@ public class FadeScreenIn : MonoBehaviour
 		{
 			Color color = GUI.color;
 			// Stays fully black for m_PauseInTime seconds, then fades out linearly over
-			// m_FadeInTime seconds.
-			if (m_PauseInTime > 0f)
+			// m_FadeInTime seconds. OnGUI runs for several events a frame; time advances once,
+			// on the repaint.
+			bool repaint = Event.current.type == EventType.Repaint;
+			if (m_PauseInTime > 0f && repaint)
 			{
 				m_PauseInTime -= Time.deltaTime;
 			}
@@ -53,7 +55,10 @@ public class FadeScreenIn : MonoBehaviour
 					fTransitionTime = 0f;
 					color.a = 0f;
 				}
-				fTransitionTime += Time.deltaTime;
+				if (repaint)
+				{
+					fTransitionTime += Time.deltaTime;
+				}
 			}
 			GUI.depth = m_Depth;
 			GUI.color = color;

@@ -246,8 +246,7 @@ public class MainMenu : MonoBehaviour
             this.FPSInput.SendMessage("UnlockCursor");
             this.FPSInput.SendMessage("GameOff");
 
-            // Hiding gameOverTransform makes activeInHierarchy false for a game-over camera under
-            // it, so a later menuOFF may pick the player camera.
+            // Hidden while the menu is on; menuOFF shows it again on resuming.
             this.gameOverTransform.gameObject.SetActive(false);
         }
         else
@@ -265,10 +264,13 @@ public class MainMenu : MonoBehaviour
 
         this.turnCameraOff(this.menuCamera);
 
-        MainMenu.gameOverCameraStatus = this.gameOverCamera.gameObject.activeInHierarchy;
+        // menuON kept which camera was on; the game-over room comes back only on resuming from
+        // the pause menu, as the died page's Load and Restart go on with the player's camera.
+        MainMenu.gameOverCameraStatus = MainMenu.gameOverCameraStatus && MainMenu.menuStatus == 1;
 
         if (MainMenu.gameOverCameraStatus)
         {
+            this.gameOverTransform.gameObject.SetActive(true);
             this.turnCameraOn(this.gameOverCamera);
         }
         else

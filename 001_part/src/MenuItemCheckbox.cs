@@ -80,9 +80,8 @@ public class MenuItemCheckbox : MonoBehaviour
         GameObject _MainMenuObj = GameObject.Find("_HUD");
         this.pMenuObject = _MainMenuObj.GetComponent<MainMenu>();
 
-        // Finds a GameObject by this object's own name; with duplicate names Find may return a
-        // different object.
-        _MainMenuObj = GameObject.Find(this.name);
+        // This object's own ShowHide.
+        _MainMenuObj = this.gameObject;
         this.pShowHide = _MainMenuObj.GetComponent<ShowHide>();
     }
 
@@ -120,8 +119,8 @@ public class MenuItemCheckbox : MonoBehaviour
         float x = width;
         float y = height;
 
-        // float.Parse throws if the localized multiplier is not a number in the current culture.
-        float fMult = float.Parse(Language.Get(this.fontMultiplier));
+        // The localized multiplier is read with a dot decimal, whatever the machine's culture.
+        float fMult = float.Parse(Language.Get(this.fontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 
         this.textStyle.font = Resources.Load("font/" + Language.Get(this.fontName)) as Font;
         this.textStyle.fontSize = (int)Mathf.Round(this.fontSize * smallest * fMult);

@@ -98,7 +98,7 @@ public class MenuItemText : MonoBehaviour
 		
 		// The multiplier comes from the language table as text, so each language can enlarge or
 		// shrink fonts; a non-numeric entry makes float.Parse throw.
-		float multValue = float.Parse(Language.Get(fontMultiplier));
+		float multValue = float.Parse(Language.Get(fontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		textStyle.font = Resources.Load("font/" + Language.Get(fontName)) as Font;
 		textStyle.fontSize = (int)Mathf.Round(fontSize * fShortest * multValue);
 		textStyle.fontStyle = fontStyle;

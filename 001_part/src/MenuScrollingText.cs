@@ -89,7 +89,7 @@ public class MenuScrollingText : MonoBehaviour
         else this.fRatio = vRatio;
 		x += offsetX * this.fRatio;
 
-        float multValue = float.Parse(Language.Get(fontMultiplier));
+        float multValue = float.Parse(Language.Get(fontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		textStyle.font = Resources.Load("font/" + Language.Get(fontName)) as Font;
 		textStyle.fontSize = (int)Mathf.Round(fontSize * this.fRatio * multValue);
 		textStyle.fontStyle = fontStyle;
@@ -153,12 +153,14 @@ public class MenuScrollingText : MonoBehaviour
 			}
 
 			// scrollOffset is in design pixels and is scaled by fRatio when applied, so the scroll
-			// speed matches across resolutions.
-			scrollOffset += Time.smoothDeltaTime * scrollRate;
+			// speed matches across resolutions. OnGUI runs for several events a frame; it
+			// advances once, on the repaint.
+			if (Event.current.type == EventType.Repaint)
+				scrollOffset += Time.smoothDeltaTime * scrollRate;
 
-			// Reset after the text has travelled its own height plus one design screen height,
-			// that is once its bottom has passed the top edge.
-			if((scrollOffset * fRatio) > size.y + 1080 * fRatio)
+			// Reset after the text has travelled its own height plus the screen height, that is
+			// once its bottom has passed the top edge.
+			if((scrollOffset * fRatio) > size.y + Screen.height)
 				scrollOffset = 0.0f;
 
 			GUI.depth = depth;

@@ -32,9 +32,8 @@ public class MenuStaticGuiItem : MonoBehaviour
 
 	public void Start()
 	{
-		// Finds the first object with this object's name, which need not be this one if names
-		// repeat; without a ShowHide the texture is never drawn.
-		GameObject pObject = GameObject.Find(name);
+		// This object's own ShowHide; without one the texture is never drawn.
+		GameObject pObject = gameObject;
 		if (pObject != null)
 		{
 			pShowHide = pObject.GetComponent<ShowHide>();

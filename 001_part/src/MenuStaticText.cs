@@ -88,7 +88,7 @@ public class MenuStaticText : MonoBehaviour
 		
 		// The font size is design size times shortest screen ratio times the language multiplier;
 		// e.g. 12 * 0.5 * 1.5 = 9.
-		float multValue = float.Parse(Language.Get(fontMultiplier));
+		float multValue = float.Parse(Language.Get(fontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		textStyle.font = Resources.Load("font/" + Language.Get(fontName)) as Font;
 		textStyle.fontSize = (int)Mathf.Round(fontSize * fShortest * multValue);
 		textStyle.fontStyle = fontStyle;

@@ -186,9 +186,11 @@ public class OpeningLogo : MonoBehaviour
 			}
 		}
 		
-		// Time advances only in OnGUI, which can run several times a frame, so each call adds the
-		// frame's deltaTime again.
-		fTime += Time.deltaTime;
+		// OnGUI runs for several events a frame; time advances once, on the repaint.
+		if (Event.current.type == EventType.Repaint)
+		{
+			fTime += Time.deltaTime;
+		}
 	}
 
 	public void Update()

@@ -206,8 +206,8 @@ public class StaticItemText : MonoBehaviour
 		bDrawText = bDraw;
 	}
 	/// <summary>
-	/// Starts a linear fade from full opacity to zero over fTime seconds; a value of 0 or less
-	/// shows the text fully opaque.
+	/// Starts a linear fade from full opacity to zero over fTime seconds, then clears the text; a
+	/// value of 0 or less shows the text fully opaque.
 	/// </summary>
 	public void Fade( float fTime )
 	{
@@ -269,8 +269,9 @@ public class StaticItemText : MonoBehaviour
 			if( fFadeTotalTime > 0 )
 			{
 				// Fade time advances only while the label is actually drawn, so hidden frames
-				// pause the fade.
-				fFadeTime += Time.deltaTime;
+				// pause the fade; OnGUI runs for several events a frame, so once, on the repaint.
+				if( Event.current.type == EventType.Repaint )
+					fFadeTime += Time.deltaTime;
 				
 				if( fFadeTotalTime > fFadeTime )
 				{
@@ -279,10 +280,11 @@ public class StaticItemText : MonoBehaviour
 				}
 				else
 				{
-					// Complete
+					// Complete: clearing the text ends drawing, so it stays faded until SetText
 					fFadeTotalTime = 0;
 					fFadeTime = 0;
 					color.a = 0.0f;
+					text = string.Empty;
 				}
 			}
 			else

@@ -132,7 +132,7 @@ public class ToggleController : MonoBehaviour {
 		float fY = posY;
 		
 		// Define text alignment
-		float multiplier = float.Parse(Language.Get(m_FontMultiplier));
+		float multiplier = float.Parse(Language.Get(m_FontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		m_TextStyle.font = Resources.Load("font/"+Language.Get(m_FontName)) as Font;
 		m_TextStyle.fontSize = (int)Mathf.Round (m_FontSize * mult * multiplier);
 		m_TextStyle.fontStyle = m_FontStyle;

@@ -106,7 +106,7 @@ public class ToggleGUIItem : MonoBehaviour
 
 		// float.Parse throws if the localized multiplier string is not a number, so every language
 		// entry must hold a plain number.
-		float fontMultiplier = float.Parse(Language.Get(m_FontMultiplier));
+		float fontMultiplier = float.Parse(Language.Get(m_FontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 
 		m_TextStyle.font = Resources.Load("font/" + Language.Get(m_FontName)) as Font;
 		// A 12 point font at 1280x720 with a multiplier of 1 becomes Round(12 * 0.667) = 8.

@@ -297,7 +297,11 @@ public class vp_StaticItemText : MonoBehaviour
             // A fade time of zero or less means the text stays fully opaque.
             if (fFadeTotalTime > 0)
             {
-                fFadeTime += Time.deltaTime;
+                // OnGUI runs for several events a frame; the fade advances once, on the repaint.
+                if (Event.current.type == EventType.Repaint)
+                {
+                    fFadeTime += Time.deltaTime;
+                }
                 if (fFadeTotalTime > fFadeTime)
                 {
                     // Alpha is 1 - elapsed/total. With a 2 s fade, 0.5 s in gives 0.75.

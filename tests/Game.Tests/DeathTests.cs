@@ -52,6 +52,13 @@ public class DeathTests
 		Assert.True(gameOverCamera.activeSelf);
 		Assert.False(player.Find("Main Camera").gameObject.activeSelf);
 
+		// Paused there, Resume goes back to the game-over room
+		GameRun.Frames(1, KeyCode.Escape);
+		GameRun.Frames(1);
+		GameRun.Choose("Resume");
+		Assert.True(gameOverCamera.activeInHierarchy);
+		Assert.False(player.Find("Main Camera").gameObject.activeSelf);
+
 		// The game-over room fades to black and sends the player to the died page
 		GameRun.Frames(160);
 		Assert.Equal(4, MainMenu.menuStatus);

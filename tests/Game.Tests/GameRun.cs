@@ -142,6 +142,14 @@ public static class GameRun
 		}
 	}
 
+	// The layout event the engine also sends to OnGUI each frame, to the behaviours of the named object
+	public static void LayoutEvent(string name)
+	{
+		Event.current = new Event();
+		Event.current.type = EventType.Layout;
+		GameObject.Find(name).SendMessage("OnGUI");
+	}
+
 	public static RoomMgr Rooms()
 	{
 		return GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>();

@@ -182,18 +182,19 @@ public class CreditsTests
 		for (int i = 0; i < frames; i++)
 		{
 			GameRun.Frames(1);
+			GameRun.LayoutEvent("Credits");
 			menu.Add(menuMusic.volume);
 			credits.Add(creditsMusic.volume);
 		}
 	}
 
-	static float CreditsY()
+	static Rect CreditsRect()
 	{
 		foreach (GUIRecord record in EngineHost.Drawn)
 		{
 			if (record.text == "Credits")
 			{
-				return record.rect.y;
+				return record.rect;
 			}
 		}
 		throw new InvalidOperationException("credits not drawn");
@@ -206,11 +207,12 @@ public class CreditsTests
 		Assert.True(GameObject.Find("MenuCamera").GetComponent<AudioSource>().isPlaying);
 		GameRun.Click("Credits");
 		GameRun.Frames(1);
-		float y = CreditsY();
+		float y = CreditsRect().y;
 		List<float> menu = new List<float>();
 		List<float> credits = new List<float>();
 		Fade(70, menu, credits);
-		Assert.True(CreditsY() < y - 100f);
+		// 80 design pixels a second at 1280x720, also with a layout event each frame
+		Assert.InRange(CreditsRect().y, y - 70 * 80f / 30f * (720f / 1080f) - 0.1f, y - 100f);
 		for (int i = 1; i < menu.Count; i++)
 		{
 			Assert.True(menu[i] <= menu[i - 1] && credits[i] >= credits[i - 1]);
@@ -219,6 +221,29 @@ public class CreditsTests
 		Assert.True(menu[menu.Count - 1] < 0.05f);
 		Assert.Equal(1f, credits[credits.Count - 1]);
 		Assert.True(GameObject.Find("Credits").GetComponent<AudioSource>().isPlaying);
+	}
+
+	// At 4:3 the credits start again only once they leave the top of the screen
+	[Fact]
+	public void CreditsAtFourToThreeRestartOnceOffTheTop()
+	{
+		GameRun.Start();
+		Screen.width = 1024;
+		Screen.height = 768;
+		while (GameRun.Drawn("Play") == null)
+		{
+			GameRun.Frames(1);
+		}
+		GameRun.Click("Credits");
+		GameRun.Frames(1);
+		Rect last = CreditsRect();
+		for (int i = 0; i < 1000 && CreditsRect().y <= last.y; i++)
+		{
+			last = CreditsRect();
+			GameRun.Frames(1);
+		}
+		// The last frame before the restart shows less than one frame's step (1.4 pixels) of it
+		Assert.True(last.yMax < 1.5f && CreditsRect().y >= 768f);
 	}
 
 	[Fact]

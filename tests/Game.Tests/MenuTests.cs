@@ -17,6 +17,26 @@ public class MenuTests
 		{
 			Assert.NotNull(GameRun.Drawn(item));
 		}
+
+		// The logo keeps its time when its OnGUI also gets a layout event each frame
+		int plain = FramesToMenu(false);
+		Assert.InRange(FramesToMenu(true), plain - 1, plain);
+	}
+
+	// Frames from the start until the main menu shows
+	static int FramesToMenu(bool layout)
+	{
+		GameRun.Start();
+		int frames = 0;
+		for (; frames < 600 && GameRun.Drawn("Play") == null; frames++)
+		{
+			GameRun.Frames(1);
+			if (layout && GameObject.Find("OpeningLogo") != null)
+			{
+				GameRun.LayoutEvent("OpeningLogo");
+			}
+		}
+		return frames;
 	}
 
 	[Fact]

@@ -333,8 +333,13 @@ public class PlayerMovedTriggerTests
 		Transform player = Ambient.WalkInto("End_Fade");
 		float dark = FadeAlpha();
 		Assert.InRange(dark, 0.1f, 0.9f);
-		GameRun.Frames(3);
-		Assert.True(FadeAlpha() > dark);
+		// Darker by two a second, also with a layout event each frame
+		for (int i = 0; i < 3; i++)
+		{
+			GameRun.Frames(1);
+			GameRun.LayoutEvent("End_Fade");
+		}
+		Assert.InRange(FadeAlpha() - dark, 0.19f, 0.21f);
 		GameRun.Frames(10);
 		Assert.Equal(GameObject.Find("End_Landing_Spot").transform.position, player.position);
 		dark = FadeAlpha();
