@@ -533,7 +533,7 @@ public class RoomMgr : MonoBehaviour
 		while (!foundNewRoom && possibleRooms.Count > 0)
 		{
 			// Range with int bounds excludes the upper value, so index is from 0 to total-1; if
-			// every weight is 0 the roll is 0 and the first room is taken.
+			// every weight left is 0 the roll is 0 and the last room listed is taken.
 			int index = UnityEngine.Random.Range (0, totalChanceOfRoomBeingSelected);
 		
 			int counter;
@@ -541,7 +541,7 @@ public class RoomMgr : MonoBehaviour
 			{
 				room = possibleRooms[counter] as RoomRecord;
 				
-				if (index < room.m_RandomChances)
+				if (index < room.m_RandomChances || counter == possibleRooms.Count - 1)
 					break;
 				
 				index -= room.m_RandomChances;
