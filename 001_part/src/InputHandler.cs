@@ -63,9 +63,7 @@ public class InputHandler : MonoBehaviour
             SetKey("PrevPage", KeyCode.LeftArrow);
             SetKey("NextPage", KeyCode.RightArrow);
             
-            // Flashlight bypasses the saved-binding lookup here and is always bound to F, even if
-            // the player rebound it and saved.
-            sInput.SetKey("Flashlight", KeyCode.F);
+            SetKey("Flashlight", KeyCode.F);
             // The virtual axes are built from the key actions just bound, so they must come after
             // the Forward, Backward and strafe SetKey calls.
             sInput.SetKeyVirtualAxis("Move", "Backward", "Forward");
@@ -102,7 +100,7 @@ public class InputHandler : MonoBehaviour
             SetKey("MouseDown", KeyCode.None);
             SetKey("MouseLeft", KeyCode.None);
             SetKey("MouseRight", KeyCode.None);
-            sInput.SetKey("Flashlight", KeyCode.None);
+            SetKey("Flashlight", KeyCode.None);
 
             // Virtual axes default to "None" for the controller, so they stay unbound until a
             // "JS:" entry exists.
@@ -195,7 +193,6 @@ public class InputHandler : MonoBehaviour
             SetKey("VoiceOverPlay", "P");
             SetKey("PrevPage", KeyCode.LeftArrow);
             SetKey("NextPage", KeyCode.RightArrow);
-            // Unlike Start, this path reads a saved Flashlight binding instead of forcing F.
             SetKey("Flashlight", "F");
 
             sInput.SetAxisVirtualAxis("Horizontal", "Mouse X", false);
