@@ -251,9 +251,13 @@ public class SaveGame : MonoBehaviour
 
     public string[] LoadStringArray(string name)
     {
-        // Unlike the numeric loaders this keeps the trailing empty token, so "a#b#" comes back as
-        // three strings with "" last, and an absent key as one "".
-        return GetString(name).Split("#"[0]);
+        string[] tokens = GetString(name).Split("#"[0]);
+        string[] value = new string[tokens.Length - 1];
+        for (int index = 0; index < tokens.Length - 1; index++)
+        {
+            value[index] = tokens[index];
+        }
+        return value;
     }
 
     public int LoadInt(string name)
