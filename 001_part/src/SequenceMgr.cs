@@ -490,6 +490,7 @@ public class SequenceMgr : MonoBehaviour
 		
 		// These statics outlive scene reloads, so they are reset here.
 		hatmanDifficulty	= -1;
+		retireHatman		= false;
 		
 		// initialize sequence
 		m_AvailablePages	= 7;
