@@ -77,7 +77,7 @@ public class TriggerPlaceFuse : MonoBehaviour
                                      m_InteractDistance,
                                      c_nInteractionLayers))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

@@ -58,7 +58,7 @@ public class pagePickup : MonoBehaviour {
 		// Only layer 9 is tested, within 3 units.
 		if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out result, 3.0f, 1 << 9))
 		{
-			if((result.transform).name == name) { return true; }
+			if(result.transform == transform) { return true; }
 		}
 		return false;
 	}
