@@ -259,6 +259,9 @@ public class sInput : MonoBehaviour {
 			else if (m_UseCursorStatic == true && m_CursorStatic == null) {
 				Debug.LogError("sInput Error: UseCursorStatic == true && m_Cursor == null");
 			}
+			else {
+				Screen.showCursor = true;
+			}
 		}
 		
 		static string GetKeyString(KeyBtnRecord pKeyRec) {
@@ -444,8 +447,10 @@ public class sInput : MonoBehaviour {
 	        for (int i = 0; i < m_Keys.Count; i++) {
 	            if ((m_Keys[i].nKey == nKey)) {
 	                // A record with KeyCode.None is no longer polled by Update but stays in the
-	                // list under its action.
+	                // list under its action, so its held state is cleared here.
 	                m_Keys[i].nKey = KeyCode.None;
+	                m_Keys[i].bIsDown = false;
+	                m_Keys[i].bWasDown = false;
 	                return;
 	            }
 	        }
@@ -503,12 +508,14 @@ public class sInput : MonoBehaviour {
 			for (int nAxis = 0; nAxis < m_Axes.Count; nAxis++) {
 				if (m_Axes[nAxis].sAction == sAction) {
 					m_Axes[nAxis].sName = sAxisName;
+					m_Axes[nAxis].bInverted = bInverted;
 					return;
 				}
 			}
 			AxisRecord newAx = new AxisRecord();
 			newAx.sAction = sAction;
 			newAx.sName = sAxisName;
+			newAx.bInverted = bInverted;
 			m_Axes.Add (newAx);
 	        return;
 		}
@@ -572,10 +579,12 @@ public class sInput : MonoBehaviour {
 	    public static float GetAxisValue(string sAction, bool bRaw=false) {
 	        string sAxisName = string.Empty;
 	        bool bInverted = false;
+	        float fDeadZone = 0;
 	        for (int nAxis = 0; nAxis < m_Axes.Count; nAxis++) {
 	            if (m_Axes[nAxis].sAction == sAction) {
 	                sAxisName = m_Axes[nAxis].sName;
 	                bInverted = m_Axes[nAxis].bInverted;
+	                fDeadZone = m_Axes[nAxis].fDeadZone;
 	                break;
 	            }
 	        }
@@ -627,6 +636,10 @@ public class sInput : MonoBehaviour {
 					fVal = Input.GetAxis(sAxisName);
 				}
 			}
+	        //Dead zone setting
+	        if (Mathf.Abs(fVal) < fDeadZone) {
+	            fVal = 0;
+	        }
 	        //Inverted setting
 	        if ((bInverted)) {
 	            fVal = -fVal;
