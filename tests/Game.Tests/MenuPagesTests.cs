@@ -149,10 +149,15 @@ public class ControlsTests
 		GameRun.Click("Back");
 		Assert.Equal("vaxis:None", PlayerPrefs.GetString("JS:Horizontal"));
 
-		// The next start reads the controller bindings and runs its frames
+		// The next start reads the controller bindings and runs its frames: the number keys change
+		// tools
 		GameRun.ToMainMenu(folder);
 		GameRun.Frames(10);
-		Assert.False(GameObject.Find("_FPSPlayer").GetComponent<InputHandler>().GetUseKeyboard());
+		GoBetween goBetween = GameObject.Find("_FPSPlayer").GetComponent<GoBetween>();
+		Assert.False(goBetween.GetComponent<InputHandler>().GetUseKeyboard());
+		GameRun.Frames(1, KeyCode.Alpha2);
+		GameRun.Frames(1);
+		Assert.Equal(2, goBetween.GetCurrentWeapon());
 	}
 
 	[Fact]
