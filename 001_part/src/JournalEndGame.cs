@@ -42,9 +42,7 @@ public class JournalEndGame : MonoBehaviour {
 		// Layer mask 256 is bit 8, so the ray tests only colliders on layer 8.
 		if (Physics.Raycast (Camera.main.transform.position, Camera.main.transform.forward, out hit, m_InteractDistance, 256) == true)
 		{
-			// Compares names rather than references, so any object on that layer with the same
-			// name also passes.
-			if (hit.transform.name == this.name)
+			if (hit.transform == this.transform)
 			{
 				return true;
 			}

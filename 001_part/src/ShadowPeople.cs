@@ -230,8 +230,7 @@ public class ShadowPeople : MonoBehaviour
 		if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, 
 			m_SpawnDistance + 5.0f, 1 << gameObject.layer))
 		{
-			// Matched by name, so figures sharing a name would count as each other.
-			if (hit.transform.name == name)
+			if (hit.transform == transform)
 				return true;
 		}
 		return false;

@@ -97,7 +97,7 @@ public class ShadowPersonFurniture : MonoBehaviour
 		if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit, 
 			m_FadeDistance + 10.0f, 1 << gameObject.layer | 1 << 18))
 		{
-			if (hit.transform.name == name)
+			if (hit.transform == transform)
 				return true;
 		}
 		return false;

@@ -62,7 +62,7 @@ public class TriggerAxDoor : MonoBehaviour
 
 		if (Physics.Raycast (Camera.main.transform.position, Camera.main.transform.forward, out hit, m_InteractDistance, mask ))
 		{
-			if( hit.transform.name == this.name ) {
+			if( hit.transform == this.transform ) {
 				return true;
 			}
 		}

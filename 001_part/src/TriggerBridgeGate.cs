@@ -61,7 +61,7 @@ public class TriggerBridgeGate : MonoBehaviour
 		int mask = ( 1 << gameObject.layer ) | ( 1 << 18 );
 		if (Physics.Raycast (Camera.main.transform.position, Camera.main.transform.forward, out hit, 2.0f, mask ))
 		{
-			if( hit.transform.name == this.name ) {
+			if( hit.transform == this.transform ) {
 				return true;
 			}
 		}

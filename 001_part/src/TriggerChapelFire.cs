@@ -111,7 +111,7 @@ public class TriggerChapelFire : MonoBehaviour
 
 		if (Physics.Raycast (Camera.main.transform.position, Camera.main.transform.forward, out hit, 1.5f, mask ))
 		{
-			if( hit.transform.name == this.name ) {
+			if( hit.transform == this.transform ) {
 				return true;
 			}
 		}

@@ -44,9 +44,7 @@ public class TriggerCross : MonoBehaviour
                                      2.0f,
                                     1<<gameObject.layer))
         {
-            // Matches by name, so another object with the same name on this layer would also count
-            // as a hit.
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

@@ -60,7 +60,7 @@ public class TriggerCrowbar : MonoBehaviour {
                                      (1 << 17)|
                                      (1 << 18)))
         {
-            if (hit.transform.name == name)
+            if (hit.transform == transform)
                 return true;
         }
         return false;

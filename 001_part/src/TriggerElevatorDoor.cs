@@ -69,7 +69,7 @@ public class TriggerElevatorDoor : MonoBehaviour
                                      m_InteractDistance,
                                      c_nInteractionLayers))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

@@ -43,7 +43,7 @@ public class TriggerFuse : MonoBehaviour
                                     1<<gameObject.layer |
                                     1<<18))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

@@ -45,7 +45,7 @@ public class TriggerGameSave : MonoBehaviour {
                                     1<<gameObject.layer | 
                                     1<<18))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

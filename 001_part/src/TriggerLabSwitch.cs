@@ -59,7 +59,7 @@ public class TriggerLabSwitch : MonoBehaviour {
                                     (1<<16 |
                                     1<<18)))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

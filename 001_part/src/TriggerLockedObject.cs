@@ -77,7 +77,7 @@ public class TriggerLockedObject : MonoBehaviour {
                                     (1 << 16 |
                                     1 << 18)))
         {
-            if (hit.transform.name == name)
+            if (hit.transform == transform)
                 return true;
         }
         return false;

@@ -35,7 +35,7 @@ public class TriggerLookAt : MonoBehaviour
                                      (1 << 17) |
                                      (1 << 18)))
         {
-            if (hit.transform.name == name)
+            if (hit.transform == transform)
                 return true;
         }
         return false;

@@ -44,7 +44,7 @@ public class TriggerSeeElevator : MonoBehaviour
                                     1<<gameObject.layer |
                                     1<<18))
         {
-            if(hit.transform.name == name)
+            if(hit.transform == transform)
                 return true;
         }
         return false;

@@ -34,9 +34,7 @@ public class TriggerSeeLab : MonoBehaviour
 		// blocks the look; objects on other layers are ignored.
 		if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out result, m_Distance, (1 << 17) | (1 << 18))) 
 		{
-			// A match is by name, so another object with the same name on those layers also counts
-			// as seen.
-			if ((result.transform).name == name) { return true; }
+			if (result.transform == transform) { return true; }
 		}
 		return false;
 	}

@@ -66,7 +66,7 @@ public class TriggerStab : MonoBehaviour
 		// Only 1.5 units of reach, on this object's own layer or layer 18.
 		if(Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out result, 1.5f, (1 << gameObject.layer) | (1 << 18)))
 		{
-			if((result.transform).name == name) { return true; }
+			if(result.transform == transform) { return true; }
 		}
 		return false;
 	}

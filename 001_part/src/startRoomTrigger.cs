@@ -98,10 +98,9 @@ public class startRoomTrigger : MonoBehaviour {
 		}
 
 		RaycastHit hit;
-		// Only layers 8 and 18 are hit within 1.5 units, and the hit must share this object's
-		// name.
+		// Only layers 8 and 18 are hit within 1.5 units, and the hit must be this object.
 		if ( Physics.Raycast( Camera.main.transform.position,Camera.main.transform.forward,out hit,1.5f, ( (1<<8) | (1<<18) ) ) ) { // 1.5 units away
-			if ( ( hit.transform.name == this.name ) ) {
+			if ( hit.transform == this.transform ) {
 				return true;
 			}
 		}
