@@ -17,6 +17,8 @@ public class TriggerLookAtDoor : MonoBehaviour
     private float       fClosedAngle;
     private float       fSmooth = 1;
     private bool        bOnce = false;
+    private bool        bUse = false;
+    private bool        bUseStep = false;
     GameObject          pPlayer;
 
 
@@ -48,12 +50,11 @@ public class TriggerLookAtDoor : MonoBehaviour
         // With oneTime set, only the first toggle is allowed.
         if ((oneTime == false) || (bOnce == false))
         {
-            if ((waitForUse == false) || sInput.GetButtonDown("Enter"))
+            if ((waitForUse == false && bOpen == false) || bUseStep)
             {
                 if ((mustSee == false) || LineOfSight())
                 {
-                    // Each activation toggles the door. Without waitForUse it toggles on every
-                    // physics step while the player stays inside.
+                    // Each use toggles the door. Without waitForUse, standing inside opens it.
                     bOpen = !bOpen;
                     if (bOpen == true)
                     {
@@ -74,8 +75,17 @@ public class TriggerLookAtDoor : MonoBehaviour
 
 
 
+    public void FixedUpdate()
+    {
+        // A press seen by Update counts for the next physics step only, however many a frame has.
+        bUseStep = bUse;
+        bUse = false;
+    }
+
     public void Update()
     {
+        if (waitForUse && sInput.GetButtonDown("Enter"))
+            bUse = true;
         if (bMoving == true)
         {
             Quaternion wishRot;

@@ -278,6 +278,9 @@ public class DoorTriggerTests
 		Ambient.Place(door.position + new Vector3(0.8f, 1.0f, 0.0f), 0.0f);
 		GameRun.Frames(60);
 		Assert.True(door.eulerAngles.y > 10.0f);
+		// and settles open
+		GameRun.Frames(90);
+		Assert.Equal(90.0f, door.eulerAngles.y, 1);
 
 		Transform storage = GameObject.Find("Basement_StorageDoor").transform;
 		Ambient.Place(storage.position + new Vector3(-0.8f, 1.0f, 0.0f), 0.0f);
