@@ -59,8 +59,8 @@ public class VoiceOver : MonoBehaviour
         {
 			m_Timer += Time.deltaTime;			
 	        // With parental audio on, the subtitle clears 1 second after playback ends; with it
-	        // off, it stays for the clip length plus 1 second.
-	        if (MainMenu.settingParents && m_Timer>1.0f || (!MainMenu.settingParents && m_Timer>GetComponent<AudioSource>().clip.length+1.0f))
+	        // off, it stays for the clip length (none when missing) plus 1 second.
+	        if (MainMenu.settingParents && m_Timer>1.0f || (!MainMenu.settingParents && m_Timer>(GetComponent<AudioSource>().clip != null ? GetComponent<AudioSource>().clip.length : 0.0f)+1.0f))
 	        {
 		        m_Timer = 0.0f;	
 				displayText = string.Empty;
@@ -87,11 +87,15 @@ public class VoiceOver : MonoBehaviour
 		{
 			if (record.m_Name == name)
 			{
-				if (m_GoBetween.GetIsMale())
+				// Another clip would stop the one playing, so it is only given when none plays.
+				if (!IsPlaying())
 				{
-					GetComponent<AudioSource>().clip = record.m_Dad;
-				} else {
-					GetComponent<AudioSource>().clip = record.m_Mom;
+					if (m_GoBetween.GetIsMale())
+					{
+						GetComponent<AudioSource>().clip = record.m_Dad;
+					} else {
+						GetComponent<AudioSource>().clip = record.m_Mom;
+					}
 				}
 				
 				// A clip that is missing for the chosen parent is skipped, but its subtitle can

@@ -293,7 +293,7 @@ namespace UnityEngine
 	// Tracks what plays and for how long, on the engine's clock.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		internal AudioClip m_Clip;
 		public float volume = 1f;
 		public bool loop;
 		internal float m_StartTime = -1f;
@@ -301,6 +301,20 @@ namespace UnityEngine
 		internal List<float> m_OneShotEnds = new List<float>();
 
 		public static List<AudioClip> s_PlayedAtPoint = new List<AudioClip>();
+
+		// Another clip stops the source, as in the engine.
+		public AudioClip clip
+		{
+			get { return m_Clip; }
+			set
+			{
+				if (value != m_Clip)
+				{
+					Stop();
+				}
+				m_Clip = value;
+			}
+		}
 
 		public bool isPlaying
 		{

@@ -40,12 +40,15 @@ static class Ambient
 // Voice-overs: the parent's clip by the player's sex, its subtitle while subtitles are on.
 public class VoiceOverTests
 {
-	// Options, Settings: parent voices on, subtitles as asked; then Play, Father, the letter put away.
-	static AudioSource FatherWithVoices(bool subtitles)
+	// Options, Settings: parent voices and subtitles as asked; then Play, Father, the letter put away.
+	static AudioSource Father(bool voices, bool subtitles)
 	{
 		GameRun.ToMainMenu();
 		GameRun.Choose("Options", "Settings");
-		GameRun.Click("Parent voices");
+		if (voices)
+		{
+			GameRun.Click("Parent voices");
+		}
 		if (subtitles)
 		{
 			GameRun.Click("Subtitles");
@@ -59,13 +62,17 @@ public class VoiceOverTests
 	[Fact]
 	public void FatherWalkingOutOfTheStartRoomHearsHisLineWithItsSubtitle()
 	{
-		AudioSource voice = FatherWithVoices(true);
+		AudioSource voice = Father(true, true);
 		Assert.False(voice.isPlaying);
 		// North through the doorway: 6 m
 		GameRun.Frames(75, KeyCode.W);
 		Assert.True(voice.isPlaying);
 		Assert.Equal("TELEGRAM_TEXT_dad", voice.clip.name);
 		Assert.NotNull(GameRun.Drawn("Telegram (father)"));
+		// Another line meanwhile does not cut in
+		GameObject.Find("VoiceOver").GetComponent<VoiceOver>().Play("DEAD_ELEV");
+		Assert.True(voice.isPlaying);
+		Assert.Equal("TELEGRAM_TEXT_dad", voice.clip.name);
 		// Both doorways are switched off
 		Assert.Null(GameObject.Find("VoiceOverTrigger"));
 		GameRun.Frames(120);
@@ -75,10 +82,21 @@ public class VoiceOverTests
 		Assert.False(voice.isPlaying);
 		Assert.Null(GameRun.Drawn("Telegram (father)"));
 
-		voice = FatherWithVoices(false);
+		voice = Father(true, false);
 		GameRun.Frames(75, KeyCode.W);
 		Assert.True(voice.isPlaying);
 		Assert.Null(GameRun.Drawn("Telegram"));
+	}
+
+	[Fact]
+	public void ASubtitleWithoutTheParentsClipGoesASecondLater()
+	{
+		Father(false, true);
+		GameObject.Find("VoiceOver").GetComponent<VoiceOver>().m_Clips[0].m_Dad = null;
+		GameRun.Frames(75, KeyCode.W);
+		Assert.NotNull(GameRun.Drawn("Telegram (father)"));
+		GameRun.Frames(30);
+		Assert.Null(GameRun.Drawn("Telegram (father)"));
 	}
 }
 
