@@ -38,6 +38,11 @@ public class inGameMusicMixer : MonoBehaviour
 				// volumeFade from 2 down to 1 fades the old track out; from 1 down to 0 fades the
 				// new one in.
 				this.volumeFade = 2.0f;
+				// A track still fading out is stopped, or it would play on.
+				if (this.musicOff != -1 && this.musicOff != this.musicOn)
+				{
+					this.musicAudioSource[this.musicOff].Stop();
+				}
 				this.musicOff = this.musicOn;
 				this.musicOn = -1;
 			}
@@ -89,7 +94,8 @@ public class inGameMusicMixer : MonoBehaviour
             // Out-of-range or null indexes are ignored.
             volumeFade = 2.0f;
 
-            if(musicOn != -1)
+            // The track asked for is not faded out (it would stop the restarted one).
+            if(musicOn != -1 && musicOn != musicIndex)
             {
                 musicOff = musicOn;
                 if(musicAudioSource[musicOff].isPlaying == false)

@@ -180,6 +180,12 @@ public class MusicTests
 		Assert.True(tracks[1].isPlaying && tracks[1].volume > 0.0f);
 		GameRun.Frames(40);
 		Assert.Equal(mixer.maxVolume, tracks[1].volume);
+
+		// The track on asked for again (as after loading an earlier save): it starts over
+		mixer.setMusic(1);
+		GameRun.Frames(130);
+		Assert.True(tracks[1].isPlaying);
+		Assert.Equal(mixer.maxVolume, tracks[1].volume);
 	}
 }
 
