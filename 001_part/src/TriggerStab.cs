@@ -95,7 +95,9 @@ public class TriggerStab : MonoBehaviour
 
 			            if (m_Sound != null)
 			            {
-				            AudioSource.PlayClipAtPoint(m_Sound, GetComponent<Collider>().transform.position);                  
+				            // On this object's own source, which the pause pauses.
+				            GetComponent<AudioSource>().clip = m_Sound;
+				            GetComponent<AudioSource>().Play();
 			            }	
 						GetComponent<Collider>().enabled = false;
 						// After the stab the player is switched to weapon 1.
