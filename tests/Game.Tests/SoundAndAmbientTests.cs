@@ -40,12 +40,15 @@ static class Ambient
 // Voice-overs: the parent's clip by the player's sex, its subtitle while subtitles are on.
 public class VoiceOverTests
 {
-	// Options, Settings: parent voices on, subtitles as asked; then Play, Father, the letter put away.
-	static AudioSource FatherWithVoices(bool subtitles)
+	// Options, Settings: parent voices and subtitles as asked; then Play, Father, the letter put away.
+	static AudioSource Father(bool voices, bool subtitles)
 	{
 		GameRun.ToMainMenu();
 		GameRun.Choose("Options", "Settings");
-		GameRun.Click("Parent voices");
+		if (voices)
+		{
+			GameRun.Click("Parent voices");
+		}
 		if (subtitles)
 		{
 			GameRun.Click("Subtitles");
@@ -59,13 +62,17 @@ public class VoiceOverTests
 	[Fact]
 	public void FatherWalkingOutOfTheStartRoomHearsHisLineWithItsSubtitle()
 	{
-		AudioSource voice = FatherWithVoices(true);
+		AudioSource voice = Father(true, true);
 		Assert.False(voice.isPlaying);
 		// North through the doorway: 6 m
 		GameRun.Frames(75, KeyCode.W);
 		Assert.True(voice.isPlaying);
 		Assert.Equal("TELEGRAM_TEXT_dad", voice.clip.name);
 		Assert.NotNull(GameRun.Drawn("Telegram (father)"));
+		// Another line meanwhile does not cut in
+		GameObject.Find("VoiceOver").GetComponent<VoiceOver>().Play("DEAD_ELEV");
+		Assert.True(voice.isPlaying);
+		Assert.Equal("TELEGRAM_TEXT_dad", voice.clip.name);
 		// Both doorways are switched off
 		Assert.Null(GameObject.Find("VoiceOverTrigger"));
 		GameRun.Frames(120);
@@ -75,10 +82,21 @@ public class VoiceOverTests
 		Assert.False(voice.isPlaying);
 		Assert.Null(GameRun.Drawn("Telegram (father)"));
 
-		voice = FatherWithVoices(false);
+		voice = Father(true, false);
 		GameRun.Frames(75, KeyCode.W);
 		Assert.True(voice.isPlaying);
 		Assert.Null(GameRun.Drawn("Telegram"));
+	}
+
+	[Fact]
+	public void ASubtitleWithoutTheParentsClipGoesASecondLater()
+	{
+		Father(false, true);
+		GameObject.Find("VoiceOver").GetComponent<VoiceOver>().m_Clips[0].m_Dad = null;
+		GameRun.Frames(75, KeyCode.W);
+		Assert.NotNull(GameRun.Drawn("Telegram (father)"));
+		GameRun.Frames(30);
+		Assert.Null(GameRun.Drawn("Telegram (father)"));
 	}
 }
 
@@ -161,6 +179,12 @@ public class MusicTests
 		GameRun.Frames(30);
 		Assert.True(tracks[1].isPlaying && tracks[1].volume > 0.0f);
 		GameRun.Frames(40);
+		Assert.Equal(mixer.maxVolume, tracks[1].volume);
+
+		// The track on asked for again (as after loading an earlier save): it starts over
+		mixer.setMusic(1);
+		GameRun.Frames(130);
+		Assert.True(tracks[1].isPlaying);
 		Assert.Equal(mixer.maxVolume, tracks[1].volume);
 	}
 }
@@ -278,6 +302,9 @@ public class DoorTriggerTests
 		Ambient.Place(door.position + new Vector3(0.8f, 1.0f, 0.0f), 0.0f);
 		GameRun.Frames(60);
 		Assert.True(door.eulerAngles.y > 10.0f);
+		// and settles open
+		GameRun.Frames(90);
+		Assert.Equal(90.0f, door.eulerAngles.y, 1);
 
 		Transform storage = GameObject.Find("Basement_StorageDoor").transform;
 		Ambient.Place(storage.position + new Vector3(-0.8f, 1.0f, 0.0f), 0.0f);
