@@ -207,6 +207,7 @@ public class HatmanMgr : MonoBehaviour
     float longestDist = 0;
     float distanceSqr = 0; // squared distance
     Vector3 distanceV = Vector3.zero;
+    randomPatrolNode = null;
     foreach (Transform patrolTransform in patrolNodes1)
     {
       distanceV = playerObject.position - patrolTransform.position;
@@ -218,8 +219,6 @@ public class HatmanMgr : MonoBehaviour
       if (distanceSqr > longestDist)
       {
         longestDist = distanceSqr;
-        // randomPatrolNode is not cleared first, so with no AI_NODE_1 children it keeps a node
-        // from an earlier call.
         randomPatrolNode = patrolTransform;
       }
     }
@@ -231,11 +230,12 @@ public class HatmanMgr : MonoBehaviour
     {
       return ( randomPatrolNode.position );
     }
-    else
+    else if (patrolNodes.Count > 0)
     {
-      // Throws if the room has no AI_Nodes children at all.
       return( patrolNodes[0].position );
     }
+    // a room without nodes gives no spawn point
+    return Vector3.zero;
   }
 
 
@@ -254,8 +254,9 @@ public class HatmanMgr : MonoBehaviour
 
           nodes1.Add(patrolTransform1);
     }
-    // Throws if every AI_NODE_1 node shares the start position, for example when there is only
-    // one.
+    // no other end node, for example when there is only one: no path
+    if (nodes1.Count == 0)
+      return;
     Transform nodes1EndNode = nodes1[Random.Range(0, nodes1.Count)];
 
     List<Transform> nodes2 = new List<Transform>();

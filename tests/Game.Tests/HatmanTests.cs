@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +30,27 @@ public class HatmanTests
 			GameRun.Frames(1, held);
 		}
 		return hatman.GetSeePlayerStatus() == status;
+	}
+
+	// Steps frames with nothing held; the errors the engine logged meanwhile
+	static int Errors(int frames)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		GameRun.Frames(frames);
+		Console.SetOut(console);
+		return log.ToString().Split("Error:").Length - 1;
+	}
+
+	// Takes him off the floor, then steps frames until RoomMgr has put him back, at most 90
+	static void OffTheFloorAndBack(Transform him)
+	{
+		him.position = new Vector3(500.0f, 0.0f, 500.0f);
+		for (int i = 0; i < 90 && him.position.x > 400.0f; i++)
+		{
+			GameRun.Frames(1);
+		}
 	}
 
 	[Fact]
@@ -127,5 +151,35 @@ public class HatmanTests
 		}
 		Assert.InRange(Time.time - offFloor, 1.95f, 2.1f);
 		Assert.True(Vector3.Distance(him.position, GameObject.Find("GameObjectRooms").GetComponent<RoomMgr>().GetHatManSpawnPoint()) < 0.01f);
+	}
+
+	[Fact]
+	public void PutBackIntoRoomsWithFewNodes()
+	{
+		GameRun.InPlay();
+		Transform him = Hatman().transform;
+		List<RoomMgr.LiveRoomRecord> live = GameRun.LiveRooms(GameRun.Rooms());
+		// At fifteen pages he goes to the last room of the chain: put on its only first-tier node
+		Pages(15);
+		Transform last = live[live.Count - 1].m_Room.Find("AI_Nodes");
+		UnityEngine.Object.Destroy(last.GetChild(0).gameObject);
+		GameRun.Frames(1);
+		OffTheFloorAndBack(him);
+		Assert.True(Vector3.Distance(him.position, last.Find("AI_NODE_1").position) < 0.01f);
+
+		// At twenty, to the one before it, with no first-tier node: put on a node of that room
+		Pages(5);
+		Transform before = live[live.Count - 2].m_Room.Find("AI_Nodes");
+		UnityEngine.Object.Destroy(before.GetChild(0).gameObject);
+		UnityEngine.Object.Destroy(before.GetChild(1).gameObject);
+		GameRun.Frames(1);
+		OffTheFloorAndBack(him);
+		Assert.True(Vector3.Distance(him.position, before.Find("AI_NODE_2").position) < 0.01f);
+
+		// With no nodes at all that room has no spawn point for him, and nothing breaks
+		UnityEngine.Object.Destroy(before.gameObject);
+		GameRun.Frames(1);
+		him.position = new Vector3(500.0f, 0.0f, 500.0f);
+		Assert.Equal(0, Errors(90));
 	}
 }
