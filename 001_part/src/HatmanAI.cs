@@ -202,7 +202,7 @@ public class HatmanAI : MonoBehaviour
 		int Index = 0;
 		NodeRecord Temp = new NodeRecord();
 		
-		while ((Index < nodeArray.Count - 1) && ((nodeArray[Index] != null) && (nodeArray[Index].timeToGo != 0.0f)))
+		while ((Index < nodeArray.Count) && ((nodeArray[Index] != null) && (nodeArray[Index].timeToGo != 0.0f)))
 		{
 			++Index;
 		}
@@ -612,8 +612,8 @@ public class HatmanAI : MonoBehaviour
 						// "It's a trap!"
 						float tempDistance;
 						// The index is past the trail, so pick the nearest node by real distance
-						// and add followNodesSpeedPlus. The 1000 sentinel means none was found,
-						// and dest keeps its last value.
+						// and add followNodesSpeedPlus. The 1000 sentinel means none was found:
+						// the trail is gone, and he stops as at its end.
 						float closestDistance = 1000.0f;
 						for (int i = 0; i < NodeLength(); ++i)
 						{
@@ -632,6 +632,14 @@ public class HatmanAI : MonoBehaviour
 							{
 								dest = nodes[closestNodeIndex].position;
 								hatmanAnimationManager(HatManAnim.animRun);
+							}
+							else
+							{
+								followStatus = FollowNodeStatus.followInit;
+								if (insideHatmanViewCollider == false)
+									hatmanSeePlayerStatus = 0;
+								hatmanRetreat = 3.0f;
+								hatmanAnimationManager(HatManAnim.animIdle);
 							}
 					}
 					

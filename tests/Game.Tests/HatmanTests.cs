@@ -154,6 +154,26 @@ public class HatmanTests
 	}
 
 	[Fact]
+	public void TrailGoneBeforeHeGetsThereHeStopsAndTurnsBack()
+	{
+		Transform player = GameRun.InPlay().transform;
+		HatmanAI hatman = Hatman();
+		Transform him = hatman.transform;
+		Pages(20);
+		Assert.True(UntilStatus(hatman, 2, 30));
+		for (int i = 0; i < 60 && Vector3.Distance(him.position, player.position) > 7.0f; i++)
+		{
+			GameRun.Frames(1);
+		}
+
+		// The player slips off crouching: the trail is gone before he walks it to its end, and he
+		// stops where it went cold and turns back, not off to the world's middle
+		player.position = new Vector3(60.0f, 1.0f, -2.0f);
+		Assert.True(UntilStatus(hatman, 0, 90, KeyCode.C));
+		Assert.True(hatman.GetRetreat() > 2.0f);
+	}
+
+	[Fact]
 	public void PutBackIntoRoomsWithFewNodes()
 	{
 		GameRun.InPlay();

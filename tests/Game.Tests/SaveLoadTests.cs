@@ -122,6 +122,8 @@ public class SaveLoadTests
 		GameRun.Wait(301.0f, 1.0f);
 		TakeNearStart("PUI_BoxOfMatches", sequence.GetPickedUpMatches);
 		TakeNearStart("PAGE", delegate { return journal.GetCollectedPages() >= 4; });
+		// The hatman is about from the fourth page: the quiet minutes out of his reach
+		goBetween.transform.position = new Vector3(500.0f, 1.0f, 500.0f);
 		GameRun.Wait(301.0f, 1.0f);
 		TakeNearStart("PUI_Flatbar", sequence.GetPickedUpFlatbar);
 		GameRun.Frames(1, KeyCode.Alpha3);
