@@ -1256,6 +1256,10 @@ public class RoomMgr : MonoBehaviour
 		string roomName;
 		int i;
 		
+		// With every room cleared there is no spawn point.
+		if (m_LiveRooms.Count == 0)
+			return Vector3.zero;
+
 		// Gives room a value even if no name in the history matches a live room.
 		LiveRoomRecord room = m_LiveRooms[0];		// protect against nulls
 

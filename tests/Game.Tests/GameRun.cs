@@ -142,6 +142,17 @@ public static class GameRun
 		}
 	}
 
+	// Runs the steps; the errors the engine logged meanwhile
+	public static int Errors(Action steps)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		steps();
+		Console.SetOut(console);
+		return log.ToString().Split("Error:").Length - 1;
+	}
+
 	// The layout event the engine also sends to OnGUI each frame, to the behaviours of the named object
 	public static void LayoutEvent(string name)
 	{

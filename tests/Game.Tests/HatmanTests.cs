@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -30,17 +28,6 @@ public class HatmanTests
 			GameRun.Frames(1, held);
 		}
 		return hatman.GetSeePlayerStatus() == status;
-	}
-
-	// Steps frames with nothing held; the errors the engine logged meanwhile
-	static int Errors(int frames)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		GameRun.Frames(frames);
-		Console.SetOut(console);
-		return log.ToString().Split("Error:").Length - 1;
 	}
 
 	// Takes him off the floor, then steps frames until RoomMgr has put him back, at most 90
@@ -200,6 +187,6 @@ public class HatmanTests
 		UnityEngine.Object.Destroy(before.gameObject);
 		GameRun.Frames(1);
 		him.position = new Vector3(500.0f, 0.0f, 500.0f);
-		Assert.Equal(0, Errors(90));
+		Assert.Equal(0, GameRun.Errors(delegate { GameRun.Frames(90); }));
 	}
 }

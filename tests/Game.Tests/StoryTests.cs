@@ -280,7 +280,9 @@ public class StoryTests
 	[InlineData(7)]
 	public void CrossInHandKeepsTheHatmanBackAndStabsTheCorpse(int pages)
 	{
-		SequenceMgr sequence = PlayTo(STAB, pages);
+		// The rooms above cleared break nothing on the way
+		SequenceMgr sequence = null;
+		Assert.Equal(0, GameRun.Errors(delegate { sequence = PlayTo(STAB, pages); }));
 		Transform hatman = GameObject.Find("GameObjectHatman").transform;
 		Transform player = Player().transform;
 		// He comes before the altar; before the 21st page, his patrol above may first take him back
