@@ -128,6 +128,12 @@ public class ControlsTests
 		GameRun.Frames(1, KeyCode.K);
 		GameRun.Frames(1);
 		Assert.Equal("K", sInput.GetText("Forward"));
+		// The left arrow, held, taken for the next page: the previous page lets go of it
+		GameRun.Click("→");
+		GameRun.Frames(2);
+		GameRun.Frames(1, KeyCode.LeftArrow);
+		Assert.False(sInput.GetButton("PrevPage"));
+		GameRun.Frames(1);
 		GameRun.Click("Back");
 
 		GoBetween goBetween = GameRun.InPlay(folder);
