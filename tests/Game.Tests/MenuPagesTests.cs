@@ -241,7 +241,7 @@ public class CreditsTests
 		GameRun.Start();
 		Screen.width = 1024;
 		Screen.height = 768;
-		while (GameRun.Drawn("Play") == null)
+		for (int i = 0; i < 600 && GameRun.Drawn("Play") == null; i++)
 		{
 			GameRun.Frames(1);
 		}
