@@ -17,10 +17,14 @@ public class LaunchSPBedroom : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any collider leaving the trigger clears the flag and kills the figure if it is out.
+	/// The player leaving the trigger clears the flag and kills the figure if it is out.
 	/// </summary>
 	public void OnTriggerExit(Collider other)
 	{
+		if (other.name != "_FPSPlayer")
+		{
+			return;
+		}
 		this.m_IsIn = false;
 		if (this.m_ShadowPerson.gameObject.activeSelf)
 		{
