@@ -20,7 +20,7 @@ public class TriggerBridgeGate : MonoBehaviour
 
 	public void Start()
 	{
-     m_Sequence = (SequenceMgr) m_GameObjectRooms.GetComponent<SequenceMgr>();
+     m_Sequence = m_GameObjectRooms.GetComponent<SequenceMgr>();
      m_Player = GameObject.Find("_FPSPlayer");
      m_GoBetween = m_Player.GetComponent<GoBetween>();
      m_Hammer.gameObject.SetActive(false);

@@ -38,7 +38,7 @@ public class TriggerChapelFire : MonoBehaviour
 	{
 		m_Player = GameObject.Find("_FPSPlayer");
 		m_GoBetween = m_Player.GetComponent<GoBetween>();
-		m_Sequence =(SequenceMgr) GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
+		m_Sequence = GameObject.Find("GameObjectRooms").GetComponent<SequenceMgr>();
 		m_HatMan.gameObject.SetActive(false);
 	}
 
