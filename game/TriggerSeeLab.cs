@@ -45,10 +45,10 @@ public class TriggerSeeLab : MonoBehaviour
 		if (!m_OneTime)
 		{
 			// Squared distance to the collider centre avoids a square root every frame.
-			Vector3 result = m_Player.transform.position - (GetComponent<Collider>()).bounds.center;
-			float num = Vector3.Dot(result, result);
+			Vector3 direction = m_Player.transform.position - (GetComponent<Collider>()).bounds.center;
+			float distSquared = Vector3.Dot(direction, direction);
 
-			if (num < m_DistanceSquared)
+			if (distSquared < m_DistanceSquared)
 			{
 				if (LineOfSight()) 
 				{

@@ -47,9 +47,9 @@ public class TriggerSeeMorgue : MonoBehaviour
 	{
 		if (!m_OneTime)
         {
-            Vector3 result = this.m_Player.transform.position - (base.GetComponent<Collider>()).bounds.center;
-            float num = Vector3.Dot(result, result);
-            if (num < this.m_DistanceSquared)
+            Vector3 direction = this.m_Player.transform.position - (base.GetComponent<Collider>()).bounds.center;
+            float distSquared = Vector3.Dot(direction, direction);
+            if (distSquared < this.m_DistanceSquared)
             {
                 if (this.LineOfSight()) 
                 {

@@ -77,8 +77,8 @@ public class TriggerStab : MonoBehaviour
 		{			
             // Uses the transform position, not the bounds centre, so the 2 unit range is measured
             // from the pivot.
-            Vector3 worldCenter = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
-            float magSqr = Vector3.Dot(worldCenter, worldCenter);
+            Vector3 direction = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
+            float magSqr = Vector3.Dot(direction, direction);
 			if (magSqr < 4.0f) // 2m squared
 			{				
 	            if (LineOfSight()) 
