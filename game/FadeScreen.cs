@@ -44,10 +44,10 @@ public class FadeScreen : MonoBehaviour
 			{
 				if (!bTeleport)
 				{
-					GameObject gameObject = GameObject.Find("_FPSPlayer");
-					GameObject gameObject2 = GameObject.Find("End_Landing_Spot");
+					GameObject player = GameObject.Find("_FPSPlayer");
+					GameObject landingSpot = GameObject.Find("End_Landing_Spot");
 					// Throws if "_FPSPlayer" or "End_Landing_Spot" cannot be found.
-					gameObject.transform.position = gameObject2.transform.position;
+					player.transform.position = landingSpot.transform.position;
 					bTeleport = true;
 				}
 				color.a = 2f - fTransitionTime * 2f;
