@@ -54,8 +54,8 @@ public class OpeningLogo : MonoBehaviour
 		
 		// Scale from a 1920x1080 reference layout, using the smaller axis so the texture keeps its
 		// aspect and fits; e.g. 1280x1080 gives 0.667, so 256 becomes about 171.
-		float fScaleX = ((float)Screen.width)/((float)1920);
-		float fScaleY = ((float)Screen.height)/((float)1080);
+		float fScaleX = ((float)Screen.width)/1920;
+		float fScaleY = ((float)Screen.height)/1080;
 		
 		// Stored screen size, kept so the rect can be recomputed after a resize; only this method
 		// sets it.
@@ -161,7 +161,7 @@ public class OpeningLogo : MonoBehaviour
 					col.a = 0.0f;
 					// The bumper is counted twice, so the menu opens one bumper length after the
 					// fade-out ends; with defaults that is at 9.5s.
-					if (fTime - m_BumperTime * (float)2.0 > m_FadeInTime + m_PauseTime + m_FadeOutTime)
+					if (fTime - m_BumperTime * 2.0f > m_FadeInTime + m_PauseTime + m_FadeOutTime)
 					{
 						pMenuObject.menuON(0);
 						this.gameObject.SetActive(false);
