@@ -71,7 +71,7 @@ public class endKillerTrigger : MonoBehaviour
             Color c = color;
             c.a = 1 - gameOverSequence;
             GUI.color = c;
-            Rect rect = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+            Rect rect = new Rect(0f, 0f, Screen.width, Screen.height);
             GUI.DrawTexture(rect, texture2dBlack, ScaleMode.StretchToFill);
             GUI.color = color;            
         }
