@@ -34,9 +34,9 @@ public class GAMEOVERfinalRoom : MonoBehaviour
 		if (!(texture2dBlack == null) && !(sequenceGameoverTime > 0f))
 		{
 			Color color = GUI.color;
-			Color color2 = GUI.color;
-			color2.a = gameOverSequenceBlack;
-			GUI.color = color2;
+			Color fadeColor = GUI.color;
+			fadeColor.a = gameOverSequenceBlack;
+			GUI.color = fadeColor;
 			Rect position = new Rect(0f, 0f, Screen.width, Screen.height);
 			GUI.DrawTexture(position, texture2dBlack, ScaleMode.StretchToFill);
 			GUI.color = color;
