@@ -62,29 +62,29 @@ public class random_furniture2 : MonoBehaviour {
 			return 0;
 		}
 		
-		int num = 0;
+		int totalChances = 0;
 		foreach (ItemRecord item in items)
 		{
 			// Used one-per-room items drop out of the pool; with weights 3 and 1 and the first
 			// used, only the second can be picked.
 			if (item.m_OnlyOnePerRoom == false || !item.GetUsed())
                 {
-				    num += item.m_Chances;
+				    totalChances += item.m_Chances;
 			    }
 		}
 		
-		// Range over ints excludes num, so num2 is 0 to num-1; a total of 0 gives -1 below.
-		int num2 = UnityEngine.Random.Range(0, num);
+		// Range over ints excludes totalChances, so roll is 0 to totalChances-1; a total of 0 gives -1 below.
+		int roll = UnityEngine.Random.Range(0, totalChances);
 		for (int t = 0; t < items.Length; t++)
 		{
-			ItemRecord item1 = items[t];
-			if (item1.m_OnlyOnePerRoom == false || !item1.GetUsed())
+			ItemRecord item = items[t];
+			if (item.m_OnlyOnePerRoom == false || !item.GetUsed())
 			{
-                if (num2 < item1.m_Chances)
+                if (roll < item.m_Chances)
                     {
 				        return t;
                     }
-				num2 -= item1.m_Chances;
+				roll -= item.m_Chances;
 			}
 		}
 		
@@ -169,8 +169,8 @@ public class random_furniture2 : MonoBehaviour {
         // Parenting is deferred so the new objects do not join the child list being walked.
         for (int i = 0; i < pTransforms.Count; i++)
         {
-            Transform newObject2 = pTransforms[i];
-            newObject2.parent = roomT;
+            Transform newObject = pTransforms[i];
+            newObject.parent = roomT;
         }
 
 		// The records hold indexes and poses, so addFurniture can rebuild the same layout.
