@@ -672,10 +672,10 @@ public class SequenceMgr : MonoBehaviour
 			// on the same Find and deactivate loop ending.
 			while (true)
 			{
-				GameObject obj = GameObject.Find("PAGE");
-				if (obj!=null)
+				GameObject page = GameObject.Find("PAGE");
+				if (page!=null)
 				{
-					obj.SetActive(false);
+					page.SetActive(false);
 				}
 				else break;
 				
