@@ -142,43 +142,43 @@ public class ControlInputGUI : MonoBehaviour
 	/// </summary>
 	public void UpdateSettings()
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = (float)Screen.width / 1920f;
-		float num4 = (float)Screen.height / 1080f;
+		float x = 0f;
+		float y = 0f;
+		float xRatio = Screen.width / 1920f;
+		float yRatio = Screen.height / 1080f;
 		m_LastWidth = Screen.width;
 		m_LastHeight = Screen.height;
-		float num5;
-		if (num3 < num4)
+		float scale;
+		if (xRatio < yRatio)
 		{
-			num5 = num3;
+			scale = xRatio;
 		}
 		else
 		{
-			num5 = num4;
+			scale = yRatio;
 		}
-		num += m_Offset.x * num5;
-		num2 += m_Offset.y * num5;
-		float num6 = num;
-		float num7 = num2;
+		x += m_Offset.x * scale;
+		y += m_Offset.y * scale;
+		float offsetX = x;
+		float offsetY = y;
 		// The multiplier comes from the language table; a non-numeric entry makes float.Parse
 		// throw.
-		float num8 = float.Parse(Language.Get(m_FontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
+		float fontMult = float.Parse(Language.Get(m_FontMultiplier), System.Globalization.CultureInfo.InvariantCulture);
 		m_TextStyle.font = Resources.Load("font/" + Language.Get(m_FontName)) as Font;
-		m_TextStyle.fontSize = (int)Mathf.Round((float)m_FontSize * num5 * num8);
+		m_TextStyle.fontSize = (int)Mathf.Round(m_FontSize * scale * fontMult);
 		m_TextStyle.fontStyle = m_FontStyle;
 		m_TextStyle.wordWrap = false;
-		Vector2 vector = m_TextStyle.CalcSize(new GUIContent(m_DisplayText));
+		Vector2 size = m_TextStyle.CalcSize(new GUIContent(m_DisplayText));
 		// Enforces a minimum box the size of "MMM" so short or empty key names still leave a
 		// clickable area.
-		Vector2 vector2 = m_TextStyle.CalcSize(new GUIContent("MMM"));
-		if (vector.x < vector2.x)
+		Vector2 minSize = m_TextStyle.CalcSize(new GUIContent("MMM"));
+		if (size.x < minSize.x)
 		{
-			vector.x = vector2.x;
+			size.x = minSize.x;
 		}
-		if (vector.y < vector2.y)
+		if (size.y < minSize.y)
 		{
-			vector.y = vector2.y;
+			size.y = minSize.y;
 		}
 		// Shifts the anchor by the text size so the offset point becomes the chosen corner, edge
 		// midpoint or centre of the label.
@@ -188,70 +188,70 @@ public class ControlInputGUI : MonoBehaviour
 			m_TextStyle.alignment = TextAnchor.UpperLeft;
 			break;
 		case Alignment.TopCenter:
-			num -= vector.x * 0.5f;
+			x -= size.x * 0.5f;
 			m_TextStyle.alignment = TextAnchor.UpperCenter;
 			break;
 		case Alignment.TopRight:
-			num -= vector.x;
+			x -= size.x;
 			m_TextStyle.alignment = TextAnchor.UpperRight;
 			break;
 		case Alignment.CenterLeft:
-			num2 -= vector.y * 0.5f;
+			y -= size.y * 0.5f;
 			m_TextStyle.alignment = TextAnchor.MiddleLeft;
 			break;
 		case Alignment.CenterCenter:
-			num -= vector.x * 0.5f;
-			num2 -= vector.y * 0.5f;
+			x -= size.x * 0.5f;
+			y -= size.y * 0.5f;
 			m_TextStyle.alignment = TextAnchor.MiddleCenter;
 			break;
 		case Alignment.CenterRight:
-			num -= vector.x;
-			num2 -= vector.y * 0.5f;
+			x -= size.x;
+			y -= size.y * 0.5f;
 			m_TextStyle.alignment = TextAnchor.MiddleRight;
 			break;
 		case Alignment.BottomLeft:
-			num2 -= vector.y;
+			y -= size.y;
 			m_TextStyle.alignment = TextAnchor.LowerLeft;
 			break;
 		case Alignment.BottomCenter:
-			num -= vector.x * 0.5f;
-			num2 -= vector.y;
+			x -= size.x * 0.5f;
+			y -= size.y;
 			m_TextStyle.alignment = TextAnchor.LowerCenter;
 			break;
 		case Alignment.BottomRight:
-			num -= vector.x;
-			num2 -= vector.y;
+			x -= size.x;
+			y -= size.y;
 			m_TextStyle.alignment = TextAnchor.LowerRight;
 			break;
 		}
 		switch (m_ScreenpointToAlign)
 		{
 		case AlignmentScreenpoint.TopLeft:
-			m_Rect = new Rect(num, num2, vector.x, vector.y);
+			m_Rect = new Rect(x, y, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.TopMiddle:
-			m_Rect = new Rect(num + (float)Screen.width * 0.5f, num2, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width * 0.5f, y, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.TopRight:
-			m_Rect = new Rect(num + (float)Screen.width, num2, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width, y, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.MiddleLeft:
-			m_Rect = new Rect(num, num2 + (float)Screen.height * 0.5f, vector.x, vector.y);
+			m_Rect = new Rect(x, y + Screen.height * 0.5f, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.MiddleMiddle:
-			m_Rect = new Rect(num + (float)Screen.width * 0.5f, num2 + (float)Screen.height * 0.5f, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width * 0.5f, y + Screen.height * 0.5f, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.MiddleRight:
-			m_Rect = new Rect(num + (float)Screen.width, num2 + (float)Screen.height * 0.5f, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width, y + Screen.height * 0.5f, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.BottomLeft:
-			m_Rect = new Rect(num, num2 + (float)Screen.height, vector.x, vector.y);
+			m_Rect = new Rect(x, y + Screen.height, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.BottomMiddle:
-			m_Rect = new Rect(num + (float)Screen.width * 0.5f, num2 + (float)Screen.height, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width * 0.5f, y + Screen.height, size.x, size.y);
 			break;
 		case AlignmentScreenpoint.BottomRight:
-			m_Rect = new Rect(num + (float)Screen.width, num2 + (float)Screen.height, vector.x, vector.y);
+			m_Rect = new Rect(x + Screen.width, y + Screen.height, size.x, size.y);
 			break;
 		}
 		if (m_SelectRect.width == -1f)
@@ -260,7 +260,7 @@ public class ControlInputGUI : MonoBehaviour
 		}
 		else
 		{
-			m_HitRect.width = m_SelectRect.width * num5;
+			m_HitRect.width = m_SelectRect.width * scale;
 		}
 		if (m_SelectRect.height == -1f)
 		{
@@ -268,7 +268,7 @@ public class ControlInputGUI : MonoBehaviour
 		}
 		else
 		{
-			m_HitRect.height = m_SelectRect.height * num5;
+			m_HitRect.height = m_SelectRect.height * scale;
 		}
 		if (m_SelectRect.x == -1f)
 		{
@@ -278,7 +278,7 @@ public class ControlInputGUI : MonoBehaviour
 		{
 			// With an explicit select rect, the hit box is centred on the scaled offset itself,
 			// ignoring alignment and screen anchor.
-			m_HitRect.x = num6 - m_HitRect.width * 0.5f;
+			m_HitRect.x = offsetX - m_HitRect.width * 0.5f;
 		}
 		if (m_SelectRect.y == -1f)
 		{
@@ -286,7 +286,7 @@ public class ControlInputGUI : MonoBehaviour
 		}
 		else
 		{
-			m_HitRect.y = num7 - m_HitRect.height * 0.5f;
+			m_HitRect.y = offsetY - m_HitRect.height * 0.5f;
 		}
 	}
 
@@ -337,11 +337,11 @@ public class ControlInputGUI : MonoBehaviour
 				m_CurrentLang = LanguageCode.ENGLISH;
 			}
 			// A '|' in the text becomes a line break.
-			string[] array = m_DisplayText.Split("|"[0]);
-			m_DisplayText = array[0];
-			for (int i = 1; i < array.Length; i++)
+			string[] lines = m_DisplayText.Split("|"[0]);
+			m_DisplayText = lines[0];
+			for (int i = 1; i < lines.Length; i++)
 			{
-				m_DisplayText = m_DisplayText + "\n" + array[i];
+				m_DisplayText = m_DisplayText + "\n" + lines[i];
 			}
 			if (m_DisplayText.Length > 0)
 			{
