@@ -386,10 +386,9 @@ public class ControlInputGUI : MonoBehaviour
 
 	public bool ProhibitedKey(string key)
 	{
-		string[] prohibitedKeys = m_ProhibitedKeys;
-		foreach (string text in prohibitedKeys)
+		foreach (string prohibitedKey in m_ProhibitedKeys)
 		{
-			if (key == text)
+			if (key == prohibitedKey)
 			{
 				return true;
 			}
@@ -404,47 +403,47 @@ public class ControlInputGUI : MonoBehaviour
 
 	public void Update()
 	{
-		bool flag = false;
+		bool suppressMouse = false;
 		if (!m_Inited && m_InputHandler.IsInitialized())
 		{
-			string text = sInput.GetText(m_ControlName);
-			SetText(text);
+			string inputName = sInput.GetText(m_ControlName);
+			SetText(inputName);
 			if (m_UseGamepadAxes)
 			{
 				// Axis-capable labels register through ChangeAxis, all others through ChangeKey.
-				m_InputHandler.ChangeAxis(m_ControlName, text);
+				m_InputHandler.ChangeAxis(m_ControlName, inputName);
 			}
 			else
 			{
-				m_InputHandler.ChangeKey(m_ControlName, text);
+				m_InputHandler.ChangeKey(m_ControlName, inputName);
 			}
 			m_Inited = true;
 		}
 		if (m_Waiting)
 		{
-			string text = sInput.GetText(m_ControlName);
+			string inputName = sInput.GetText(m_ControlName);
 			// "(?)" means capture is still pending, so the label keeps waiting.
-			if (ProhibitedKey(text))
+			if (ProhibitedKey(inputName))
 			{
 				sInput.ChangeKey(m_ControlName, m_UseMouseAxes, m_UseMouseButtons, m_UseGamepadAxes, m_UseGamepadButtons, m_UseKeyboard);
 			}
-			else if (text != "(?)")
+			else if (inputName != "(?)")
 			{
-				SetText(text);
+				SetText(inputName);
 				if (m_UseGamepadAxes)
 				{
-					m_InputHandler.ChangeAxis(m_ControlName, text);
+					m_InputHandler.ChangeAxis(m_ControlName, inputName);
 				}
 				else
 				{
-					m_InputHandler.ChangeKey(m_ControlName, text);
+					m_InputHandler.ChangeKey(m_ControlName, inputName);
 				}
 				m_Waiting = false;
 				m_ChangingKey = false;
 				m_ClickMsg.SetActive(false);
 				// Suppresses mouse input this frame so the click that ended capture cannot start a
 				// new one.
-				flag = true;
+				suppressMouse = true;
 				// On a gamepad, binding one direction also binds its opposite with the sign
 				// flipped, e.g. "Axis2+" for Forward gives Backward "Axis2-".
 				if (!m_InputHandler.GetUseKeyboard())
@@ -453,51 +452,51 @@ public class ControlInputGUI : MonoBehaviour
 					{
 						// Assumes the binding ends in a sign character; an empty string would
 						// throw here.
-						if (text.Substring(text.Length - 1, 1) == "+")
+						if (inputName.Substring(inputName.Length - 1, 1) == "+")
 						{
-							text = text.Substring(0, text.Length - 1) + "-";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "-";
 						}
 						else
 						{
-							text = text.Substring(0, text.Length - 1) + "+";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "+";
 						}
-						m_InputHandler.ChangeAxis("Backward", text);
+						m_InputHandler.ChangeAxis("Backward", inputName);
 					}
 					else if (m_ControlName == "StrafeLeft")
 					{
-						if (text.Substring(text.Length - 1, 1) == "+")
+						if (inputName.Substring(inputName.Length - 1, 1) == "+")
 						{
-							text = text.Substring(0, text.Length - 1) + "-";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "-";
 						}
 						else
 						{
-							text = text.Substring(0, text.Length - 1) + "+";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "+";
 						}
-						m_InputHandler.ChangeAxis("StrafeRight", text);
+						m_InputHandler.ChangeAxis("StrafeRight", inputName);
 					}
 					else if (m_ControlName == "MouseUp")
 					{
-						if (text.Substring(text.Length - 1, 1) == "+")
+						if (inputName.Substring(inputName.Length - 1, 1) == "+")
 						{
-							text = text.Substring(0, text.Length - 1) + "-";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "-";
 						}
 						else
 						{
-							text = text.Substring(0, text.Length - 1) + "+";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "+";
 						}
-						m_InputHandler.ChangeAxis("MouseDown", text);
+						m_InputHandler.ChangeAxis("MouseDown", inputName);
 					}
 					else if (m_ControlName == "MouseLeft")
 					{
-						if (text.Substring(text.Length - 1, 1) == "+")
+						if (inputName.Substring(inputName.Length - 1, 1) == "+")
 						{
-							text = text.Substring(0, text.Length - 1) + "-";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "-";
 						}
 						else
 						{
-							text = text.Substring(0, text.Length - 1) + "+";
+							inputName = inputName.Substring(0, inputName.Length - 1) + "+";
 						}
-						m_InputHandler.ChangeAxis("MouseRight", text);
+						m_InputHandler.ChangeAxis("MouseRight", inputName);
 					}
 				}
 			}
@@ -507,22 +506,22 @@ public class ControlInputGUI : MonoBehaviour
 			// While another label is capturing, this one is marked dirty so it re-reads its
 			// binding once capture ends.
 			m_Dirty = true;
-			flag = true;
+			suppressMouse = true;
 		}
 		else if (m_Dirty)
 		{
-			string text = sInput.GetText(m_ControlName);
-			SetText(text);
+			string inputName = sInput.GetText(m_ControlName);
+			SetText(inputName);
 			if (m_UseGamepadAxes)
 			{
-				m_InputHandler.ChangeAxis(m_ControlName, text);
+				m_InputHandler.ChangeAxis(m_ControlName, inputName);
 			}
 			else
 			{
-				m_InputHandler.ChangeKey(m_ControlName, text);
+				m_InputHandler.ChangeKey(m_ControlName, inputName);
 			}
 			m_Dirty = false;
-			flag = true;
+			suppressMouse = true;
 		}
 		if (!m_ShowHide.GetShow())
 		{
@@ -530,34 +529,34 @@ public class ControlInputGUI : MonoBehaviour
 		}
 		bool buttonDown;
 		bool buttonUp;
-		bool keyDown;
-		if (flag)
+		bool buttonHeld;
+		if (suppressMouse)
 		{
 			buttonDown = false;
 			buttonUp = false;
-			keyDown = false;
+			buttonHeld = false;
 		}
 		else
 		{
 			buttonDown = Input.GetMouseButtonDown(0);
 			buttonUp = Input.GetMouseButtonUp(0);
-			keyDown = Input.GetMouseButton(0);
+			buttonHeld = Input.GetMouseButton(0);
 		}
-		Color normal = Color.white;
+		Color textColor = Color.white;
 		Vector3 mousePosition = Input.mousePosition;
 		// Input.mousePosition has its origin at bottom-left, GUI rects at top-left.
 		mousePosition.y = Screen.height - mousePosition.y;
 		if (!m_ItemEnabled)
 		{
-			normal.r = 0.4f;
-			normal.g = 0.4f;
-			normal.b = 0.4f;
+			textColor.r = 0.4f;
+			textColor.g = 0.4f;
+			textColor.b = 0.4f;
 		}
 		else if (m_Waiting)
 		{
-			normal.r = 0.4f;
-			normal.g = 0f;
-			normal.b = 0f;
+			textColor.r = 0.4f;
+			textColor.g = 0f;
+			textColor.b = 0f;
 		}
 		else if (!m_ChangingKey && HitTest(mousePosition))
 		{
@@ -566,9 +565,9 @@ public class ControlInputGUI : MonoBehaviour
 			if (buttonDown)
 			{
 				m_ClickDown = true;
-				normal.r = 0.4f;
-				normal.g = 0f;
-				normal.b = 0f;
+				textColor.r = 0.4f;
+				textColor.g = 0f;
+				textColor.b = 0f;
 			}
 			else if (m_ClickDown)
 			{
@@ -580,21 +579,21 @@ public class ControlInputGUI : MonoBehaviour
 					m_ChangingKey = true;
 					m_ClickMsg.SetActive(true);
 				}
-				if (keyDown)
+				if (buttonHeld)
 				{
-					normal.r = 0.4f;
-					normal.g = 0f;
-					normal.b = 0f;
+					textColor.r = 0.4f;
+					textColor.g = 0f;
+					textColor.b = 0f;
 				}
 			}
 			else
 			{
-				normal.r = 0.4f;
-				normal.g = 0f;
-				normal.b = 0f;
+				textColor.r = 0.4f;
+				textColor.g = 0f;
+				textColor.b = 0f;
 			}
 		}
-		m_TextStyle.normal.textColor = normal;
+		m_TextStyle.normal.textColor = textColor;
 		// Clear after colouring so a release outside the label also ends the press.
 		if (buttonUp)
 		{
