@@ -270,12 +270,12 @@ public class InputHandler : MonoBehaviour
         if (strAction.Length > 4 && strAction.Substring(0, 4) == "key:")
         {
             // If there is such a key place it in
-            strAction = strAction.Substring(4, (int)(strAction.Length - 4));
+            strAction = strAction.Substring(4, strAction.Length - 4);
         }
         else if (strAction.Length > 5 && strAction.Substring(0, 5) == "axis:")
         {
             // If there is not a key place in the axis then
-            sInput.SetAxis(action, strAction.Substring(5, (int)(strAction.Length - 5)), false);
+            sInput.SetAxis(action, strAction.Substring(5, strAction.Length - 5), false);
             // A saved axis overrides the requested key binding for this action.
             return;
         }
@@ -300,18 +300,18 @@ public class InputHandler : MonoBehaviour
         if (strAction.Length > 5 && strAction.Substring(0, 5) == "axis:")
         {
             // If there is such a key place it in
-            strAction = strAction.Substring(5, (int)(strAction.Length - 5));
+            strAction = strAction.Substring(5, strAction.Length - 5);
         }
         else if (strAction.Length > 4 && strAction.Substring(0, 4) == "key:")
         {
             // Set the key
-            sInput.SetKey(action, strAction.Substring(4, (int)(strAction.Length - 4)));
+            sInput.SetKey(action, strAction.Substring(4, strAction.Length - 4));
             return;
         }
         else if (strAction.Length > 6 && strAction.Substring(0, 6) == "vaxis:")
         {
             // Set the key
-            sInput.SetAxisVirtualAxis(action, strAction.Substring(6, (int)(strAction.Length - 6)), false);
+            sInput.SetAxisVirtualAxis(action, strAction.Substring(6, strAction.Length - 6), false);
             return;
         }
 
@@ -336,18 +336,18 @@ public class InputHandler : MonoBehaviour
         if (strAction.Length > 6 && strAction.Substring(0, 6) == "vaxis:")
         {
             // If there is such a key place it in
-            strAction = strAction.Substring(6, (int)(strAction.Length - 6));
+            strAction = strAction.Substring(6, strAction.Length - 6);
         }
         else if (strAction.Length > 4 && strAction.Substring(0, 4) == "key:")
         {
             // Set the key
-            sInput.SetKey(action, strAction.Substring(4, (int)(strAction.Length - 4))); 
+            sInput.SetKey(action, strAction.Substring(4, strAction.Length - 4)); 
             return;
         }
         else if (strAction.Length > 5 && strAction.Substring(0, 5) == "axis:")
         {
             // Set the key
-            sInput.SetAxis(action, strAction.Substring(5, (int)(strAction.Length - 5)), false);
+            sInput.SetAxis(action, strAction.Substring(5, strAction.Length - 5), false);
             return;
         }
 
