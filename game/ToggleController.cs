@@ -247,7 +247,7 @@ public class ToggleController : MonoBehaviour {
 			else
 			{
 				m_DisplayText = pText;
-				m_CurrentLang = 0;
+				m_CurrentLang = LanguageCode.ENGLISH;
 			}
 			
 			string[] lines = m_DisplayText.Split(new[]{"|"},System.StringSplitOptions.None);
