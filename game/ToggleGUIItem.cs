@@ -81,8 +81,8 @@ public class ToggleGUIItem : MonoBehaviour
 		float screeny = 0;
 
 		//scale the thing we're placing by the current resolution
-		float widthScale = ((float)Screen.width) / 1920.0f;
-		float heightScale = ((float)Screen.height) / 1080.0f;
+		float widthScale = Screen.width / 1920.0f;
+		float heightScale = Screen.height / 1080.0f;
 		m_LastWidth = Screen.width;
 		m_LastHeight = Screen.height;
 		float scale;
@@ -101,8 +101,8 @@ public class ToggleGUIItem : MonoBehaviour
 
 
 		//Set up play test button.
-		float mysizex = screenx;
-		float mysizey = screeny;
+		float offsetX = screenx;
+		float offsetY = screeny;
 
 		// float.Parse throws if the localized multiplier string is not a number, so every language
 		// entry must hold a plain number.
@@ -110,7 +110,7 @@ public class ToggleGUIItem : MonoBehaviour
 
 		m_TextStyle.font = Resources.Load("font/" + Language.Get(m_FontName)) as Font;
 		// A 12 point font at 1280x720 with a multiplier of 1 becomes Round(12 * 0.667) = 8.
-		m_TextStyle.fontSize = (int)(Mathf.Round((float)m_FontSize * scale * fontMultiplier));
+		m_TextStyle.fontSize = (int)(Mathf.Round(m_FontSize * scale * fontMultiplier));
 		m_TextStyle.fontStyle = m_FontStyle;
 		m_TextStyle.wordWrap = false;
 		Vector2 s = m_TextStyle.CalcSize(new GUIContent(m_DisplayText));
@@ -212,13 +212,13 @@ public class ToggleGUIItem : MonoBehaviour
 		else {
 			// A custom position centres the hit rect on the unaligned offset point, ignoring where
 			// the text itself is drawn.
-			m_HitRect.x = mysizex - m_HitRect.width * 0.5f;
+			m_HitRect.x = offsetX - m_HitRect.width * 0.5f;
 		}
 		if( m_SelectRect.y == -1.0f ) {
 			m_HitRect.y = m_Rect.y;
 		}
 		else {
-			m_HitRect.y = mysizey - m_HitRect.height * 0.5f;
+			m_HitRect.y = offsetY - m_HitRect.height * 0.5f;
 		}
 	}
 
