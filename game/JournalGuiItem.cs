@@ -124,8 +124,8 @@ public class JournalGuiItem : MonoBehaviour
 	/// </summary>
 	public void UpdateSettings()
 	{
-		float width = (float)Screen.width / 1920f;
-		float height = (float)Screen.height / 1080f;
+		float width = Screen.width / 1920f;
+		float height = Screen.height / 1080f;
 		this.nLastWidth = Screen.width;
 		this.nLastHeight = Screen.height;
 		float offsetX;
@@ -151,28 +151,28 @@ public class JournalGuiItem : MonoBehaviour
 			this.m_Rect = new Rect(offsetX, offsetY, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.TopMiddle:
-			this.m_Rect = new Rect(offsetX + ((float)Screen.width - size.x) * 0.5f, offsetY, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + (Screen.width - size.x) * 0.5f, offsetY, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.TopRight:
-			this.m_Rect = new Rect(offsetX + (float)Screen.width - size.x, offsetY, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + Screen.width - size.x, offsetY, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.LeftMiddle:
-			this.m_Rect = new Rect(offsetX, offsetY + ((float)Screen.height - size.y) * 0.5f, size.x, size.y);
+			this.m_Rect = new Rect(offsetX, offsetY + (Screen.height - size.y) * 0.5f, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.MiddleMiddle:
-			this.m_Rect = new Rect(offsetX + ((float)Screen.width - size.x) * 0.5f, offsetY + ((float)Screen.height - size.y) * 0.5f, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + (Screen.width - size.x) * 0.5f, offsetY + (Screen.height - size.y) * 0.5f, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.RightMiddle:
-			this.m_Rect = new Rect(offsetX + (float)Screen.width - size.x, offsetY + ((float)Screen.height - size.y) * 0.5f, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + Screen.width - size.x, offsetY + (Screen.height - size.y) * 0.5f, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.BottomLeft:
-			this.m_Rect = new Rect(offsetX, offsetY + (float)Screen.height - size.y, size.x, size.y);
+			this.m_Rect = new Rect(offsetX, offsetY + Screen.height - size.y, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.BottomMiddle:
-			this.m_Rect = new Rect(offsetX + ((float)Screen.width - size.x) * 0.5f, offsetY + (float)Screen.height - size.y, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + (Screen.width - size.x) * 0.5f, offsetY + Screen.height - size.y, size.x, size.y);
 			break;
 		case JournalGuiItem.AlignmentScreenpoint.BottomRight:
-			this.m_Rect = new Rect(offsetX + (float)Screen.width - size.x, offsetY + (float)Screen.height - size.y, size.x, size.y);
+			this.m_Rect = new Rect(offsetX + Screen.width - size.x, offsetY + Screen.height - size.y, size.x, size.y);
 			break;
 		}
 	}
@@ -399,7 +399,7 @@ public class JournalGuiItem : MonoBehaviour
 			if (this.m_DrawCredits)
 			{
 				// The blank texture draws half transparent.
-				Rect position = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+				Rect position = new Rect(0f, 0f, Screen.width, Screen.height);
 				Color color = GUI.color;
 				color.a = 0.5f;
 				GUI.color = color;
