@@ -124,26 +124,26 @@ public class JournalGuiItem : MonoBehaviour
 	/// </summary>
 	public void UpdateSettings()
 	{
-		float width = Screen.width / 1920f;
-		float height = Screen.height / 1080f;
+		float scaleX = Screen.width / 1920f;
+		float scaleY = Screen.height / 1080f;
 		this.nLastWidth = Screen.width;
 		this.nLastHeight = Screen.height;
 		float offsetX;
 		float offsetY;
 		Vector2 size;
-		if (width < height)
+		if (scaleX < scaleY)
 		{
-			size.x = this.m_Size.x * width;
-			size.y = this.m_Size.y * width;
-			offsetX = this.m_Offset.x * width;
-			offsetY = this.m_Offset.y * width;
+			size.x = this.m_Size.x * scaleX;
+			size.y = this.m_Size.y * scaleX;
+			offsetX = this.m_Offset.x * scaleX;
+			offsetY = this.m_Offset.y * scaleX;
 		}
 		else
 		{
-			size.x = this.m_Size.x * height;
-			size.y = this.m_Size.y * height;
-			offsetX = this.m_Offset.x * height;
-			offsetY = this.m_Offset.y * height;
+			size.x = this.m_Size.x * scaleY;
+			size.y = this.m_Size.y * scaleY;
+			offsetX = this.m_Offset.x * scaleY;
+			offsetY = this.m_Offset.y * scaleY;
 		}
 		switch (this.ScreenpointToAlign)
 		{
