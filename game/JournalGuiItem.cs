@@ -109,9 +109,9 @@ public class JournalGuiItem : MonoBehaviour
 				this.m_VOPlayKeyText = staticItemText;
 			}
 		}
-		GameObject gameObject = GameObject.Find("_FPSPlayer");
-		this.m_GoBetween = gameObject.GetComponent<GoBetween>();
-		this.m_Achievements = gameObject.GetComponent<SteamStatsAndAchievements>();
+		GameObject player = GameObject.Find("_FPSPlayer");
+		this.m_GoBetween = player.GetComponent<GoBetween>();
+		this.m_Achievements = player.GetComponent<SteamStatsAndAchievements>();
 		this.m_Credits = (base.gameObject.GetComponent(typeof(MenuScrollingText)) as MenuScrollingText);
 		this.m_Instructions.SetActive(false);
 		this.UpdateSettings();
@@ -191,26 +191,26 @@ public class JournalGuiItem : MonoBehaviour
 		// division and remainder truncate toward zero, so all lights are off.
 		if (this.m_CollectedPages < 21)
 		{
-			Texture2D main;
+			Texture2D litTexture;
 			switch ((this.m_CollectedPages - 1) / 5)
 			{
 			case 1:
-				main = this.m_TextureLightLevel2;
+				litTexture = this.m_TextureLightLevel2;
 				break;
 			case 2:
-				main = this.m_TextureLightLevel3;
+				litTexture = this.m_TextureLightLevel3;
 				break;
 			case 3:
-				main = this.m_TextureLightLevel4;
+				litTexture = this.m_TextureLightLevel4;
 				break;
 			default:
-				main = this.m_TextureLightLevel1;
+				litTexture = this.m_TextureLightLevel1;
 				break;
 			}
 			int litCount = (this.m_CollectedPages - 1) % 5 + 1;
 			if (litCount >= 1)
 			{
-				this.m_Light1.SetTexture(main);
+				this.m_Light1.SetTexture(litTexture);
 			}
 			else
 			{
@@ -218,7 +218,7 @@ public class JournalGuiItem : MonoBehaviour
 			}
 			if (litCount >= 2)
 			{
-				this.m_Light2.SetTexture(main);
+				this.m_Light2.SetTexture(litTexture);
 			}
 			else
 			{
@@ -226,7 +226,7 @@ public class JournalGuiItem : MonoBehaviour
 			}
 			if (litCount >= 3)
 			{
-				this.m_Light3.SetTexture(main);
+				this.m_Light3.SetTexture(litTexture);
 			}
 			else
 			{
@@ -234,7 +234,7 @@ public class JournalGuiItem : MonoBehaviour
 			}
 			if (litCount >= 4)
 			{
-				this.m_Light4.SetTexture(main);
+				this.m_Light4.SetTexture(litTexture);
 			}
 			else
 			{
@@ -242,7 +242,7 @@ public class JournalGuiItem : MonoBehaviour
 			}
 			if (litCount >= 5)
 			{
-				this.m_Light5.SetTexture(main);
+				this.m_Light5.SetTexture(litTexture);
 				return;
 			}
 			this.m_Light5.SetTexture(this.m_TextureLightOff);
@@ -465,37 +465,37 @@ public class JournalGuiItem : MonoBehaviour
 			}
 			this.m_Instructions.active = true;
 		}
-		string text = sInput.GetText("Journal");
+		string keyText = sInput.GetText("Journal");
 		// A single-character binding is shown as is; longer names are localization keys.
-		if (text.Length == 1)
+		if (keyText.Length == 1)
 		{
-			text += " -";
+			keyText += " -";
 		}
 		else
 		{
-			text = Language.Get(text) + " -";
+			keyText = Language.Get(keyText) + " -";
 		}
-		this.m_ExitKeyText.SetText(text);
-		text = sInput.GetText("VoiceOverToggle");
-		if (text.Length == 1)
+		this.m_ExitKeyText.SetText(keyText);
+		keyText = sInput.GetText("VoiceOverToggle");
+		if (keyText.Length == 1)
 		{
-			text += " -";
+			keyText += " -";
 		}
 		else
 		{
-			text = Language.Get(text) + " -";
+			keyText = Language.Get(keyText) + " -";
 		}
-		this.m_VOKeyText.SetText(text);
-		text = sInput.GetText("VoiceOverPlay");
-		if (text.Length == 1)
+		this.m_VOKeyText.SetText(keyText);
+		keyText = sInput.GetText("VoiceOverPlay");
+		if (keyText.Length == 1)
 		{
-			text += " -";
+			keyText += " -";
 		}
 		else
 		{
-			text = Language.Get(text) + " -";
+			keyText = Language.Get(keyText) + " -";
 		}
-		this.m_VOPlayKeyText.SetText(text);
+		this.m_VOPlayKeyText.SetText(keyText);
 		// The hatman picture shows only on page 7.
 		if (this.m_CurrentPageIndex + 1 == 7)
 		{
