@@ -52,8 +52,8 @@ public class StaticGuiItem : MonoBehaviour
         float fTemp;
         // The smaller axis scale is used so the aspect ratio is kept. E.g. at 1280x1024, scaleX is
         // 0.667 and scaleY is 0.948, so 0.667 is used and 256 becomes about 171 px.
-        scaleX = (float)Screen.width / 1920f;
-        scaleY = (float)Screen.height / 1080f;
+        scaleX = Screen.width / 1920f;
+        scaleY = Screen.height / 1080f;
         nLastWidth = Screen.width;
         nLastHeight = Screen.height;
 
@@ -111,7 +111,7 @@ public class StaticGuiItem : MonoBehaviour
                 rect = new Rect(fx, fy, scale.x, scale.y);
                 break;
 		case AlignmentScreenpoint.TopMiddle:
-                rect = new Rect(fx + (float)Screen.width * 0.5f, fy, scale.x, scale.y);
+                rect = new Rect(fx + Screen.width * 0.5f, fy, scale.x, scale.y);
                 break;
             case AlignmentScreenpoint.TopRight:
                 rect = new Rect(fx + Screen.width, fy, scale.x, scale.y);
