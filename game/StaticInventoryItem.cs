@@ -64,8 +64,8 @@ public class StaticInventoryItem : MonoBehaviour
         float fTemp;
         // Uniform scale from the 1920x1080 reference, using the smaller axis; e.g. 1280x720 gives
         // 0.667, so a 256 px item draws at about 171 px.
-        scaleX = (float)Screen.width / 1920f;
-        scaleY = (float)Screen.height / 1080f;
+        scaleX = Screen.width / 1920f;
+        scaleY = Screen.height / 1080f;
         nLastWidth = Screen.width;
         nLastHeight = Screen.height;
 
@@ -121,7 +121,7 @@ public class StaticInventoryItem : MonoBehaviour
                 rect = new Rect(fx, fy, scale.x, scale.y);
                 break;
 		case AlignmentScreenpoint.TopMiddle:
-                rect = new Rect(fx + (float)Screen.width * 0.5f, fy, scale.x, scale.y);
+                rect = new Rect(fx + Screen.width * 0.5f, fy, scale.x, scale.y);
                 break;
             case AlignmentScreenpoint.TopRight:
                 rect = new Rect(fx + Screen.width, fy, scale.x, scale.y);
