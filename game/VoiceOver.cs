@@ -134,8 +134,8 @@ public class VoiceOver : MonoBehaviour
 
 		// Scales against 1920x1080 using the smaller ratio, so text fits on both axes; at
 		// 1280x1080 the scale is 0.667 and size 12 becomes 8.
-		float fScaleWidth = (float)(Screen.width)/1920.0f;;
-		float fScaleHeight = (float)(Screen.height)/1080.0f;
+		float fScaleWidth = Screen.width/1920.0f;;
+		float fScaleHeight = Screen.height/1080.0f;
 
 		nLastWidth = Screen.width;
 		nLastHeight = Screen.height;
@@ -147,7 +147,7 @@ public class VoiceOver : MonoBehaviour
 			fScale = fScaleHeight;
 
         textStyle.font = Resources.Load("font/" + Language.Get(fontName)) as Font;
-        textStyle.fontSize = (int)(Mathf.Round((float)(fontSize) * fScale));
+        textStyle.fontSize = (int)(Mathf.Round(fontSize * fScale));
         textStyle.fontStyle = fontStyle;	
         textStyle.wordWrap = true;   
 		
