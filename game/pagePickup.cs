@@ -30,17 +30,17 @@ public class pagePickup : MonoBehaviour {
 			// When no pages remain, every other active object named PAGE is deactivated.
 			if(m_Sequence.GetAvailablePages() <= 0)
 			{
-				GameObject obj;
+				GameObject page;
 				do
 				{
-					obj = GameObject.Find("PAGE");
+					page = GameObject.Find("PAGE");
 					
-					if(obj != null)
+					if(page != null)
 					{
-						obj.SetActive(false);
+						page.SetActive(false);
 					}
 				}
-				while(obj != null);
+				while(page != null);
 			}
 
 			m_Done = true;
@@ -67,8 +67,8 @@ public class pagePickup : MonoBehaviour {
 	{
         if (sInput.GetButtonDown("Enter"))
 		{			
-            Vector3 worldCenter = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
-            float magSqr = Vector3.Dot(worldCenter, worldCenter);
+            Vector3 toPlayer = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
+            float magSqr = Vector3.Dot(toPlayer, toPlayer);
 			// Distance is measured from the pivot, not the bounds centre.
 			if (magSqr < 16.0f) // 4m squared
 			{				
