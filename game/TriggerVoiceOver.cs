@@ -23,19 +23,19 @@ public class TriggerVoiceOver : MonoBehaviour
 
 			if (m_DisableOthers)
 			{
-	            GameObject obj;
+	            GameObject trigger;
 	            // Find returns only active objects, so deactivating each match lets the loop end
 	            // when none are left; this one may be disabled too.
 	            do
 	            {
-		            obj = GameObject.Find("VoiceOverTrigger");
+		            trigger = GameObject.Find("VoiceOverTrigger");
 
-		            if (obj != null)
+		            if (trigger != null)
 		            {
-			            obj.SetActive(false);
+			            trigger.SetActive(false);
 		            }
 	            }
-	            while (obj != null);
+	            while (trigger != null);
 			}
 		}
     }
