@@ -45,7 +45,7 @@ public class TriggerSeeLab : MonoBehaviour
 		if (!m_OneTime)
 		{
 			// Squared distance to the collider centre avoids a square root every frame.
-			Vector3 direction = m_Player.transform.position - (GetComponent<Collider>()).bounds.center;
+			Vector3 direction = m_Player.transform.position - GetComponent<Collider>().bounds.center;
 			float distSquared = Vector3.Dot(direction, direction);
 
 			if (distSquared < m_DistanceSquared)

@@ -34,7 +34,7 @@ public class TriggerSeeMorgue : MonoBehaviour
         // would also pass.
         if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out result, this.m_Distance, (1 << 17) | (1 << 18)))
         {
-            if ((result.transform).name == base.name)
+            if (result.transform.name == base.name)
             {
                 return true; 
             }
@@ -47,7 +47,7 @@ public class TriggerSeeMorgue : MonoBehaviour
 	{
 		if (!m_OneTime)
         {
-            Vector3 direction = this.m_Player.transform.position - (base.GetComponent<Collider>()).bounds.center;
+            Vector3 direction = this.m_Player.transform.position - base.GetComponent<Collider>().bounds.center;
             float distSquared = Vector3.Dot(direction, direction);
             if (distSquared < this.m_DistanceSquared)
             {
@@ -56,7 +56,7 @@ public class TriggerSeeMorgue : MonoBehaviour
 	                // The collider is switched off after firing, which also stops it blocking
 	                // later raycasts on these layers.
 	                m_Sequence.SeeMorgue();
-                    (base.GetComponent<Collider>()).enabled = false;
+                    base.GetComponent<Collider>().enabled = false;
                     m_OneTime = true;
                 }
             }
