@@ -225,9 +225,9 @@ public class StaticItemText : MonoBehaviour
 				currentLang = Language.CurrentLanguage();
 			} else {
 				displayText = pText;
-				// Untranslated text stores language 0, so any language code other than 0 makes
+				// Untranslated text stores ENGLISH, so any other language code makes
 				// OnGUI rebuild it each frame; this is harmless but wasted work.
-				currentLang = 0;
+				currentLang = LanguageCode.ENGLISH;
 			}
 
 			string[] lines = displayText.Split(new[]{"|"},System.StringSplitOptions.None);
