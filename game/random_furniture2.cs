@@ -43,7 +43,7 @@ public class random_furniture2 : MonoBehaviour {
 	public Transform m_EmptyNode;
 	public ObjectRecord[] m_Objects;
 		
-	public void Inititalize()
+	public void Initialize()
 	{
 		foreach (ObjectRecord record in m_Objects)
 		{
@@ -122,7 +122,7 @@ public class random_furniture2 : MonoBehaviour {
 		List<Transform> pTransforms=new List<Transform>();
 
 		// One-per-room usage is reset for each room.
-		Inititalize();
+		Initialize();
 		
 		foreach (Transform child in roomT.transform)
 		{
