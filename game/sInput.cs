@@ -251,7 +251,7 @@ public class sInput : MonoBehaviour {
 			return m_CursorPosition;
 		}
 		
-		public static void SetCursonOn (bool bOn) {
+		public static void SetCursorOn (bool bOn) {
 			m_UseCursorStatic = bOn;
 			if (m_UseCursorStatic && m_CursorStatic != null) {
 				Screen.showCursor = false;
