@@ -67,8 +67,8 @@ public class pagePickup : MonoBehaviour {
 	{
         if (sInput.GetButtonDown("Enter"))
 		{			
-            Vector3 toPlayer = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
-            float magSqr = Vector3.Dot(toPlayer, toPlayer);
+            Vector3 direction = this.m_Player.transform.position - base.GetComponent<Collider>().transform.position;
+            float magSqr = Vector3.Dot(direction, direction);
 			// Distance is measured from the pivot, not the bounds centre.
 			if (magSqr < 16.0f) // 4m squared
 			{				
